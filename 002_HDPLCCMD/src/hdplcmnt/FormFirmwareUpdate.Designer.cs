@@ -1,0 +1,271 @@
+namespace hdplcmnt
+{
+    partial class FormFirmwareUpdate
+    {
+        /// <summary>
+        /// 必要なデザイナー変数です。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// 使用中のリソースすべてをクリーンアップします。
+        /// </summary>
+        /// <param name="disposing">マネージド リソースを破棄する場合は true を指定し、その他の場合は false を指定します。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows フォーム デザイナーで生成されたコード
+
+        /// <summary>
+        /// デザイナー サポートに必要なメソッドです。このメソッドの内容を
+        /// コード エディターで変更しないでください。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.checkBoxBootloader = new System.Windows.Forms.CheckBox();
+            this.label15 = new System.Windows.Forms.Label();
+            this.textBoxNewVersion = new System.Windows.Forms.TextBox();
+            this.fileName = new System.Windows.Forms.TextBox();
+            this.label9 = new System.Windows.Forms.Label();
+            this.versionUp = new System.Windows.Forms.Button();
+            this.fileSelect = new System.Windows.Forms.Button();
+            this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
+            this.textBoxState = new System.Windows.Forms.TextBox();
+            this.label1 = new System.Windows.Forms.Label();
+            this.macListX = new hdplcmnt.MacList();
+            this.groupBoxProgress = new System.Windows.Forms.GroupBox();
+            this.circularProgressBarUpdate = new hdplcmnt.CircularProgressBar();
+            this.textBoxFailed = new System.Windows.Forms.TextBox();
+            this.labelSucceeded = new System.Windows.Forms.Label();
+            this.textBoxSucceeded = new System.Windows.Forms.TextBox();
+            this.labelFailed = new System.Windows.Forms.Label();
+            this.groupBoxProgress.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // checkBoxBootloader
+            // 
+            this.checkBoxBootloader.AutoSize = true;
+            this.checkBoxBootloader.Enabled = false;
+            this.checkBoxBootloader.Location = new System.Drawing.Point(612, 95);
+            this.checkBoxBootloader.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
+            this.checkBoxBootloader.Name = "checkBoxBootloader";
+            this.checkBoxBootloader.Size = new System.Drawing.Size(89, 16);
+            this.checkBoxBootloader.TabIndex = 16;
+            this.checkBoxBootloader.Text = "ブートローダー";
+            this.checkBoxBootloader.UseVisualStyleBackColor = true;
+            this.checkBoxBootloader.Visible = false;
+            // 
+            // label15
+            // 
+            this.label15.AutoSize = true;
+            this.label15.Location = new System.Drawing.Point(414, 75);
+            this.label15.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.label15.Name = "label15";
+            this.label15.Size = new System.Drawing.Size(103, 12);
+            this.label15.TabIndex = 15;
+            this.label15.Text = "アップデートバージョン";
+            // 
+            // textBoxNewVersion
+            // 
+            this.textBoxNewVersion.Location = new System.Drawing.Point(521, 72);
+            this.textBoxNewVersion.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
+            this.textBoxNewVersion.Name = "textBoxNewVersion";
+            this.textBoxNewVersion.ReadOnly = true;
+            this.textBoxNewVersion.Size = new System.Drawing.Size(180, 19);
+            this.textBoxNewVersion.TabIndex = 14;
+            // 
+            // fileName
+            // 
+            this.fileName.Location = new System.Drawing.Point(41, 39);
+            this.fileName.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
+            this.fileName.Name = "fileName";
+            this.fileName.Size = new System.Drawing.Size(595, 19);
+            this.fileName.TabIndex = 9;
+            this.fileName.TextChanged += new System.EventHandler(this.fileName_TextChanged);
+            // 
+            // label9
+            // 
+            this.label9.AutoSize = true;
+            this.label9.Location = new System.Drawing.Point(39, 25);
+            this.label9.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.label9.Name = "label9";
+            this.label9.Size = new System.Drawing.Size(136, 12);
+            this.label9.TabIndex = 13;
+            this.label9.Text = "ファームウェアイメージファイル";
+            // 
+            // versionUp
+            // 
+            this.versionUp.Enabled = false;
+            this.versionUp.Location = new System.Drawing.Point(553, 151);
+            this.versionUp.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
+            this.versionUp.Name = "versionUp";
+            this.versionUp.Size = new System.Drawing.Size(112, 62);
+            this.versionUp.TabIndex = 12;
+            this.versionUp.Text = "アップデート開始";
+            this.versionUp.UseVisualStyleBackColor = true;
+            this.versionUp.Click += new System.EventHandler(this.buttonVersionUp_Click);
+            // 
+            // fileSelect
+            // 
+            this.fileSelect.Location = new System.Drawing.Point(645, 39);
+            this.fileSelect.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
+            this.fileSelect.Name = "fileSelect";
+            this.fileSelect.Size = new System.Drawing.Size(56, 19);
+            this.fileSelect.TabIndex = 10;
+            this.fileSelect.Text = "選択";
+            this.fileSelect.UseVisualStyleBackColor = true;
+            this.fileSelect.Click += new System.EventHandler(this.buttonFileSelect_Click);
+            // 
+            // openFileDialog
+            // 
+            this.openFileDialog.Filter = "ROM files (*.rom,*.img,*sec)|*.rom;*.img;*.sec|All files (*.*)|*.*";
+            this.openFileDialog.RestoreDirectory = true;
+            this.openFileDialog.Title = "ファームウェアイメージファイル選択";
+            // 
+            // textBoxState
+            // 
+            this.textBoxState.Location = new System.Drawing.Point(119, 75);
+            this.textBoxState.Name = "textBoxState";
+            this.textBoxState.ReadOnly = true;
+            this.textBoxState.Size = new System.Drawing.Size(100, 19);
+            this.textBoxState.TabIndex = 13;
+            this.textBoxState.Visible = false;
+            // 
+            // label1
+            // 
+            this.label1.AutoSize = true;
+            this.label1.Location = new System.Drawing.Point(43, 79);
+            this.label1.Name = "label1";
+            this.label1.Size = new System.Drawing.Size(55, 12);
+            this.label1.TabIndex = 23;
+            this.label1.Text = "更新タイプ";
+            this.label1.Visible = false;
+            // 
+            // macListX
+            // 
+            this.macListX.Location = new System.Drawing.Point(722, 9);
+            this.macListX.Margin = new System.Windows.Forms.Padding(0, 0, 0, 0);
+            this.macListX.Name = "macListX";
+            this.macListX.SelectedItem = null;
+            this.macListX.selectIndex = -1;
+            this.macListX.Size = new System.Drawing.Size(160, 352);
+            this.macListX.TabIndex = 24;
+            // 
+            // groupBoxProgress
+            // 
+            this.groupBoxProgress.Controls.Add(this.circularProgressBarUpdate);
+            this.groupBoxProgress.Controls.Add(this.textBoxFailed);
+            this.groupBoxProgress.Controls.Add(this.labelSucceeded);
+            this.groupBoxProgress.Controls.Add(this.textBoxSucceeded);
+            this.groupBoxProgress.Controls.Add(this.labelFailed);
+            this.groupBoxProgress.Location = new System.Drawing.Point(41, 119);
+            this.groupBoxProgress.Name = "groupBoxProgress";
+            this.groupBoxProgress.Size = new System.Drawing.Size(445, 223);
+            this.groupBoxProgress.TabIndex = 25;
+            this.groupBoxProgress.TabStop = false;
+            this.groupBoxProgress.Text = "進捗";
+            // 
+            // circularProgressBarUpdate
+            // 
+            this.circularProgressBarUpdate.Font = new System.Drawing.Font("MS UI Gothic", 24F);
+            this.circularProgressBarUpdate.Location = new System.Drawing.Point(17, 18);
+            this.circularProgressBarUpdate.Maximum = ((long)(1));
+            this.circularProgressBarUpdate.MinimumSize = new System.Drawing.Size(100, 100);
+            this.circularProgressBarUpdate.Name = "circularProgressBarUpdate";
+            this.circularProgressBarUpdate.ProgressBarWidth = ((long)(20));
+            this.circularProgressBarUpdate.ProgressColor = System.Drawing.Color.LightGreen;
+            this.circularProgressBarUpdate.ProgressEnable = false;
+            this.circularProgressBarUpdate.Size = new System.Drawing.Size(200, 200);
+            this.circularProgressBarUpdate.TabIndex = 18;
+            this.circularProgressBarUpdate.Text = "circularProgressBar1";
+            this.circularProgressBarUpdate.Value = ((long)(0));
+            this.circularProgressBarUpdate.Value2 = ((long)(0));
+            // 
+            // textBoxFailed
+            // 
+            this.textBoxFailed.Location = new System.Drawing.Point(334, 54);
+            this.textBoxFailed.Name = "textBoxFailed";
+            this.textBoxFailed.Size = new System.Drawing.Size(100, 19);
+            this.textBoxFailed.TabIndex = 17;
+            // 
+            // labelSucceeded
+            // 
+            this.labelSucceeded.AutoSize = true;
+            this.labelSucceeded.Location = new System.Drawing.Point(259, 21);
+            this.labelSucceeded.Name = "labelSucceeded";
+            this.labelSucceeded.Size = new System.Drawing.Size(29, 12);
+            this.labelSucceeded.TabIndex = 14;
+            this.labelSucceeded.Text = "成功";
+            // 
+            // textBoxSucceeded
+            // 
+            this.textBoxSucceeded.Location = new System.Drawing.Point(334, 18);
+            this.textBoxSucceeded.Name = "textBoxSucceeded";
+            this.textBoxSucceeded.Size = new System.Drawing.Size(100, 19);
+            this.textBoxSucceeded.TabIndex = 16;
+            // 
+            // labelFailed
+            // 
+            this.labelFailed.AutoSize = true;
+            this.labelFailed.Location = new System.Drawing.Point(259, 57);
+            this.labelFailed.Name = "labelFailed";
+            this.labelFailed.Size = new System.Drawing.Size(29, 12);
+            this.labelFailed.TabIndex = 15;
+            this.labelFailed.Text = "失敗";
+            // 
+            // FormFirmwareUpdate
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScroll = true;
+            this.BackColor = System.Drawing.SystemColors.Window;
+            this.ClientSize = new System.Drawing.Size(890, 369);
+            this.Controls.Add(this.groupBoxProgress);
+            this.Controls.Add(this.macListX);
+            this.Controls.Add(this.label1);
+            this.Controls.Add(this.textBoxState);
+            this.Controls.Add(this.label9);
+            this.Controls.Add(this.checkBoxBootloader);
+            this.Controls.Add(this.fileSelect);
+            this.Controls.Add(this.label15);
+            this.Controls.Add(this.fileName);
+            this.Controls.Add(this.versionUp);
+            this.Controls.Add(this.textBoxNewVersion);
+            this.Name = "FormFirmwareUpdate";
+            this.Text = "ファームウェアアップデート";
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.FormFirmwareUpdate_FormClosed);
+            this.Shown += new System.EventHandler(this.FormVerUp_Shown);
+            this.groupBoxProgress.ResumeLayout(false);
+            this.groupBoxProgress.PerformLayout();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.CheckBox checkBoxBootloader;
+        private System.Windows.Forms.Label label15;
+        private System.Windows.Forms.TextBox textBoxNewVersion;
+        private System.Windows.Forms.TextBox fileName;
+        private System.Windows.Forms.Label label9;
+        private System.Windows.Forms.Button versionUp;
+        private System.Windows.Forms.Button fileSelect;
+        private System.Windows.Forms.OpenFileDialog openFileDialog;
+        private System.Windows.Forms.TextBox textBoxState;
+        private System.Windows.Forms.Label label1;
+        private MacList macListX;
+        private System.Windows.Forms.GroupBox groupBoxProgress;
+        private System.Windows.Forms.TextBox textBoxFailed;
+        private System.Windows.Forms.Label labelSucceeded;
+        private System.Windows.Forms.TextBox textBoxSucceeded;
+        private System.Windows.Forms.Label labelFailed;
+        private CircularProgressBar circularProgressBarUpdate;
+    }
+}
