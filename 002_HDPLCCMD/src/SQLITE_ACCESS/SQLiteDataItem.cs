@@ -314,7 +314,7 @@ namespace SQLITE_ACCESS
 
             this.SetCallback(null);
 
-            int ret = Exec(sql, (IntPtr)param);
+            int ret = Exec(sql, (IntPtr)param, data.GetSqlValues());
             // 登録失敗したらデータを削除する
             if (ret != (Int32)SQLiteAccess.Error.err_none)
             {
@@ -352,7 +352,7 @@ namespace SQLITE_ACCESS
 
             this.SetCallback(null);
 
-            int ret = Exec(sql, (IntPtr)param);
+            int ret = Exec(sql, (IntPtr)param, update.GetSqlValues());
             if (ret == (Int32)SQLiteAccess.Error.err_none)
             {
                 // The cached entry is replaced only after the database accepted the UPDATE.
@@ -386,7 +386,7 @@ namespace SQLITE_ACCESS
 
             this.SetCallback(null);
 
-            int ret = Exec(sql, (IntPtr)param);
+            int ret = Exec(sql, (IntPtr)param, remove.GetSqlValues());
             if (ret == (Int32)SQLiteAccess.Error.err_none)
             {
                 // The cached entry is removed only after the DELETE succeeded.
@@ -586,8 +586,9 @@ namespace SQLITE_ACCESS
         /// </summary>
         /// <param name="sql"></param>
         /// <param name="param"></param>
+        /// <param name="values">SQL文の ?1, ?2 ... に結び付ける値(null:なし)</param>
         /// <returns></returns>
-        protected virtual int Exec(string sql, IntPtr param)
+        protected virtual int Exec(string sql, IntPtr param, object[] values = null)
         {
             // The delegate is created on every call and only needs to live until SQLiteAccess.Exec
             // returns.
@@ -597,7 +598,7 @@ namespace SQLITE_ACCESS
             // returns no rows Size stays 0. HasTable depends on this.
             Initialize();
 
-            return SQLiteAccess.Exec(sql, func, param);
+            return SQLiteAccess.Exec(sql, func, param, values);
         }
 
         /// <summary>
@@ -773,7 +774,7 @@ namespace SQLITE_ACCESS
         /// </summary>
         /// <param name="data_item"></param>
         /// <returns></returns>
-        virtual public int SearchIndex(SQLiteDataItemLink data_item)
+        virtual public int SearchIndex(SQLiteDataItemExchange data_item)
         {
             return this.SearchUpdateIndex(data_item);
         }
