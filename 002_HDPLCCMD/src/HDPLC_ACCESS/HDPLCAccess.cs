@@ -383,26 +383,26 @@ namespace HDPLC_ACCESS
 
 			// 受信用バッファ格納ポインタ
 			// ポインタポインタは、Get/SetするMac数分必要
-			// Get/Setする最大端末数分(32bit OS)
+			// Get/Setする最大端末数分(ポインタはIntPtr.Sizeバイト)
 
-			ptr_para_rw_data.ppReadBuf = Marshal.AllocHGlobal(mac_list.Count * 4);
-			// Each table has 4 bytes per device because entries are stored as 32-bit ints. This
-			// layout assumes 32-bit pointers.
+			ptr_para_rw_data.ppReadBuf = Marshal.AllocHGlobal(mac_list.Count * IntPtr.Size);
+			// The two pointer tables take IntPtr.Size bytes per device; the length and error
+			// tables hold one 32-bit int per device.
 			ptr_para_rw_data.pReadLen = Marshal.AllocHGlobal(mac_list.Count * 4);
-			ptr_para_rw_data.ppMacList = Marshal.AllocHGlobal(mac_list.Count * 4);
+			ptr_para_rw_data.ppMacList = Marshal.AllocHGlobal(mac_list.Count * IntPtr.Size);
 			ptr_para_rw_data.pErrNum = Marshal.AllocHGlobal(mac_list.Count * 4);
 
 			// 送信用の受信バッファ準備
-			int[] backup_buff = new int[mac_list.Count];
+			IntPtr[] backup_buff = new IntPtr[mac_list.Count];
 			int[] backup_read_size = new int[mac_list.Count];
-			int[] backup_mac_list = new int[mac_list.Count];
+			IntPtr[] backup_mac_list = new IntPtr[mac_list.Count];
 			int[] backup_err_cd = new int[mac_list.Count];
 
 			// 送信用変数の用意および各Adrへのポインタをポインタポインタに詰める処理
 			for(int i = 0 ; i < mac_list.Count ; i++)
 			{
 				// 送信用の受信バッファ
-				backup_buff[i] = (int)Marshal.AllocHGlobal(2000);
+				backup_buff[i] = Marshal.AllocHGlobal(2000);
 				// Each device gets its own 2000-byte reply buffer.
 				backup_read_size[i] = 2000;
 
@@ -424,7 +424,7 @@ namespace HDPLC_ACCESS
 					single_mac_addr = new byte[6];
 				}
 				Marshal.Copy(single_mac_addr, 0, work_ptr, 6);
-				backup_mac_list[i] = (int)work_ptr;
+				backup_mac_list[i] = work_ptr;
 
 				// 空のMacは汎用APIで応答エラーとするため、エラーコードを設定する
 				if (mac_list[i] == "")
@@ -515,20 +515,14 @@ namespace HDPLC_ACCESS
 		/// <param name="p_rw_data">通信情報用のポインタ</param>
 		public void ReleaseRW_DATA(IntPtr p_rw_data)
 		{
-			// Snapshot of the raw structure bytes, used to recover the buffer pointers the native
-			// side holds.
-			byte[] src_ptr = new byte[Marshal.SizeOf(typeof(RW_DATA))];
-
-			// コピー元Ptr取得
-			Marshal.Copy(p_rw_data, src_ptr, 0, src_ptr.Length);
-
 			// 送信・受信バッファのポインタを取得
 			IntPtr work_ptr_write;
 			IntPtr work_ptr_read;
-			// Reads 4-byte little-endian pointers at offsets 4 (write buffer) and 12 (read
-			// buffer). The RW_DATA layout must keep those offsets.
-			work_ptr_write = (IntPtr)(src_ptr[4] + (src_ptr[5] << 8) + (src_ptr[6] << 16) + (src_ptr[7] << 24));
-			work_ptr_read = (IntPtr)(src_ptr[12] + (src_ptr[13] << 8) + (src_ptr[14] << 16) + (src_ptr[15] << 24));
+			// The buffer pointers are read through the RW_DATA layout, so they keep their full
+			// size on 32-bit and 64-bit processes.
+			RW_DATA rw_data = (RW_DATA)Marshal.PtrToStructure(p_rw_data, typeof(RW_DATA));
+			work_ptr_write = rw_data.pWriteBuf;
+			work_ptr_read = rw_data.pReadBuf;
 
 			// 取得したポインタおよび送受信用通信情報用のポインタを開放
 			Marshal.DestroyStructure(p_rw_data, typeof(RW_DATA));
@@ -543,9 +537,7 @@ namespace HDPLC_ACCESS
 		/// <param name="p_para_rw_data">送受信用通信情報用のポインタ</param>
 		public void ReleasePARA_RW_DATA(IntPtr p_para_rw_data)
 		{
-			byte[] src_ptr = new byte[Marshal.SizeOf(typeof(PARA_RW_DATA))];
-			// コピー元Ptr取得
-			Marshal.Copy(p_para_rw_data, src_ptr, 0, src_ptr.Length);
+			PARA_RW_DATA rw_data = (PARA_RW_DATA)Marshal.PtrToStructure(p_para_rw_data, typeof(PARA_RW_DATA));
 
 			// Get & Run用に保持していたポインタ代入
 			IntPtr work_ptr_write;
@@ -553,26 +545,26 @@ namespace HDPLC_ACCESS
 			IntPtr work_ptr_mac_list;
 			IntPtr work_ptr_read_buf_size_ptr;
 			int work_mac_num;
-			// Fixed offsets into PARA_RW_DATA: 4 is the write buffer, 12 the reply-pointer table,
-			// 16 the MAC table, 32 MacNum, 36 the lengths and 40 the error codes.
-			work_ptr_write = (IntPtr)(BitConverter.ToInt32((src_ptr.Skip(4).Take(4)).ToArray(), 0));
-			work_ptr_read_buf_ptr = (IntPtr)(BitConverter.ToInt32((src_ptr.Skip(12).Take(4)).ToArray(), 0));
-			work_ptr_mac_list = (IntPtr)(BitConverter.ToInt32((src_ptr.Skip(16).Take(4)).ToArray(), 0));
-			work_mac_num = BitConverter.ToInt32((src_ptr.Skip(32).Take(4)).ToArray(), 0);
-			work_ptr_read_buf_size_ptr = (IntPtr)(BitConverter.ToInt32((src_ptr.Skip(36).Take(4)).ToArray(), 0));
-			IntPtr work_ptr_err_num = (IntPtr)(BitConverter.ToInt32((src_ptr.Skip(40).Take(4)).ToArray(), 0));
+			// Fields are read through the PARA_RW_DATA layout, so pointers keep their full size.
+			work_ptr_write = rw_data.pWriteBuf;
+			work_ptr_read_buf_ptr = rw_data.ppReadBuf;
+			work_ptr_mac_list = rw_data.ppMacList;
+			work_mac_num = rw_data.MacNum;
+			work_ptr_read_buf_size_ptr = rw_data.pReadLen;
+			IntPtr work_ptr_err_num = rw_data.pErrNum;
 
 			// 受信バッファ格納ポインタのポインタ解放
 
-			int[] wk_ptr_1 = new int[work_mac_num];
-			// Copies MacNum entries from each table. If MacNum is 0, both arrays are empty.
-			int[] wk_ptr_2 = new int[work_mac_num];
+			IntPtr[] wk_ptr_1 = new IntPtr[work_mac_num];
+			// Copies MacNum entries from the reply and MAC pointer tables. If MacNum is 0, both
+			// arrays are empty.
+			IntPtr[] wk_ptr_2 = new IntPtr[work_mac_num];
 			Marshal.Copy(work_ptr_read_buf_ptr, wk_ptr_1, 0, wk_ptr_1.Length);
-			Marshal.Copy(work_ptr_read_buf_size_ptr, wk_ptr_2, 0, wk_ptr_2.Length);
+			Marshal.Copy(work_ptr_mac_list, wk_ptr_2, 0, wk_ptr_2.Length);
 			for (int i = 0 ; i < work_mac_num ; i++)
 			{
-				Marshal.FreeHGlobal((IntPtr)wk_ptr_1[i]);
-				Marshal.FreeHGlobal((IntPtr)wk_ptr_2[i]);
+				Marshal.FreeHGlobal(wk_ptr_1[i]);
+				Marshal.FreeHGlobal(wk_ptr_2[i]);
 			}
 
 			// 取得したポインタおよび送受信用通信情報用のポインタを開放
@@ -642,7 +634,7 @@ namespace HDPLC_ACCESS
 			Marshal.Copy(rw_data.pReadLen, work_copy_mac_readlen, 0, work_copy_mac_readlen.Length);
 
 			// 汎用API応答取得したポインタの保存先
-			int[] ptr_copy_mac_list = new int[rw_data.MacNum];
+			IntPtr[] ptr_copy_mac_list = new IntPtr[rw_data.MacNum];
 			Marshal.Copy(rw_data.ppReadBuf, ptr_copy_mac_list, 0, ptr_copy_mac_list.Length);
 			for (int i = 0 ; i < rw_data.MacNum ; i++)
 			{
@@ -650,7 +642,7 @@ namespace HDPLC_ACCESS
 				byte[] rec_buff = new byte[work_copy_mac_readlen[i]];
 				// Each reply is copied using its own reported length. Element i corresponds to
 				// mac_list[i].
-				Marshal.Copy((IntPtr)ptr_copy_mac_list[i], rec_buff, 0, work_copy_mac_readlen[i]);
+				Marshal.Copy(ptr_copy_mac_list[i], rec_buff, 0, work_copy_mac_readlen[i]);
 				result_list.Add(rec_buff);				// 受信応答の格納
 			}
 			return result_list;

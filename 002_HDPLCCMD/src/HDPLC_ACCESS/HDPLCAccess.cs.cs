@@ -21,6 +21,13 @@ namespace HDPLC_ACCESS
 		public const int SUCCESS = 0;
 		public const int FAILED = 8000;
 
+		public const int TERMINAL_TYPE = 1;										//リピータ状態：親機or子機(SQLiteDataItemPLCTerminal.REPEATER_ID_NOTREPEATER)
+		public const int REPEATER_TYPE = 2;										//リピータ状態：リピータ機(SQLiteDataItemPLCTerminal.REPEATER_ID_REPEATER)
+		public const int MODE_MASTER = 1;										//接続状態：M
+		public const int MODE_CME_NORMAL = 2;									//接続状態：T
+		public const int MODE_UPPER_MASTER = 3;									//接続状態：rM
+		public const int MODE_UPPER_CME_NORMAL = 4;								//接続状態：rT
+
 		protected List<byte[]>		ReadBufferArray;							//受信バッファ								
 
 		protected List<string>		SerialPortNameArray;						//シリアルポートを列挙した情報

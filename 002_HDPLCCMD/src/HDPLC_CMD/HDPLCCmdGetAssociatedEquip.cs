@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Hdplc_cmdLib;
 using hdplcmnt;
 
 namespace HDPLC_CMD

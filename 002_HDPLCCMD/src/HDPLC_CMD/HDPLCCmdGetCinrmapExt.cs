@@ -1,5 +1,4 @@
 using System;
-using Hdplc_cmdLib;
 using hdplcmnt;
 
 namespace HDPLC_CMD

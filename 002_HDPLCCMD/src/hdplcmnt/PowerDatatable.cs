@@ -48,7 +48,7 @@ namespace hdplcmnt
         /// </summary>
 		public DataTable ObjDataTable
 		{
-			get{return DataTableObject;}
+			get{return ai;}
 			protected set{;}
 		}
 
