@@ -15,5 +15,6 @@ namespace HDPLC_MANAGER
         FIRMWARE_TH,
         BOOTLOADER,
         BOOTLOADER_SIGNATURE,
+        FIRMWARE_BCP = FIRMWARE,
     };
 }

@@ -27,6 +27,9 @@ namespace HDPLC_MANAGER
         /// </summary>
         public enum UpdateGet
         {
+            NONE                                = 0x00000000,
+            GET_NONE                            = NONE,
+            UPDATEGET_NO                        = NONE,
             /// <summary>
             /// Each member is one bit, so members can be combined with | into UpdateFlags and
             /// tested or cleared one by one.

@@ -1,6 +1,7 @@
 using hdplcmnt;
 using System.Collections.Generic;
 using SQLITE_ACCESS;
+using HDPLC_ACCESS;
 using SQLITE_MANAGER;
 
 namespace HDPLC_MANAGER

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Threading;
 using System.Security.Cryptography;
-using HDPLC_TOOL_PRT_COM;
 using HDPLC_ACCESS;
 using HDPLC_CMD;
 using HDPLC_CMD_RUNNER;

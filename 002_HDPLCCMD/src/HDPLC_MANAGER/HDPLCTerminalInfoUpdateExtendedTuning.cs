@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
-using HDPLC_TOOL_PRT_COM;
 using HDPLC_ACCESS;
 using HDPLC_CMD;
 using HDPLC_CMD_RUNNER;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using HDPLC_TOOL_PRT_COM;
 using HDPLC_ACCESS;
 using HDPLC_CMD;
 using HDPLC_CMD_RUNNER;

@@ -77,7 +77,7 @@ namespace HDPLC_MANAGER {
             }
             while (true) {
                 // Each call returns the next batch; an empty batch ends the loop.
-                list = ObjListIter.ExtractTerminalList(if_mogurare: false, if_mutam_and_status: false, if_mutam_only: false, if_linkinfo: true, if_powerinfo: false, if_allnode: true);
+                list = ObjListIter.ExtractTerminalList(judge_no_req: false, judge_master_mac: false, judge_firm_ver: false, judge_target_mac: true, judge_bcp_ver: false, judge_cmsr_ver: true);
                 if (list.Count == 0) {
                     break;
                 }

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Linq;
 using hdplcmnt;
-using HDPLC_SCREEN;
 using HDPLC_CMD;
 using HDPLC_CMD_RUNNER;
 using HDPLC_ACCESS;
@@ -97,6 +96,11 @@ namespace HDPLC_MANAGER
                 if (SetCommonInfo(mac, update_obj, update_flg) != 0)
                 {
                     FaildMacList.Add((String)mac.Clone());
+                }
+                else if (ObjList.GetTerminalInfo(mac) != null)
+                {
+                    CommonInfoSub(update_obj, ObjList.GetTerminalInfo(mac), update_flg);
+                    ObjDB.UpdateData(SQLiteManager.TABLE_TYPE.PLC_TERMINAL, ObjList.GetTerminalInfo(mac));
                 }
             }
             return true;
@@ -238,6 +242,11 @@ namespace HDPLC_MANAGER
                     if (result[m] == 8000)
                     {
                         FaildMacList.Add((String)mac.Clone());
+                    }
+                    else
+                    {
+                        CommonInfoSub(update_obj, term_list[m], update_flg);
+                        ObjDB.UpdateData(SQLiteManager.TABLE_TYPE.PLC_TERMINAL, term_list[m]);
                     }
                     m++;
                 }
