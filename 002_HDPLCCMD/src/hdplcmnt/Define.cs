@@ -57,7 +57,7 @@ namespace hdplcmnt
         public static readonly int DEBUG_LOG_OFFSET = 0x3900;
         public static readonly int DEBUG_LOG_WITEPOINTER_OFFSET = 0x3FF8;
         public enum AREA { SYSTEM, USER }
-        public enum MIXED_BCP { BCP1_ONLY, BCP2_ONLY, BCP1_BCP2_MIXED }
+        public enum MIXED_BCP { BCP1_ONLY, BCP2_ONLY, BCP1_BCP2_MIXED, BCP1 = BCP1_ONLY }
         public enum MIXED_CMSR { VER1_ONLY, VER2_ONLY, VER1_VER2_MIXED }
 
         // BCPバージョンによる各アドレスの返却

@@ -1,4 +1,3 @@
-using O2Util;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -25,6 +24,8 @@ namespace hdplcmnt
 		protected bool EnableUpdating = true;
 
 		protected string ImageType = "";
+		// 値は DrawTopologyMacInfo.Type (端末の Mode) と比較する
+		public enum MAC_TYPE { HOST = 0, MASTER = 1, ENDDEVICE = 2, REPEATER = 3 }
 		public enum LABEL_TYPE { MAC_ADDR,
 								 MACHINE_NAME,
 								 SIMPLE_NAME };

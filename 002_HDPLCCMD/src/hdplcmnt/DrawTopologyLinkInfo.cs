@@ -20,6 +20,9 @@ namespace hdplcmnt
         public float RcvPhyRate;
         public int Detail;
 
+        // ConnectType の値: 1 は通常の親子経路 (DrawTopologyTreeView.GetBeforeMacAddr)
+        public enum CONNECT_TYPE { ETHER = 0, PLC = 1, SET_UP = 2 }
+
         public enum PHYRATE_TYPE
         {
             SEND,

@@ -66,6 +66,9 @@ namespace hdplcmnt
             }
         }
 
+        // SuccessRateIdx の値 (IMAGE_INDEX_BLACK～GREEN と同じ並び)
+        public enum SUCCESS_RATE { LONELY = 0, REP_NG_PLC_NG = 1, REP_OK_PLC_NG = 2, REP_NG_PLC_OK = 3, REP_OK_PLC_OK = 4 }
+
         /// <summary>
         /// Role values held in Type; IsMaster is true for MASTER and REPEATER_MASTER.
         /// </summary>

@@ -14,6 +14,8 @@ namespace hdplcmnt
         protected StreamReader ObjReader;        //読み込み用。
         protected string FilePath;
         protected string FileName;
+        // Open の mode
+        public enum ACCESS_MODE { READ = 0, WRITE = 1 }
 
         public FileAccesser()
         {

@@ -1,7 +1,6 @@
 namespace hdplcmnt
 {
     using HDPLC_CMD;
-    using HDPLC_COMMON;
     using HDPLC_MANAGER;
     using SQLITE_ACCESS;
     using System;

@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using SQLITE_MANAGER;
 using HDPLC_MANAGER;
-using BCP_METHOD;
 using HDPLC_ACCESS;
 
 namespace hdplcmnt
