@@ -117,5 +117,15 @@ namespace Tests
             }
             return dir;
         }
+
+        /// <summary>The main window's grid (DrawGridView on view) over db's PLC_TERMINAL table, with FormMain's column widths.</summary>
+        public static DrawGridView Grid(SQLiteManager db, System.Windows.Forms.DataGridView view)
+        {
+            view.AllowUserToAddRows = false;    // as FormMain.Designer sets it
+            DrawGridView grid = new DrawGridView();
+            grid.NotifySQLiteManager(db);
+            grid.NotifyDrawObject(view, new int[] { 30, 40, 100, 150, 150, 70, 95, 75, 75, 170, 50, 80, 54 });
+            return grid;
+        }
     }
 }

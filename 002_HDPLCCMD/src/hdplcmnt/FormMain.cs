@@ -823,7 +823,8 @@ namespace hdplcmnt
 
             updateLocalIP();
             UpdateConnection();
-            ListView_Update();
+            // The list stored in the database at the last run is drawn again (this also runs ListView_Update).
+            UpdateDrawGrid();
 
             // Parallel mode is pushed to the manager at startup as well as on change, because the
             // designer preselects it without raising the changed event.
