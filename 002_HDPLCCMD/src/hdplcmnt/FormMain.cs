@@ -823,7 +823,8 @@ namespace hdplcmnt
 
             updateLocalIP();
             UpdateConnection();
-            ListView_Update();
+            // DBに保存済みの端末を表示する(ボタン状態の更新を含む)
+            UpdateDrawGrid();
 
             // Parallel mode is pushed to the manager at startup as well as on change, because the
             // designer preselects it without raising the changed event.
