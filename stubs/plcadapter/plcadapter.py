@@ -97,7 +97,14 @@ ACKS = {0xA0A1, 0xA161, 0xB051, 0x4001, 0xA0E1, 0xB071, 0xA611, 0xA081, 0xB671}
 FIRMWARE = {0x6011, 0x6021, 0x6031, 0x60D1, 0xCD11, 0xCD41}
 RESETS = {0xA121, 0xB631, 0xB011}
 # Fixed-size Gets answered with R=0 and zero data: code -> reply length
-ZERO_GETS = {0xA501: 1000, 0xB101: 1000, 0xB5C1: 336, 0xA621: 436, 0xB661: 36, 0xB561: 12}
+ZERO_GETS = {0xA501: 1000, 0xB101: 1000, 0xA621: 436, 0xB661: 36, 0xB561: 12}
+# GET/SET_MHP_PARAM parameters: id -> (value size, factory default); the ids of MHP_V2 only with
+# CMSR version 2. Id 39 (a MAC) is big-endian, the others little-endian.
+MHP_DEFAULTS = {1: (2, 10), 2: (2, 30), 3: (1, 3), 4: (1, 6), 5: (1, 3), 16: (1, 3), 17: (1, 8),
+                32: (1, 4), 33: (1, 4), 34: (2, 10), 35: (2, 20), 36: (1, 5), 37: (1, 40),
+                38: (1, 1), 39: (6, 0), 18: (1, 1), 19: (1, 1), 20: (1, 8), 40: (1, 40),
+                41: (1, 20), 64: (1, 0), 65: (1, 40), 66: (1, 20), 67: (1, 10)}
+MHP_V2 = {18, 19, 20, 40, 41, 64, 65, 66, 67}
 # GET_MISC_INFO: sub-replies are cut to what the client's GetParamSize takes: 4 bytes for the
 # command classes that keep the default size.
 MISC_SIZE4 = {0xA151, 0xB081, 0xA631, 0xB3E1, 0x5401, 0x5C01, 0xA6A1, 0xA621, 0x5A01, 0x5901,
@@ -129,6 +136,8 @@ class Adapter:
         self.ipv6 = bytes(16)
         self.store = {k: bytearray(p[2]) for k, p in PAIRS.items()}
         self.store['groupid'][1] = c.get('group', 0)
+        if self.bi('BCPversion') >= 2:          # BCP 2 firmware counts as 2.100e and later
+            self.store['bccon'] = bytearray(16)
         put(self.store['ipstack'], 3, b'\1' + self.ip + self.mask)
         put(self.store['masterid'], 4, self.master)
         self.keyhash = 0
@@ -137,7 +146,12 @@ class Adapter:
         self.powermap = {}      # index -> (level, table)
         self.conapp = None      # stored SET_CONAPP_PARAM request
         self.records = []       # CONAPP records (6 bytes each)
-        self.mhp = b''          # MHP parameter TLVs
+        self.mhp = self.mhp_defaults()  # MHP parameter id -> value bytes
+
+    def mhp_defaults(self):
+        v2 = self.bi('CMSRversion') >= 2
+        return {i: v.to_bytes(n, 'big' if i == 39 else 'little')
+                for i, (n, v) in MHP_DEFAULTS.items() if v2 or i not in MHP_V2}
 
     def bi(self, name):
         return self.build.get(name, 0)
@@ -277,6 +291,12 @@ class Network:
             return ack(1)
         return ack()
 
+    def ipv6stack(self, ad, req):                 # link-local (from the MAC), then the flash IPv6
+        eui = bytes([ad.mac[0] ^ 2]) + ad.mac[1:3] + b'\xff\xfe' + ad.mac[3:]
+        addrs = [b'\xfe\x80' + bytes(6) + eui] + ([ad.ipv6] if any(ad.ipv6) else [])
+        return (ack() + b''.join(a[:8] + bytes(8) + bytes([64, 0, 1, 0]) + a + bytes(12)
+                                 for a in addrs)).ljust(336, b'\0')
+
     def networklog(self, ad, req):
         return (ack() + struct.pack('<H', 1)).ljust(1208, b'\0')   # writePoint must be >= 1
 
@@ -343,12 +363,16 @@ class Network:
         r = ad.qos.get(int.from_bytes(req[:4], 'little'))
         return bytes(r) if r else ack(1).ljust(252, b'\0')
 
-    def qos_set(self, ad, req):
-        ad.qos[int.from_bytes(req[:4], 'little')] = ack() + req[4:252].ljust(248, b'\0')
+    def qos_set(self, ad, req):                   # policy id 0: the next free id
+        pid = int.from_bytes(req[:4], 'little') or max(ad.qos, default=0) + 1
+        ad.qos[pid] = ack() + req[4:252].ljust(248, b'\0')
         return ack()
 
-    def qos_del(self, ad, req):
-        return ack() if ad.qos.pop(int.from_bytes(req[:4], 'little'), None) else ack(1)
+    def qos_del(self, ad, req):                   # policy id 0: every policy
+        pid = int.from_bytes(req[:4], 'little')
+        if pid == 0:
+            ad.qos.clear()
+        return ack() if pid == 0 or ad.qos.pop(pid, None) else ack(1)
 
     def powermap_get(self, ad, req):
         lv, tbl = ad.powermap.get(req[0], (2, bytes(432)))
@@ -375,10 +399,15 @@ class Network:
                 head = struct.pack('<BBHBBH', t, 0, 0, start, len(part), len(ps))
             return head + ent
         if (t, p) == (0x10, 0x00):
-            n = 64 if ad.bi('CMSRversion') >= 2 else 48
-            return (bytes([t, p, 0, 0, 0, 0, 0, 0]) + ad.mhp).ljust(n, b'\0')[:n]
-        if (t, p) == (0x11, 0x00):
-            ad.mhp = req[4:4 + max(0, int.from_bytes(req[2:4], 'little') - 4)]
+            n = 48 if ad.bi('CMSRversion') < 2 else 68 if ad.bi('BCPversion') >= 2 else 64
+            tlv = b''.join(bytes([i]) + v for i, v in ad.mhp.items())
+            return (bytes([t, p, 0, 0, 0, 0, 0, 0]) + tlv).ljust(n, b'\0')
+        if (t, p) == (0x11, 0x00):                # only the parameters sent change
+            tlv, i = req[4:int.from_bytes(req[2:4], 'little')], 0
+            while i < len(tlv) and tlv[i] in ad.mhp:
+                n = MHP_DEFAULTS[tlv[i]][0]
+                ad.mhp[tlv[i]] = bytes(tlv[i + 1:i + 1 + n])
+                i += 1 + n
             return bytes([t, p, 0, 0])
         if (t, p) == (0x10, 0x02):
             r = bytearray(48)
@@ -388,7 +417,7 @@ class Network:
             return bytes([t, p, 0, 1 if ad.is_master else 2]).ljust(12, b'\0')
         if (t, p) in ((0x14, 0x00), (0x14, 0x03)):
             if p == 0:
-                ad.mhp = b''
+                ad.mhp = ad.mhp_defaults()
             return bytes([t, p, 0, 0])
         return bytes([t, p, 1, 0])
 
@@ -462,7 +491,7 @@ HANDLERS = {
     0xA511: N.networklog, 0xB111: N.networklog, 0xC111: N.readmem,
     0xA361: N.qos_num, 0xB3A1: N.qos_get, 0xB3B1: N.qos_set, 0xA381: N.qos_del,
     0xA631: N.cinrmap, 0xB3E1: N.cinrmap, 0x1701: N.phyrate, 0xB391: N.ce_phyrate,
-    0xA4A1: N.flashparam_get, 0xA491: N.flashparam_set,
+    0xA4A1: N.flashparam_get, 0xB5C1: N.ipv6stack, 0xA491: N.flashparam_set,
     0x5901: N.term_macs, 0x5A01: N.term_key, 0x5701: N.term_set, 0x5801: N.term_del,
     0x5401: N.indkey_get, 0x5301: N.indkey_set,
     0xA6A1: N.powermap_get, 0xA6B1: N.powermap_set, 0xA1D1: N.agc, 0xDFF1: N.syscmd,
