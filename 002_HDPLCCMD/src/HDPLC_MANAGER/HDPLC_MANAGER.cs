@@ -121,9 +121,8 @@ namespace HDPLC_MANAGER
             // throws here.
             int VersionID = EvObj.TermList[0].GetVersionID();
             HDPLCMngPLCTerminal.UpdateGet Updateflags = HDPLCMngPLCTerminal.UpdateGet.GET_NONE;
-            // The call returns false if the split read fails, and also whenever any update flag
-            // was requested at all. Only GET_NONE leads on to the write.
-            if ((ObjBuilderRunner.GetFlashInfoSplit(EvObj.TermList, VersionID, EvObj.Updateflags) != 0) || (EvObj.Updateflags != Updateflags))
+            // The call returns false if the split read fails, or if no update flag was requested.
+            if ((ObjBuilderRunner.GetFlashInfoSplit(EvObj.TermList, VersionID, EvObj.Updateflags) != 0) || (EvObj.Updateflags == Updateflags))
             {
                 return (false);
             }
