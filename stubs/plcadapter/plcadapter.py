@@ -13,7 +13,10 @@ Config keys: "port", "build" (GET_BUILD_INFO values by name) and "adapters", eac
 "role" (master/terminal), "master" (terminals), "local" (the one on the cable, answers dst 00x6),
 optional "reachable" (false = never answers), "name", "group", "ip", "mask", "serial",
 "firmware"/"date"/"time", "boot", "product", "phyrate" (Mbps), "agc", "repeater", "ethlinked"
-(MACs for GET_ETHLINKED_PLC) and "build" overrides. Written from the program's command classes.
+(MACs for GET_ETHLINKED_PLC), "memory" ({"address": "hex bytes"} that READ_MEM reads, beside a
+bootloader image), "debuglog" (records of 4 words for GET_DEBUG_LOG) and "build" overrides.
+Ethernet statistics count the frames each adapter received. Written from the program's command
+classes.
 
 Wire format (little-endian), shared with stubs/hdplclib:
   request  44-byte header "HDPQ", ver 1, kind (1 cmd, 2 remote, 3 firmware chunk), flags, seq,
@@ -93,11 +96,11 @@ PAIRS = {
 PAIR_GET = {c: k for k, p in PAIRS.items() for c in p[0]}
 PAIR_SET = {c: k for k, p in PAIRS.items() for c in p[1]}
 # Plain acks [0,0,0,0]: start/stop/reset commands and Sets without a Get.
-ACKS = {0xA0A1, 0xA161, 0xB051, 0x4001, 0xA0E1, 0xB071, 0xA611, 0xA081, 0xB671}
+ACKS = {0xA0A1, 0xA161, 0xB051, 0x4001, 0xA0E1, 0xB071}
 FIRMWARE = {0x6011, 0x6021, 0x6031, 0x60D1, 0xCD11, 0xCD41}
 RESETS = {0xA121, 0xB631, 0xB011}
 # Fixed-size Gets answered with R=0 and zero data: code -> reply length
-ZERO_GETS = {0xA501: 1000, 0xB101: 1000, 0xB5C1: 336, 0xA621: 436, 0xB661: 36, 0xB561: 12}
+ZERO_GETS = {0xB5C1: 336, 0xB561: 12}
 # GET_MISC_INFO: sub-replies are cut to what the client's GetParamSize takes: 4 bytes for the
 # command classes that keep the default size.
 MISC_SIZE4 = {0xA151, 0xB081, 0xA631, 0xB3E1, 0x5401, 0x5C01, 0xA6A1, 0xA621, 0x5A01, 0x5901,
@@ -119,6 +122,10 @@ class Adapter:
         self.boot = cfg.get('boot', '')
         self.bootimg = b''
         self.fw = {}            # code -> image being received (bytearray)
+        self.mem = {int(a, 0): bytes.fromhex(h) for a, h in cfg.get('memory', {}).items()}
+        self.debuglog = [[int(str(w), 0) for w in r] for r in cfg.get('debuglog', [])]
+        self.eth = [0, 0]       # Ethernet statistics: frames and octets received
+        self.powerctrl = None   # (level, table) while power-control mode runs
         self.reset()
 
     def reset(self):
@@ -282,8 +289,34 @@ class Network:
 
     def readmem(self, ad, req):
         addr = int.from_bytes(req[:4], 'little')
-        data = ad.bootimg[addr:addr + 1024]
-        return bytes(req[:8]).ljust(8, b'\0') + data.ljust(1024, b'\0')
+        data = bytearray(1024)
+        for base, seg in [(0, ad.bootimg)] + list(ad.mem.items()):
+            part = seg[max(0, addr - base):max(0, addr + 1024 - base)]
+            data[max(0, base - addr):max(0, base - addr) + len(part)] = part
+        return bytes(req[:8]).ljust(8, b'\0') + bytes(data[:1024])
+
+    def debuglog(self, ad, req, head=8):
+        recs = ad.debuglog[:20 if req[0] == 0 else 62]
+        return (ack().ljust(head, b'\0') + b''.join(struct.pack('<4I', *r) for r in recs)).ljust(1000, b'\0')
+
+    def ethstatics(self, ad, req):
+        return (ack() + struct.pack('<III', ad.eth[0], ad.eth[1], ad.eth[0])).ljust(36, b'\0')
+
+    def ethstatics_clr(self, ad, req):
+        ad.eth = [0, 0]
+        return ack()
+
+    def powerctrl_start(self, ad, req):
+        ad.powerctrl = (req[432], req[:432])
+        return ack()
+
+    def powerctrl_get(self, ad, req):
+        lv, tbl = ad.powerctrl or (0, bytes(432))
+        return bytes([0, lv, 0, 0]) + tbl
+
+    def powerctrl_stop(self, ad, req):
+        ad.powerctrl = None
+        return ack()
 
     def phyrate(self, ad, req):
         ps = self.peers(ad)
@@ -466,6 +499,9 @@ HANDLERS = {
     0x5901: N.term_macs, 0x5A01: N.term_key, 0x5701: N.term_set, 0x5801: N.term_del,
     0x5401: N.indkey_get, 0x5301: N.indkey_set,
     0xA6A1: N.powermap_get, 0xA6B1: N.powermap_set, 0xA1D1: N.agc, 0xDFF1: N.syscmd,
+    0xA611: N.powerctrl_start, 0xA621: N.powerctrl_get, 0xA081: N.powerctrl_stop,
+    0xA501: lambda n, ad, req: n.debuglog(ad, req, 4), 0xB101: N.debuglog,
+    0xB661: N.ethstatics, 0xB671: N.ethstatics_clr,
     0xCF11: N.multihop, 0xCF51: N.conapp, 0xB5B1: N.mhp_auth_clr, 0xA571: N.tonemap,
 }
 
@@ -486,6 +522,7 @@ def serve(net, port):
         ad = net.resolve(kind, dst, via)
         what = 'no answer'
         if ad is not None:
+            ad.eth = [ad.eth[0] + 1, ad.eth[1] + len(data)]
             if kind == 3 or vcid in FIRMWARE:
                 status, rep = net.firmware(ad, vcid, total, off, payload)
             else:

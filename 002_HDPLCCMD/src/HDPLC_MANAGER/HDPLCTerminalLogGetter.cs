@@ -139,7 +139,7 @@ namespace HDPLC_MANAGER
                 }
             }
 
-            AnsLogDump(true, fail_list, (double)proc / (double)max_macs, string.Empty, rclr.CallBack);
+            AnsEthStatics(true, fail_list, rclr.CallBack);
         }
 
         protected override void Run(AbstractEventArgs ev)
