@@ -251,21 +251,15 @@ namespace Tests
         {
             using (ProgramFixture p = Start())
             {
-                Func<string> frames = () =>
-                {
-                    p.Request(new ReqLogDumpEvent { MacList = new List<string> { Master }, BaseDirectory = Logs(p), logsFlg = HDPLCTerminalLogGetter.LOGS.ETHSTATICS }, ev => ((AnsLogDumpEvent)ev).mac == "");
-                    string file = Written(p.SaveFolder, "Ether statistics");
-                    string line = File.ReadAllLines(file).Single(l => l.StartsWith("rxframecount_gb,"));
-                    File.Delete(file);
-                    return line;
-                };
-                Assert.NotEqual("rxframecount_gb,1", frames());
-
                 AnsEthStaticsClrEvent clr = Last<AnsEthStaticsClrEvent>(p.Request(new ReqEthStaticsClrEvent { MacList = new List<string> { Master } }, ev => ev is AnsEthStaticsClrEvent));
                 Assert.True(clr.Result);
                 Assert.Empty(clr.FailList);
-                // Only the frame that reads them is counted since.
-                Assert.Equal("rxframecount_gb,1", frames());
+
+                p.Request(new ReqLogDumpEvent { MacList = new List<string> { Master, Terms[0] }, BaseDirectory = Logs(p), logsFlg = HDPLCTerminalLogGetter.LOGS.ETHSTATICS }, ev => ((AnsLogDumpEvent)ev).mac == "");
+                Func<string, uint> frames = mac => uint.Parse(File.ReadAllLines(Written(p.SaveFolder, "Ether statistics_" + mac.Replace(":", ""))).Single(l => l.StartsWith("rxframecount_gb,")).Substring(16));
+                // The master counts only the frame that read them; the terminal still counts those of the connect.
+                Assert.Equal(1u, frames(Master));
+                Assert.True(frames(Terms[0]) > 1);
             }
         }
 
