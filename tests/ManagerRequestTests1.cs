@@ -26,12 +26,20 @@ namespace Tests
         static ProgramFixture Start(Func<string, string> edit = null)
         {
             ProgramFixture p = new ProgramFixture();
-            if (edit != null)
+            try
             {
-                Restart(p, edit);
+                if (edit != null)
+                {
+                    Restart(p, edit);
+                }
+                Assert.Equal(4, p.Connect().GetNum);
+                return p;
             }
-            Assert.Equal(4, p.Connect().GetNum);
-            return p;
+            catch
+            {
+                p.Dispose();
+                throw;
+            }
         }
 
         static void Restart(ProgramFixture p, Func<string, string> edit)
@@ -280,6 +288,7 @@ namespace Tests
                 Assert.Equal(0, ((AnsReadMemEvent)read[0]).Size);
 
                 Assert.Equal(new[] { silent }, Last<AnsLogDumpEvent>(p.Request(new ReqLogDumpEvent { MacList = new List<string> { Master, silent }, BaseDirectory = Logs(p), logsFlg = HDPLCTerminalLogGetter.LOGS.SYSTEM_SDRAM }, ev => ((AnsLogDumpEvent)ev).mac == "")).FailList);
+                Assert.Equal(new[] { silent }, Last<AnsMemDumpEvent>(p.Request(new ReqMemDumpEvent { MacList = new List<string> { silent }, BaseDirectory = p.SaveFolder, flash_size = 2048, Option = (int)HDPLCTerminalMemGetter.DUMP.LOG }, ev => ((AnsMemDumpEvent)ev).mac == "")).FailList);
                 Assert.Equal(new[] { silent }, Last<AnsEthStaticsClrEvent>(p.Request(new ReqEthStaticsClrEvent { MacList = new List<string> { Master, silent } }, ev => ev is AnsEthStaticsClrEvent)).FailList);
             }
         }
