@@ -823,7 +823,7 @@ namespace hdplcmnt
 
             updateLocalIP();
             UpdateConnection();
-            // The list stored in the database at the last run is drawn again (this also runs ListView_Update).
+            // DBに保存済みの端末を表示する(ボタン状態の更新を含む)
             UpdateDrawGrid();
 
             // Parallel mode is pushed to the manager at startup as well as on change, because the
