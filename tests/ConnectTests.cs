@@ -18,7 +18,7 @@ namespace Tests
                 Assert.Equal(0, status.Result);
                 Assert.Equal(4, status.FindNum);
                 Assert.Equal(4, status.GetNum);
-                Assert.Equal(4, p.Db.GetItemCount(SQLiteManager.TABLE_TYPE.PLC_TERMINAL));
+                Assert.Equal(4, p.Db.GetItemCount(SQLITE_MANAGER.SQLiteManager.TABLE_TYPE.PLC_TERMINAL));
 
                 // At the next start a new database object reads hdplcmnt.db and the grid lists it
                 // (No., simple name, MAC, device name, group ID, mode, TX, RX, firmware, hop, type).

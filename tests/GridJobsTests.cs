@@ -117,6 +117,7 @@ namespace Tests
                 {
                     // The master still lists TERM-3, which then answers nothing of its own.
                     EventArgsNotifyBuildStatus status = p.Connect();
+                    Assert.NotEqual(0, status.Result);
                     Assert.Equal(4, status.FindNum);
                     Assert.Equal(3, status.GetNum);
 
