@@ -33,6 +33,12 @@ Decisions of this side (the library's are W1-W10 in its notes):
     image's version/date/time (image[48:80], [80:92], [92:100] when len > 112 and image[0] != 2)
     become the adapter's primary and active firmware; a bootloader image backs READ_MEM.
   * A code the adapter does not know is answered [1,0,0,0] (R = 1).
+  * RESET_SYS and INITIAL_DEFAULT_WITH_RESET restart the adapter: its restart count goes up and a
+    line "restart <MAC> <count>" is printed.
+  * SYSTEMCMD text commands answer "OK!" or "ERROR": "ux_cmdlvl chg <pw> <level>", "ud_sparam
+    set|get b <addr> [1 <hex>]" (set needs level 3), "uf_powerctrl unlock <pw>|lock",
+    "uf_powerctrlindex set <n>" and "uf_not2to28 set <hex> [0]" (both need the unlock).
+  * MHP parameters are kept per number and answered in full (the program wants every number).
 """
 import json, os, socket, struct, sys, zlib
 
@@ -93,9 +99,14 @@ PAIRS = {
 PAIR_GET = {c: k for k, p in PAIRS.items() for c in p[0]}
 PAIR_SET = {c: k for k, p in PAIRS.items() for c in p[1]}
 # Plain acks [0,0,0,0]: start/stop/reset commands and Sets without a Get.
-ACKS = {0xA0A1, 0xA161, 0xB051, 0x4001, 0xA0E1, 0xB071, 0xA611, 0xA081, 0xB671}
+ACKS = {0xA0A1, 0xA161, 0xB051, 0xA0E1, 0xB071, 0xA611, 0xA081, 0xB671}
 FIRMWARE = {0x6011, 0x6021, 0x6031, 0x60D1, 0xCD11, 0xCD41}
 RESETS = {0xA121, 0xB631, 0xB011}
+RESTARTS = {0x4001, 0xB011}     # RESET_SYS, INITIAL_DEFAULT_WITH_RESET
+# MHP (CMSR) parameter number -> value size; CMSR v2 adds MHP_SIZES2 (all 1 byte)
+MHP_SIZES = {1: 2, 2: 2, 3: 1, 4: 1, 5: 1, 32: 1, 33: 1, 34: 2, 35: 2, 36: 1, 37: 1, 38: 1, 39: 6,
+             16: 1, 17: 1}
+MHP_SIZES2 = (18, 19, 20, 40, 41, 64, 65, 66, 67)
 # Fixed-size Gets answered with R=0 and zero data: code -> reply length
 ZERO_GETS = {0xA501: 1000, 0xB101: 1000, 0xB5C1: 336, 0xA621: 436, 0xB661: 36, 0xB561: 12}
 # GET_MISC_INFO: sub-replies are cut to what the client's GetParamSize takes: 4 bytes for the
@@ -119,6 +130,8 @@ class Adapter:
         self.boot = cfg.get('boot', '')
         self.bootimg = b''
         self.fw = {}            # code -> image being received (bytearray)
+        self.restarts = 0
+        self.mhp_sizes = {**MHP_SIZES, **{n: 1 for n in MHP_SIZES2 if self.bi('CMSRversion') >= 2}}
         self.reset()
 
     def reset(self):
@@ -128,6 +141,8 @@ class Adapter:
         self.ip, self.mask = ip_b(c.get('ip', '0.0.0.0')), ip_b(c.get('mask', '255.255.255.0'))
         self.ipv6 = bytes(16)
         self.store = {k: bytearray(p[2]) for k, p in PAIRS.items()}
+        if self.bi('BCPversion') >= 2:            # BCP2 (2.100e on) firmware: 16-byte BCCON
+            self.store['bccon'] = bytearray(16)
         self.store['groupid'][1] = c.get('group', 0)
         put(self.store['ipstack'], 3, b'\1' + self.ip + self.mask)
         put(self.store['masterid'], 4, self.master)
@@ -137,7 +152,8 @@ class Adapter:
         self.powermap = {}      # index -> (level, table)
         self.conapp = None      # stored SET_CONAPP_PARAM request
         self.records = []       # CONAPP records (6 bytes each)
-        self.mhp = b''          # MHP parameter TLVs
+        self.mhp = {n: bytes(sz) for n, sz in self.mhp_sizes.items()}   # MHP number -> value
+        self.cmdlvl, self.unlocked, self.sparam, self.sysvals = 1, False, {}, {}
 
     def bi(self, name):
         return self.build.get(name, 0)
@@ -191,8 +207,12 @@ class Network:
             return ack()
         if code in ZERO_GETS:
             return ack().ljust(ZERO_GETS[code], b'\0')
+        if code in RESTARTS:
+            ad.restarts += 1
+            print('restart %s %d' % (ad.mac.hex(':').upper(), ad.restarts), flush=True)
         if code in RESETS:
             ad.reset()
+        if code in RESETS or code in RESTARTS:
             return ack()
         h = HANDLERS.get(code)
         return h(self, ad, bytes(req).ljust(8, b'\0')) if h else ack(1)
@@ -309,7 +329,20 @@ class Network:
         if cmd[:2] == ['uf_phyrate', 'get'] and len(cmd) > 2:
             p = next((a for a in self.ads if a.mac.hex().upper() == cmd[2].upper()), None)
             return ('%d Mbps' % p.cfg.get('phyrate', 100)).encode() if p else b'ERROR'
-        return b'OK'
+        ok = True
+        if cmd[:2] == ['ux_cmdlvl', 'chg'] and len(cmd) == 4 and cmd[3].isdigit():
+            ad.cmdlvl = int(cmd[3])
+        elif cmd[:3] == ['ud_sparam', 'get', 'b'] and len(cmd) == 4:
+            return ('%s: %s' % (cmd[3], ad.sparam.get(cmd[3], 'ff'))).encode()
+        elif cmd[:3] == ['ud_sparam', 'set', 'b'] and len(cmd) == 6 and ad.cmdlvl >= 3:
+            ad.sparam[cmd[3]] = cmd[5]
+        elif cmd[:1] == ['uf_powerctrl'] and len(cmd) > 1 and cmd[1] in ('unlock', 'lock'):
+            ad.unlocked = cmd[1] == 'unlock' and len(cmd) == 3
+        elif len(cmd) > 2 and cmd[0] in ('uf_powerctrlindex', 'uf_not2to28') and cmd[1] == 'set' and ad.unlocked:
+            ad.sysvals[cmd[0]] = cmd[2:]
+        else:
+            ok = False
+        return b'OK!' if ok else b'ERROR'
 
     def khash(self, key):
         return zlib.crc32(bytes(key[:16]))
@@ -376,9 +409,14 @@ class Network:
             return head + ent
         if (t, p) == (0x10, 0x00):
             n = 64 if ad.bi('CMSRversion') >= 2 else 48
-            return (bytes([t, p, 0, 0, 0, 0, 0, 0]) + ad.mhp).ljust(n, b'\0')[:n]
+            tlv = b''.join(bytes([k]) + v for k, v in ad.mhp.items())
+            return (bytes([t, p, 0, 0, 0, 0, 0, 0]) + tlv).ljust(n, b'\0')[:n]
         if (t, p) == (0x11, 0x00):
-            ad.mhp = req[4:4 + max(0, int.from_bytes(req[2:4], 'little') - 4)]
+            data, i = req[4:int.from_bytes(req[2:4], 'little')], 0
+            while i < len(data) and data[i] in ad.mhp_sizes:
+                sz = ad.mhp_sizes[data[i]]
+                ad.mhp[data[i]] = bytes(data[i + 1:i + 1 + sz]).ljust(sz, b'\0')
+                i += 1 + sz
             return bytes([t, p, 0, 0])
         if (t, p) == (0x10, 0x02):
             r = bytearray(48)
@@ -388,7 +426,7 @@ class Network:
             return bytes([t, p, 0, 1 if ad.is_master else 2]).ljust(12, b'\0')
         if (t, p) in ((0x14, 0x00), (0x14, 0x03)):
             if p == 0:
-                ad.mhp = b''
+                ad.mhp = {n: bytes(sz) for n, sz in ad.mhp_sizes.items()}
             return bytes([t, p, 0, 0])
         return bytes([t, p, 1, 0])
 

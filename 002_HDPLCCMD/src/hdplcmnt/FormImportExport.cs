@@ -372,8 +372,8 @@ namespace hdplcmnt
 
 			if (MessageBox.Show("設定の保存処理が終了しました。") == DialogResult.OK)
 			{
-				// 保存先のディレクトリを表示する
-				System.Diagnostics.Process.Start(folder_path);
+				// 保存先のディレクトリを表示する(フォルダを開くプログラムが無い環境では表示しない)
+				try { System.Diagnostics.Process.Start(folder_path); } catch (System.ComponentModel.Win32Exception) { }
 
 				// フォームを閉じる
 				this.Close();
