@@ -33,8 +33,8 @@ Decisions of this side (the library's are W1-W10 in its notes):
     image's version/date/time (image[48:80], [80:92], [92:100] when len > 112 and image[0] != 2)
     become the adapter's primary and active firmware; a bootloader image backs READ_MEM.
   * A code the adapter does not know is answered [1,0,0,0] (R = 1).
-  * RESET_SYS and INITIAL_DEFAULT_WITH_RESET restart the adapter: its restart count goes up and a
-    line "restart <MAC> <count>" is printed.
+  * RESET_SYS, INITIAL_DEFAULT_WITH_RESET and INITIAL_DEFAULT_EXT with its reboot flag restart
+    the adapter: its restart count goes up and a line "restart <MAC> <count>" is printed.
   * SYSTEMCMD text commands answer "OK!" or "ERROR": "ux_cmdlvl chg <pw> <level>", "ud_sparam
     set|get b <addr> [1 <hex>]" (set needs level 3), "uf_powerctrl unlock <pw>|lock",
     "uf_powerctrlindex set <n>" and "uf_not2to28 set <hex> [0]" (both need the unlock).
@@ -207,7 +207,7 @@ class Network:
             return ack()
         if code in ZERO_GETS:
             return ack().ljust(ZERO_GETS[code], b'\0')
-        if code in RESTARTS:
+        if code in RESTARTS or (code == 0xB631 and req[:1] == b'\1'):   # B631: reboot flag
             ad.restarts += 1
             print('restart %s %d' % (ad.mac.hex(':').upper(), ad.restarts), flush=True)
         if code in RESETS:
@@ -333,7 +333,7 @@ class Network:
         if cmd[:2] == ['ux_cmdlvl', 'chg'] and len(cmd) == 4 and cmd[3].isdigit():
             ad.cmdlvl = int(cmd[3])
         elif cmd[:3] == ['ud_sparam', 'get', 'b'] and len(cmd) == 4:
-            return ('%s: %s' % (cmd[3], ad.sparam.get(cmd[3], 'ff'))).encode()
+            return ('%s: %s\0' % (cmd[3], ad.sparam.get(cmd[3], 'ff'))).encode()
         elif cmd[:3] == ['ud_sparam', 'set', 'b'] and len(cmd) == 6 and ad.cmdlvl >= 3:
             ad.sparam[cmd[3]] = cmd[5]
         elif cmd[:1] == ['uf_powerctrl'] and len(cmd) > 1 and cmd[1] in ('unlock', 'lock'):
@@ -342,7 +342,7 @@ class Network:
             ad.sysvals[cmd[0]] = cmd[2:]
         else:
             ok = False
-        return b'OK!' if ok else b'ERROR'
+        return b'OK!\0' if ok else b'ERROR\0'     # NUL-terminated text
 
     def khash(self, key):
         return zlib.crc32(bytes(key[:16]))

@@ -243,6 +243,7 @@ namespace hdplcmnt
                 // 初期化完了
                 MessageBox.Show("PLINEの初期化が正常に終了しました。");
 
+                this.Enabled = true;    // 無効のままのフォームは閉じない(Mono)
                 Close();
                 return;
             }

@@ -419,6 +419,7 @@ namespace hdplcmnt
             }
             
 			// The form closes after any outcome, including failure.
+			Enabled = true;    // 無効のままのフォームは閉じない(Mono)
 			Close();
         }
 
