@@ -316,9 +316,9 @@ namespace hdplcmnt
 
                         if (MessageBox.Show("再起動が必要です。\r\n再起動しますか？", "再起動の確認", MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                         {
-                            // Maclist now holds only the devices of the last pass, so a reboot
+                            // The request holds only the devices of the last pass, so a reboot
                             // covers just that group.
-                            if (ObjHDPLCManager.ResetSys(Maclist, null))
+                            if (ObjHDPLCManager.ResetSys(evt.MacList, null))
                             {
                                 Cursor.Current = Cursors.Default;
                                 MessageBox.Show("再起動が完了しました。");
