@@ -61,7 +61,7 @@ namespace Tests
             Adapters = Process.Start(psi);
             // The first line says it listens.
             Assert.StartsWith("plcadapter:", Adapters.StandardOutput.ReadLine());
-            Adapters.StandardOutput.ReadToEndAsync();
+            AdapterOutput = Adapters.StandardOutput.ReadToEndAsync();
         }
 
         public void StopAdapters()
@@ -117,5 +117,8 @@ namespace Tests
             }
             return dir;
         }
+
+        /// <summary>What the adapter stand-in printed, complete once it is stopped.</summary>
+        public System.Threading.Tasks.Task<string> AdapterOutput;
     }
 }

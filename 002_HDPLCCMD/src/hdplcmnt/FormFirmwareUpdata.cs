@@ -438,7 +438,7 @@ namespace hdplcmnt
             this.circularProgressBarUpdate.ProgressEnable = false;
             this.UpdateMacListFirmUp((AnsFirmUpEvent)ev);
             // 更新したバージョンを一覧に表示する
-            ObjFormMain.UpdateDrawGrid();
+            if (ObjFormMain != null) ObjFormMain.UpdateDrawGrid();
             // An empty failed list means the whole phase succeeded. After the unsigned phase, the
             // same request object is reused for the signed devices, and its type is switched to
             // the signed variant of the type it already had.

@@ -139,8 +139,9 @@ namespace hdplcmnt
             islist.Add(mac);
 
             // One command goes to one address per request. The next one is sent from
-            // CallBackSysCmd, so the sends run one after another.
-            this.SendSysCmd(syscmdList[mac_syscmdIndex], islist);
+            // CallBackSysCmd, so the sends run one after another. The index moves on before the
+            // send, because the answer can come back (on another thread) before SendSysCmd returns.
+            string cmd = syscmdList[mac_syscmdIndex];
 
             mac_syscmdIndex++;
             //mac_syscmdIndexがList範囲外となるため０で初期化している。
@@ -149,6 +150,7 @@ namespace hdplcmnt
                 mac_syscmdIndex = 0;
                 Maclist.Remove(mac);
             }
+            this.SendSysCmd(cmd, islist);
         }
 
         /// <summary>
