@@ -9,6 +9,8 @@ field to 127.0.0.1 to reach it.
 
     python3 stubs/plcadapter/plcadapter.py [config.json] [port]
 
+bcp2.json beside it is a BCP2 multihop network (AC adapters with either password, DC and DC-RW).
+
 Config keys: "port", "build" (GET_BUILD_INFO values by name) and "adapters", each with "mac",
 "role" (master/terminal), "master" (terminals), "local" (the one on the cable, answers dst 00x6),
 optional "reachable" (false = never answers), "name", "group", "ip", "mask", "serial",
