@@ -61,7 +61,7 @@ namespace Tests
             Adapters = Process.Start(psi);
             // The first line says it listens.
             Assert.StartsWith("plcadapter:", Adapters.StandardOutput.ReadLine());
-            Adapters.StandardOutput.ReadToEndAsync();
+            AdapterOutput = Adapters.StandardOutput.ReadToEndAsync();
         }
 
         public void StopAdapters()
@@ -127,5 +127,8 @@ namespace Tests
             grid.NotifyDrawObject(view, new int[] { 30, 40, 100, 150, 150, 70, 95, 75, 75, 170, 50, 80, 54 });
             return grid;
         }
+
+        /// <summary>What the adapter stand-in printed, complete once it is stopped.</summary>
+        public System.Threading.Tasks.Task<string> AdapterOutput;
     }
 }

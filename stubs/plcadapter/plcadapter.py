@@ -9,6 +9,8 @@ field to 127.0.0.1 to reach it.
 
     python3 stubs/plcadapter/plcadapter.py [config.json] [port]
 
+bcp2.json beside it is a BCP2 multihop network (AC adapters with either password, DC and DC-RW).
+
 Config keys: "port", "build" (GET_BUILD_INFO values by name) and "adapters", each with "mac",
 "role" (master/terminal), "master" (terminals), "local" (the one on the cable, answers dst 00x6),
 optional "reachable" (false = never answers), "name", "group", "ip", "mask", "serial",
@@ -36,6 +38,12 @@ Decisions of this side (the library's are W1-W10 in its notes):
     image's version/date/time (image[48:80], [80:92], [92:100] when len > 112 and image[0] != 2)
     become the adapter's primary and active firmware; a bootloader image backs READ_MEM.
   * A code the adapter does not know is answered [1,0,0,0] (R = 1).
+  * RESET_SYS, INITIAL_DEFAULT_WITH_RESET and INITIAL_DEFAULT_EXT with its reboot flag restart
+    the adapter: its restart count goes up and a line "restart <MAC> <count>" is printed.
+  * SYSTEMCMD text commands answer "OK!" or "ERROR": "ux_cmdlvl chg <pw> <level>", "ud_sparam
+    set|get b <addr> [1 <hex>]" (set needs level 3), "uf_powerctrl unlock <pw>|lock",
+    "uf_powerctrlindex set <n>" and "uf_not2to28 set <hex> [0]" (both need the unlock).
+  * MHP parameters are kept per number and answered in full (the program wants every number).
 """
 import json, os, socket, struct, sys, zlib
 
@@ -96,9 +104,10 @@ PAIRS = {
 PAIR_GET = {c: k for k, p in PAIRS.items() for c in p[0]}
 PAIR_SET = {c: k for k, p in PAIRS.items() for c in p[1]}
 # Plain acks [0,0,0,0]: start/stop/reset commands and Sets without a Get.
-ACKS = {0xA0A1, 0xA161, 0xB051, 0x4001, 0xA0E1, 0xB071}
+ACKS = {0xA0A1, 0xA161, 0xB051, 0xA0E1, 0xB071, 0xA611, 0xA081, 0xB671}
 FIRMWARE = {0x6011, 0x6021, 0x6031, 0x60D1, 0xCD11, 0xCD41}
 RESETS = {0xA121, 0xB631, 0xB011}
+RESTARTS = {0x4001, 0xB011}     # RESET_SYS, INITIAL_DEFAULT_WITH_RESET
 # Fixed-size Gets answered with R=0 and zero data: code -> reply length
 ZERO_GETS = {0xB561: 12}
 # GET/SET_MHP_PARAM parameters: id -> (value size, factory default); the ids of MHP_V2 only with
@@ -133,6 +142,7 @@ class Adapter:
         self.debuglog = [[int(str(w), 0) for w in r] for r in cfg.get('debuglog', [])]
         self.eth = [0, 0]       # Ethernet statistics: frames and octets received
         self.powerctrl = None   # (level, table) while power-control mode runs
+        self.restarts = 0
         self.reset()
 
     def reset(self):
@@ -154,6 +164,7 @@ class Adapter:
         self.conapp = None      # stored SET_CONAPP_PARAM request
         self.records = []       # CONAPP records (6 bytes each)
         self.mhp = self.mhp_defaults()  # MHP parameter id -> value bytes
+        self.cmdlvl, self.unlocked, self.sparam, self.sysvals = 1, False, {}, {}
 
     def mhp_defaults(self):
         v2 = self.bi('CMSRversion') >= 2
@@ -212,8 +223,12 @@ class Network:
             return ack()
         if code in ZERO_GETS:
             return ack().ljust(ZERO_GETS[code], b'\0')
+        if code in RESTARTS or (code == 0xB631 and req[:1] == b'\1'):   # B631: reboot flag
+            ad.restarts += 1
+            print('restart %s %d' % (ad.mac.hex(':').upper(), ad.restarts), flush=True)
         if code in RESETS:
             ad.reset()
+        if code in RESETS or code in RESTARTS:
             return ack()
         h = HANDLERS.get(code)
         return h(self, ad, bytes(req).ljust(8, b'\0')) if h else ack(1)
@@ -362,7 +377,20 @@ class Network:
         if cmd[:2] == ['uf_phyrate', 'get'] and len(cmd) > 2:
             p = next((a for a in self.ads if a.mac.hex().upper() == cmd[2].upper()), None)
             return ('%d Mbps' % p.cfg.get('phyrate', 100)).encode() if p else b'ERROR'
-        return b'OK'
+        ok = True
+        if cmd[:2] == ['ux_cmdlvl', 'chg'] and len(cmd) == 4 and cmd[3].isdigit():
+            ad.cmdlvl = int(cmd[3])
+        elif cmd[:3] == ['ud_sparam', 'get', 'b'] and len(cmd) == 4:
+            return ('%s: %s\0' % (cmd[3], ad.sparam.get(cmd[3], 'ff'))).encode()
+        elif cmd[:3] == ['ud_sparam', 'set', 'b'] and len(cmd) == 6 and ad.cmdlvl >= 3:
+            ad.sparam[cmd[3]] = cmd[5]
+        elif cmd[:1] == ['uf_powerctrl'] and len(cmd) > 1 and cmd[1] in ('unlock', 'lock'):
+            ad.unlocked = cmd[1] == 'unlock' and len(cmd) == 3
+        elif len(cmd) > 2 and cmd[0] in ('uf_powerctrlindex', 'uf_not2to28') and cmd[1] == 'set' and ad.unlocked:
+            ad.sysvals[cmd[0]] = cmd[2:]
+        else:
+            ok = False
+        return b'OK!\0' if ok else b'ERROR\0'     # NUL-terminated text
 
     def khash(self, key):
         return zlib.crc32(bytes(key[:16]))
