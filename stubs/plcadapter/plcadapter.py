@@ -104,7 +104,7 @@ PAIRS = {
 PAIR_GET = {c: k for k, p in PAIRS.items() for c in p[0]}
 PAIR_SET = {c: k for k, p in PAIRS.items() for c in p[1]}
 # Plain acks [0,0,0,0]: start/stop/reset commands and Sets without a Get.
-ACKS = {0xA0A1, 0xA161, 0xB051, 0xA0E1, 0xB071, 0xA611, 0xA081, 0xB671}
+ACKS = {0xA0A1, 0xA161, 0xB051, 0xA0E1, 0xB071}
 FIRMWARE = {0x6011, 0x6021, 0x6031, 0x60D1, 0xCD11, 0xCD41}
 RESETS = {0xA121, 0xB631, 0xB011}
 RESTARTS = {0x4001, 0xB011}     # RESET_SYS, INITIAL_DEFAULT_WITH_RESET
