@@ -134,6 +134,7 @@ class Adapter:
         self.keyhash = 0
         self.terms = {}         # registered terminal MAC -> key hash
         self.qos = {}           # policy id -> 252-byte reply
+        self.store['wofdm'][3:5] = b'\1\1'   # W-OFDM mode: band division 1/1, channel 1
         self.powermap = {}      # index -> (level, table)
         self.conapp = None      # stored SET_CONAPP_PARAM request
         self.records = []       # CONAPP records (6 bytes each)
@@ -309,7 +310,7 @@ class Network:
         if cmd[:2] == ['uf_phyrate', 'get'] and len(cmd) > 2:
             p = next((a for a in self.ads if a.mac.hex().upper() == cmd[2].upper()), None)
             return ('%d Mbps' % p.cfg.get('phyrate', 100)).encode() if p else b'ERROR'
-        return b'OK'
+        return b'OK!\0'
 
     def khash(self, key):
         return zlib.crc32(bytes(key[:16]))
@@ -398,9 +399,10 @@ class Network:
             if ad.conapp:
                 node = 1 if ad.conapp[2] == 6 else 2
                 return bytes([t, p, 0, node]) + ad.conapp[4:]
+            # factory state: the limit function is there (flag 1) and off (1)
             if ad.is_master:
-                return bytes([t, p, 0, 1]).ljust(8 if ad.bi('BCPversion') >= 2 else 6, b'\0')
-            return bytes([t, p, 0, 2]).ljust(16 if ad.bi('BCPversion') >= 2 else 13, b'\0')
+                return bytes([t, p, 0, 1, 1, 1]).ljust(8 if ad.bi('BCPversion') >= 2 else 6, b'\0')
+            return bytes([t, p, 0, 2, 1, 1]).ljust(16 if ad.bi('BCPversion') >= 2 else 13, b'\0')
         if (t, p) == (0x11, 0x00):
             ad.conapp = bytes(req)
             return bytes([t, p, 0, 0])
