@@ -215,8 +215,8 @@ namespace hdplcmnt
             cmdlist.Add("uf_not2to28 set " + notch_map);
             cmdlist.Add("uf_powerctrl lock");
             // The command batch reports through CallBackSysCmdlist. The form stays disabled until
-            // that callback shows an error or SetMode ends, so the user cannot start a second
-            // batch.
+            // that callback answers, so the user cannot start a second batch (and it must be
+            // enabled again before SetMode closes it: a disabled form does not close).
             SetSysCmdlist o = new SetSysCmdlist(ObjHDPLCManager, macListX.SortedMacList(MacList) , cmdlist );
             o.ansCallback+=new SetSysCmdlist.ansSetSyscmdCallback(CallBackSysCmdlist);
         }
@@ -261,6 +261,7 @@ namespace hdplcmnt
             // The mode settings are written only after every terminal has accepted the table-index
             // and notch-map commands.
             if(errmaclist.Count==0){
+                Enabled = true;
                 SetMode();
             }else{
                 MessageBox.Show("モード設定に失敗したPLC端末があります。","エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -109,7 +109,7 @@ namespace hdplcmnt
                     flag = "Ethernet サーバ";
                 else
                     flag = this.IsBCP2 ? "シリアル サーバ/クライアント" : "シリアル サーバ";
-                this.labelQuestion.Text = Questions[page] + "\r\n\r\nシリアルデバイス接続フラグ： " + flag;
+                this.labelQuestion.Text = Questions[page] + "\r\nシリアルデバイス接続フラグ： " + flag;
                 if (this.InEth)
                     this.labelQuestion.Text += "\r\nEthernetサーバのMACアドレス： " + this.EthMac;
                 if (this.AsksPostMac())
