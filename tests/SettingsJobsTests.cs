@@ -65,7 +65,8 @@ namespace Tests
                              | HDPLCTerminalInfoUpdater.UPDATE_FLG_PERSONAL_ANALYSIS;
                 p.Manager.UpdatePersonalInfo(set, All(), flags, null);
                 Assert.Equal(0, p.Manager.GetFaildMacListCount());
-                Assert.Equal("0D0A", Stored(p, ProgramFixture.TerminalMacs[2]).StopChar);
+                SQLiteDataItemPLCTerminal row = Stored(p, ProgramFixture.TerminalMacs[2]);
+                Assert.Equal(new object[] { "0D0A", 2 }, new object[] { row.StopChar, row.StopCharLen });
 
                 p.Connect();   // read back from the adapters
                 foreach (string mac in All())

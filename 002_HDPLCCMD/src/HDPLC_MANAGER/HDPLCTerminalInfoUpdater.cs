@@ -311,6 +311,9 @@ namespace HDPLC_MANAGER
                     StoredItem.SilentTimeoutUnit = obj.SilentTimeoutUnit;
                     StoredItem.StartChar = obj.StartChar;
                     StoredItem.StopChar = obj.StopChar;
+                    // the lengths in bytes, as SetPersonalInfo sends them
+                    StoredItem.StartCharLen = obj.StartChar.Length / 2;
+                    StoredItem.StopCharLen = obj.StopChar.Length / 2;
                     StoredItem.Offset = obj.Offset;
                     StoredItem.IsMaster = obj.IsMaster;
                     StoredItem.PostMacAddr = obj.PostMacAddr;
@@ -371,6 +374,9 @@ namespace HDPLC_MANAGER
                 update_obj.SilentTimeoutUnit = obj.SilentTimeoutUnit;
                 update_obj.StartChar = obj.StartChar;
                 update_obj.StopChar = obj.StopChar;
+                // the lengths in bytes, as SetPersonalInfo sends them
+                update_obj.StartCharLen = obj.StartChar.Length / 2;
+                update_obj.StopCharLen = obj.StopChar.Length / 2;
                 update_obj.Offset = obj.Offset;
                 update_obj.IsMaster = obj.IsMaster;
                 update_obj.PostMacAddr = obj.PostMacAddr;
