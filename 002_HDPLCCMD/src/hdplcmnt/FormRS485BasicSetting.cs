@@ -1025,6 +1025,7 @@ namespace hdplcmnt
             {
                 MessageBox.Show("基本設定に失敗しました。");
                 UpdateMacList = ObjHDPLCManager.GetFaildMacList();
+                this.DrawMacList(UpdateMacList);
             }
         }
 

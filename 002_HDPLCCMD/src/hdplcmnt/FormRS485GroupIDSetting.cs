@@ -193,9 +193,10 @@ namespace hdplcmnt
             else
             {
                 MessageBox.Show("グループID設定に失敗しました。");
-                // The failed terminals become the target list for the next save. The list box
-                // still shows the old entries until it is redrawn.
+                // The failed terminals become the target list for the next save, and the list box
+                // shows them.
                 UpdateMacList = ObjHDPLCManager.GetFaildMacList();
+                DrawMacList(UpdateMacList);
             }
         }
         private void buttonHelp_Click(object sender, EventArgs e)
