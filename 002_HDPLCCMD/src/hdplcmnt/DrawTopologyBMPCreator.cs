@@ -840,6 +840,13 @@ namespace hdplcmnt
 		/// <returns>起動したプロセス</returns>
 		protected virtual Process ProcessStart(ProcessStartInfo info)
 		{
+			// プログラムの横に graphviz フォルダが無ければ、システムの Graphviz (PATH 上の dot/neato) を
+			// システムのパス区切りで使う (Mono では '\' のパスがファイル操作でだけ読み替えられる)
+			if (!System.IO.File.Exists(info.FileName) && !System.IO.File.Exists(info.FileName + ".exe")) {
+				info.FileName = info.FileName.Substring(info.FileName.LastIndexOf('\\') + 1);
+				info.Arguments = info.Arguments.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+				info.WorkingDirectory = "";
+			}
 			return Process.Start(info);
 		}
 
@@ -1308,7 +1315,7 @@ namespace hdplcmnt
 			{
 				if (ObjFile.FileExists(BmpPath) == true)
 				{
-					using (Bitmap img = new Bitmap(BmpPath))
+					using (Bitmap img = new Bitmap(BmpPath.Replace('\\', System.IO.Path.DirectorySeparatorChar)))
 					{
 						BmpSize = new Size(img.Size.Width, img.Size.Height);
 					}

@@ -973,7 +973,8 @@ namespace hdplcmnt
             {
                 try
                 {
-                    temp = new Bitmap(path);
+                    // libgdiplus (Mono) は '\' のパスを読み替えないので、システムの区切りにして渡す
+                    temp = new Bitmap(path.Replace('\\', System.IO.Path.DirectorySeparatorChar));
                 }
                 catch
                 {
