@@ -97,7 +97,14 @@ ACKS = {0xA0A1, 0xA161, 0xB051, 0x4001, 0xA0E1, 0xB071, 0xA611, 0xA081, 0xB671}
 FIRMWARE = {0x6011, 0x6021, 0x6031, 0x60D1, 0xCD11, 0xCD41}
 RESETS = {0xA121, 0xB631, 0xB011}
 # Fixed-size Gets answered with R=0 and zero data: code -> reply length
-ZERO_GETS = {0xA501: 1000, 0xB101: 1000, 0xB5C1: 336, 0xA621: 436, 0xB661: 36, 0xB561: 12}
+ZERO_GETS = {0xA501: 1000, 0xB101: 1000, 0xA621: 436, 0xB661: 36, 0xB561: 12}
+# GET/SET_MHP_PARAM parameters: id -> (value size, factory default); the ids of MHP_V2 only with
+# CMSR version 2. Id 39 (a MAC) is big-endian, the others little-endian.
+MHP_DEFAULTS = {1: (2, 10), 2: (2, 30), 3: (1, 3), 4: (1, 6), 5: (1, 3), 16: (1, 3), 17: (1, 8),
+                32: (1, 4), 33: (1, 4), 34: (2, 10), 35: (2, 20), 36: (1, 5), 37: (1, 40), 38: (1, 1),
+                39: (6, 0), 18: (1, 1), 19: (1, 1), 20: (1, 8), 40: (1, 40), 41: (1, 20), 64: (1, 0),
+                65: (1, 40), 66: (1, 20), 67: (1, 10)}
+MHP_V2 = {18, 19, 20, 40, 41, 64, 65, 66, 67}
 # GET_MISC_INFO: sub-replies are cut to what the client's GetParamSize takes: 4 bytes for the
 # command classes that keep the default size.
 MISC_SIZE4 = {0xA151, 0xB081, 0xA631, 0xB3E1, 0x5401, 0x5C01, 0xA6A1, 0xA621, 0x5A01, 0x5901,
@@ -137,7 +144,11 @@ class Adapter:
         self.powermap = {}      # index -> (level, table)
         self.conapp = None      # stored SET_CONAPP_PARAM request
         self.records = []       # CONAPP records (6 bytes each)
-        self.mhp = b''          # MHP parameter TLVs
+        self.mhp = self.mhp_defaults()  # MHP parameter id -> value bytes
+
+    def mhp_defaults(self):
+        return {i: v.to_bytes(n, 'big' if i == 39 else 'little') for i, (n, v) in MHP_DEFAULTS.items()
+                if i not in MHP_V2 or self.bi('CMSRversion') >= 2}
 
     def bi(self, name):
         return self.build.get(name, 0)
@@ -169,6 +180,15 @@ class Network:
             return [a for a in self.ads if a.master == ad.mac and a is not ad]
         m = self.by_mac.get(ad.master)
         return [m] if m else []
+
+    def chain(self, ad):
+        """ad and the adapters its route to the master goes through: each relays through its
+        preferred upstream (route lock, MHP parameter 39), else its "upper", else the master."""
+        c = [ad]
+        while not c[-1].is_master:
+            ups = [self.by_mac.get(bytes(c[-1].mhp.get(39, Z6))), self.by_mac.get(mac_b(c[-1].cfg.get('upper', ad.cfg['master'])))]
+            c.append(next((u for u in ups if u and u.master == ad.master and u not in c), self.by_mac[ad.master]))
+        return c
 
     # ---------------------------------------------------------------- commands
     def handle(self, ad, code, req):
@@ -277,6 +297,12 @@ class Network:
             return ack(1)
         return ack()
 
+    def ipv6stack(self, ad, req):                 # link-local (from the MAC), then the flash IPv6
+        eui = bytes([ad.mac[0] ^ 2]) + ad.mac[1:3] + b'\xff\xfe' + ad.mac[3:]
+        addrs = [b'\xfe\x80' + bytes(6) + eui] + ([ad.ipv6] if any(ad.ipv6) else [])
+        return (ack() + b''.join(a[:8] + bytes(8) + bytes([64, 0, 1, 0]) + a + bytes(12)
+                                 for a in addrs)).ljust(336, b'\0')
+
     def networklog(self, ad, req):
         return (ack() + struct.pack('<H', 1)).ljust(1208, b'\0')   # writePoint must be >= 1
 
@@ -294,8 +320,9 @@ class Network:
         p = self.by_mac.get(req[:6])
         return ack() + struct.pack('<I', (p.cfg.get('phyrate', 100) if p else 0) * 1000)
 
-    def cinrmap(self, ad, req):
-        return bytes([0, ad.cfg.get('agc', 0), 0, 0]).ljust(868, b'\0')
+    def cinrmap(self, ad, req):                   # CINR in dB falling over the 432 carriers, from "phyrate"
+        db = [ad.cfg.get('phyrate', 100) / 4 + 8 - 16 * i / 431 for i in range(432)]
+        return bytes([0, ad.cfg.get('agc', 0), 0, 0]) + b''.join(struct.pack('<H', int(65535 * 10 ** (-d / 10))) for d in db)
 
     def tonemap(self, ad, req):
         ps = [p.mac for p in self.peers(ad)]
@@ -343,12 +370,16 @@ class Network:
         r = ad.qos.get(int.from_bytes(req[:4], 'little'))
         return bytes(r) if r else ack(1).ljust(252, b'\0')
 
-    def qos_set(self, ad, req):
-        ad.qos[int.from_bytes(req[:4], 'little')] = ack() + req[4:252].ljust(248, b'\0')
+    def qos_set(self, ad, req):                   # policy id 0: the next free id
+        pid = int.from_bytes(req[:4], 'little') or max(ad.qos, default=0) + 1
+        ad.qos[pid] = ack() + req[4:252].ljust(248, b'\0')
         return ack()
 
-    def qos_del(self, ad, req):
-        return ack() if ad.qos.pop(int.from_bytes(req[:4], 'little'), None) else ack(1)
+    def qos_del(self, ad, req):                   # policy id 0: every policy
+        pid = int.from_bytes(req[:4], 'little')
+        if pid == 0:
+            ad.qos.clear()
+        return ack() if pid == 0 or ad.qos.pop(pid, None) else ack(1)
 
     def powermap_get(self, ad, req):
         lv, tbl = ad.powermap.get(req[0], (2, bytes(432)))
@@ -368,7 +399,12 @@ class Network:
             ps = self.peers(ad)
             start = int.from_bytes(req[2:4], 'little')
             part = ps[start:start + 100]
-            ent = b''.join(x.mac + struct.pack('<HBBBB', 1, 1, 0, 1, 1) for x in part)
+            ent = b''
+            for x in part:                        # path ad .. x, relays nearest first; a link's
+                path = self.chain(x)[::-1] if ad.is_master else self.chain(ad)  # cost: its lower end's phyrate
+                cost = [min(255, (b if ad.is_master else a).cfg.get('phyrate', 100)) for a, b in zip(path, path[1:])]
+                ent += x.mac + struct.pack('<HBBBB', len(path) - 1, len(path) - 1, 0, cost[-1], cost[-1])
+                ent += b''.join(r.mac + bytes([c, 0]) for r, c in zip(path[1:-1], cost))
             if ad.bi('MultiHop') == 1:
                 head = struct.pack('<BBHHHHH', t, 0, 0, len(ps), start, len(part), 0)
             else:
@@ -376,9 +412,14 @@ class Network:
             return head + ent
         if (t, p) == (0x10, 0x00):
             n = 64 if ad.bi('CMSRversion') >= 2 else 48
-            return (bytes([t, p, 0, 0, 0, 0, 0, 0]) + ad.mhp).ljust(n, b'\0')[:n]
-        if (t, p) == (0x11, 0x00):
-            ad.mhp = req[4:4 + max(0, int.from_bytes(req[2:4], 'little') - 4)]
+            tlv = b''.join(bytes([i]) + v for i, v in ad.mhp.items())
+            return (bytes([t, p, 0, 0, 0, 0, 0, 0]) + tlv).ljust(n, b'\0')
+        if (t, p) == (0x11, 0x00):                # only the parameters sent change
+            tlv, i = req[4:int.from_bytes(req[2:4], 'little')], 0
+            while i < len(tlv) and tlv[i] in ad.mhp:
+                n = MHP_DEFAULTS[tlv[i]][0]
+                ad.mhp[tlv[i]] = bytes(tlv[i + 1:i + 1 + n])
+                i += 1 + n
             return bytes([t, p, 0, 0])
         if (t, p) == (0x10, 0x02):
             r = bytearray(48)
@@ -388,7 +429,7 @@ class Network:
             return bytes([t, p, 0, 1 if ad.is_master else 2]).ljust(12, b'\0')
         if (t, p) in ((0x14, 0x00), (0x14, 0x03)):
             if p == 0:
-                ad.mhp = b''
+                ad.mhp = ad.mhp_defaults()
             return bytes([t, p, 0, 0])
         return bytes([t, p, 1, 0])
 
@@ -462,7 +503,7 @@ HANDLERS = {
     0xA511: N.networklog, 0xB111: N.networklog, 0xC111: N.readmem,
     0xA361: N.qos_num, 0xB3A1: N.qos_get, 0xB3B1: N.qos_set, 0xA381: N.qos_del,
     0xA631: N.cinrmap, 0xB3E1: N.cinrmap, 0x1701: N.phyrate, 0xB391: N.ce_phyrate,
-    0xA4A1: N.flashparam_get, 0xA491: N.flashparam_set,
+    0xA4A1: N.flashparam_get, 0xB5C1: N.ipv6stack, 0xA491: N.flashparam_set,
     0x5901: N.term_macs, 0x5A01: N.term_key, 0x5701: N.term_set, 0x5801: N.term_del,
     0x5401: N.indkey_get, 0x5301: N.indkey_set,
     0xA6A1: N.powermap_get, 0xA6B1: N.powermap_set, 0xA1D1: N.agc, 0xDFF1: N.syscmd,
