@@ -254,7 +254,7 @@ namespace hdplcmnt
                 {
                     sb.AppendFormat("{0}:{1}  ", PamNames[i], pamcount[i]);
                 }
-                sb.AppendFormat("\r\nFEC： {0}    ビットレート： {1:f1} Mbps", fecname, bitrate);
+                sb.AppendFormat("  FEC： {0}    ビットレート： {1:f1} Mbps", fecname, bitrate);
             }
             return sb.ToString();
         }
@@ -391,9 +391,9 @@ namespace hdplcmnt
             // 
             // buttonStart
             // 
-            this.buttonStart.Location = new System.Drawing.Point(716, 8);
+            this.buttonStart.Location = new System.Drawing.Point(716, 5);
             this.buttonStart.Name = "buttonStart";
-            this.buttonStart.Size = new System.Drawing.Size(75, 23);
+            this.buttonStart.Size = new System.Drawing.Size(75, 28);
             this.buttonStart.TabIndex = 7;
             this.buttonStart.Text = "測定開始";
             this.buttonStart.UseVisualStyleBackColor = true;
@@ -402,9 +402,9 @@ namespace hdplcmnt
             // buttonStop
             // 
             this.buttonStop.Enabled = false;
-            this.buttonStop.Location = new System.Drawing.Point(797, 8);
+            this.buttonStop.Location = new System.Drawing.Point(797, 5);
             this.buttonStop.Name = "buttonStop";
-            this.buttonStop.Size = new System.Drawing.Size(75, 23);
+            this.buttonStop.Size = new System.Drawing.Size(75, 28);
             this.buttonStop.TabIndex = 8;
             this.buttonStop.Text = "停止";
             this.buttonStop.UseVisualStyleBackColor = true;
