@@ -517,9 +517,9 @@ namespace hdplcmnt
 			startInfo.RedirectStandardOutput = true;
 			Process objDrawTopologyBat = ProcessStart(startInfo);
 			string strResult = objDrawTopologyBat.StandardOutput.ReadToEnd();
-			// Removing ",\r\n" joins attribute lists that Graphviz wraps across lines, so each
+			// Removing ",\r\n" (",\n" where dot writes bare newlines) joins attribute lists that Graphviz wraps across lines, so each
 			// node's height, pos and width sit on one line for the regex.
-			string[] aryDotFile = strResult.Replace(",\r\n", "").Split('\n');
+			string[] aryDotFile = strResult.Replace("\r\n", "\n").Replace(",\n", "").Split('\n');
 
 			Regex bb_reg = new Regex(@"graph \[bb=\""(?<llx>[0-9\.-]+),(?<lly>[0-9\.-]+),(?<urx>[0-9\.]+),(?<ury>[0-9\.]+)\""");
 			Regex pos_reg = new Regex(@"^\t+\""(?<name>([0-9a-fA-F]{2}:){5}[0-9a-fA-F]{2})\""\t+.+height=(?<height>[0-9\.]+).+pos=\""(?<X>[0-9\.-]+),(?<Y>[0-9\.-]+)\"".+width=(?<width>[0-9\.]+)");
@@ -653,7 +653,7 @@ namespace hdplcmnt
 			startInfo.CreateNoWindow = true;
 			startInfo.UseShellExecute = false;
 			startInfo.RedirectStandardOutput = true;
-			string[] aryDotFile = ProcessStart(startInfo).StandardOutput.ReadToEnd().Replace(",\r\n", "").Split('\n');
+			string[] aryDotFile = ProcessStart(startInfo).StandardOutput.ReadToEnd().Replace("\r\n", "\n").Replace(",\n", "").Split('\n');
 
 			// One pattern matches the "source -> Pdest" half and the other matches the "Pdest ->
 			// dest" half. In the second half the captured "from" equals "dest" once the P is

@@ -683,7 +683,8 @@ namespace hdplcmnt
 					//選択しているMACアドレスと同じネットワークのMACアドレスリストを取得する->送信先MACアドレス(チェックなし)
 					List<string> dst_maclist = ObjDrawTopology.GetSameNetworkMacList(selected_mac);
 					//送信先MACアドレスから送信先端末ニックネームリストを取得する
-					List<string> dst_label_list = ObjDrawTopology.GetDstMacLabelList(dst_maclist);
+					// 選択なし・Masterの無い端末ではリストが null になる (FormChEst が測定できる端末なしとする)
+					List<string> dst_label_list = ObjDrawTopology.GetDstMacLabelList(dst_maclist ?? new List<string>());
 
 					HDPLCMngPLCTerminal plcterm = ObjHDPLCManager.GetTerminalInfo(selected_mac);
 
