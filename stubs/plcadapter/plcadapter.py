@@ -12,7 +12,9 @@ field to 127.0.0.1 to reach it.
 Config keys: "port", "build" (GET_BUILD_INFO values by name) and "adapters", each with "mac",
 "role" (master/terminal), "master" (terminals), "local" (the one on the cable, answers dst 00x6),
 optional "reachable" (false = never answers), "name", "group", "ip", "mask", "serial",
-"firmware"/"date"/"time", "boot", "product", "phyrate" (Mbps), "agc", "repeater", "ethlinked"
+"firmware"/"date"/"time", "boot", "product", "phyrate" (Mbps; also the link cost toward the
+master and the level of the CINR per carrier), "agc", "repeater", "upper" (multi-hop: the adapter a
+terminal relays through, else its master; a route lock's preferred upstream wins), "ethlinked"
 (MACs for GET_ETHLINKED_PLC) and "build" overrides. Written from the program's command classes.
 
 Wire format (little-endian), shared with stubs/hdplclib:
