@@ -97,9 +97,12 @@ namespace Tests
                     topo.ResetImage(true);
                     Assert.Equal(fit, topo.CurrentZoomValue);
 
-                    // 画像の保存 (PNG, BMP)
+                    // 画像フォーマット, 画像の保存 (PNG, BMP)
                     string png = Path.Combine(p.SaveFolder, "saved.png"), bmp = Path.Combine(p.SaveFolder, "saved.bmp");
                     topo.Save(png, "png");
+                    topo.SetImageType("bmp");
+                    topo.Draw(false, false, false, null, false);
+                    Assert.True(File.Exists(topo.GetBmpPath()));
                     topo.Save(bmp, "bmp");
                     Assert.Equal(new byte[] { 0x89, (byte)'P' }, Head(png));
                     Assert.Equal(new byte[] { (byte)'B', (byte)'M' }, Head(bmp));

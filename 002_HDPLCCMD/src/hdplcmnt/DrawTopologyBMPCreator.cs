@@ -844,7 +844,8 @@ namespace hdplcmnt
 			// システムのパス区切りで使う (Mono では '\' のパスがファイル操作でだけ読み替えられる)
 			if (!System.IO.File.Exists(info.FileName) && !System.IO.File.Exists(info.FileName + ".exe")) {
 				info.FileName = info.FileName.Substring(info.FileName.LastIndexOf('\\') + 1);
-				info.Arguments = info.Arguments.Replace('\\', System.IO.Path.DirectorySeparatorChar);
+				// Debian の dot には bmp 出力が無い。画像は GDI+ が中身で判別して読むので png で描かせる
+				info.Arguments = info.Arguments.Replace('\\', System.IO.Path.DirectorySeparatorChar).Replace(" -Tbmp ", " -Tpng ");
 				info.WorkingDirectory = "";
 			}
 			return Process.Start(info);
