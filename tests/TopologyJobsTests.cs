@@ -87,7 +87,7 @@ namespace Tests
                     Assert.Contains(M, root.Text);
                     Assert.Equal(3, root.Nodes.Count);
                     Assert.StartsWith("[02]", Node(tree, T4).Text);
-                    Assert.Contains(topo.GetLinkList(), l => l.FromMac == T4 && l.DstMac == T3);
+                    Assert.Contains(topo.GetLinkList(), l => l.FromMac == T3 && l.DstMac == T4);
                     Assert.NotEqual(System.Drawing.PointF.Empty, topo.GetNodePosition(T4));
 
                     // ズーム, 初期表示
@@ -128,7 +128,7 @@ namespace Tests
                 using (DrawTopology topo = Draw(p, tree))
                 {
                     Assert.Equal(DrawTopologyMacInfo.IMAGE_INDEX_LOCKED_GREEN, Node(tree, T4).ImageIndex);
-                    Assert.Contains(topo.GetLinkList(), l => l.FromMac == T4 && l.DstMac == T2);
+                    Assert.Contains(topo.GetLinkList(), l => l.FromMac == T2 && l.DstMac == T4);
                 }
 
                 Assert.Equal(0, RouteLock(p, T4, "00:00:00:00:00:00"));
@@ -136,7 +136,7 @@ namespace Tests
                 using (DrawTopology topo = Draw(p, tree))
                 {
                     Assert.Equal(DrawTopologyMacInfo.IMAGE_INDEX_GREEN, Node(tree, T4).ImageIndex);
-                    Assert.Contains(topo.GetLinkList(), l => l.FromMac == T4 && l.DstMac == T3);
+                    Assert.Contains(topo.GetLinkList(), l => l.FromMac == T3 && l.DstMac == T4);
                 }
             }
         }

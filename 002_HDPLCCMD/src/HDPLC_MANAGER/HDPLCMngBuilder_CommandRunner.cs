@@ -534,11 +534,14 @@ namespace HDPLC_MANAGER
                 RouteEntry entry = cmd.RouteEntry[0];
                 RouteNode next = entry.RouteNode[1];
                 RouteInfoLinked link = new RouteInfoLinked();
-                link.from_mac = term.Mac;
-                link.dst_mac = next.Mac;
+                // リンクは上位 (マスタ側) から下位へ向ける (トポロジーの木・ホップ計算・GetBeforeMacAddr が
+                // Dst を下位として読む)。端末の経路はマスタへ向かうので、次の端末が上位になる
+                bool up = !term.IsMasterMode();
+                link.from_mac = up ? next.Mac : term.Mac;
+                link.dst_mac = up ? term.Mac : next.Mac;
                 link.connect_type = CONNECT_TYPE_PLC;
-                link.from_dst_phy_rate = next.LinkCostSend;
-                link.dst_from_phy_rate = next.LinkCostRcv;
+                link.from_dst_phy_rate = up ? next.LinkCostRcv : next.LinkCostSend;
+                link.dst_from_phy_rate = up ? next.LinkCostSend : next.LinkCostRcv;
                 link.routeTYpe = entry.RouteType;
                 link.detail = SQLiteDataItemLink.ConnectDetail.NORMAL;
                 term.LinkedInfo.RouteInfoLinked = new List<RouteInfoLinked>();

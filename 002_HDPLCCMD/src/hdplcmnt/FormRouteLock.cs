@@ -240,9 +240,9 @@ namespace hdplcmnt
             // 
             // buttonSet
             // 
-            this.buttonSet.Location = new System.Drawing.Point(616, 320);
+            this.buttonSet.Location = new System.Drawing.Point(616, 317);
             this.buttonSet.Name = "buttonSet";
-            this.buttonSet.Size = new System.Drawing.Size(75, 23);
+            this.buttonSet.Size = new System.Drawing.Size(75, 28);
             this.buttonSet.TabIndex = 2;
             this.buttonSet.Text = "設定";
             this.buttonSet.UseVisualStyleBackColor = true;
@@ -250,9 +250,9 @@ namespace hdplcmnt
             // 
             // buttonCancel
             // 
-            this.buttonCancel.Location = new System.Drawing.Point(697, 320);
+            this.buttonCancel.Location = new System.Drawing.Point(697, 317);
             this.buttonCancel.Name = "buttonCancel";
-            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancel.Size = new System.Drawing.Size(75, 28);
             this.buttonCancel.TabIndex = 3;
             this.buttonCancel.Text = "キャンセル";
             this.buttonCancel.UseVisualStyleBackColor = true;
