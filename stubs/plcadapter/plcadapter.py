@@ -103,9 +103,9 @@ ZERO_GETS = {0xA501: 1000, 0xB101: 1000, 0xA621: 436, 0xB661: 36, 0xB561: 12}
 # GET/SET_MHP_PARAM parameters: id -> (value size, factory default); the ids of MHP_V2 only with
 # CMSR version 2. Id 39 (a MAC) is big-endian, the others little-endian.
 MHP_DEFAULTS = {1: (2, 10), 2: (2, 30), 3: (1, 3), 4: (1, 6), 5: (1, 3), 16: (1, 3), 17: (1, 8),
-                32: (1, 4), 33: (1, 4), 34: (2, 10), 35: (2, 20), 36: (1, 5), 37: (1, 40), 38: (1, 1),
-                39: (6, 0), 18: (1, 1), 19: (1, 1), 20: (1, 8), 40: (1, 40), 41: (1, 20), 64: (1, 0),
-                65: (1, 40), 66: (1, 20), 67: (1, 10)}
+                32: (1, 4), 33: (1, 4), 34: (2, 10), 35: (2, 20), 36: (1, 5), 37: (1, 40),
+                38: (1, 1), 39: (6, 0), 18: (1, 1), 19: (1, 1), 20: (1, 8), 40: (1, 40),
+                41: (1, 20), 64: (1, 0), 65: (1, 40), 66: (1, 20), 67: (1, 10)}
 MHP_V2 = {18, 19, 20, 40, 41, 64, 65, 66, 67}
 # GET_MISC_INFO: sub-replies are cut to what the client's GetParamSize takes: 4 bytes for the
 # command classes that keep the default size.
@@ -138,6 +138,8 @@ class Adapter:
         self.ipv6 = bytes(16)
         self.store = {k: bytearray(p[2]) for k, p in PAIRS.items()}
         self.store['groupid'][1] = c.get('group', 0)
+        if self.bi('BCPversion') >= 2:          # BCP 2 firmware counts as 2.100e and later
+            self.store['bccon'] = bytearray(16)
         put(self.store['ipstack'], 3, b'\1' + self.ip + self.mask)
         put(self.store['masterid'], 4, self.master)
         self.keyhash = 0
@@ -149,8 +151,9 @@ class Adapter:
         self.mhp = self.mhp_defaults()  # MHP parameter id -> value bytes
 
     def mhp_defaults(self):
-        return {i: v.to_bytes(n, 'big' if i == 39 else 'little') for i, (n, v) in MHP_DEFAULTS.items()
-                if i not in MHP_V2 or self.bi('CMSRversion') >= 2}
+        v2 = self.bi('CMSRversion') >= 2
+        return {i: v.to_bytes(n, 'big' if i == 39 else 'little')
+                for i, (n, v) in MHP_DEFAULTS.items() if v2 or i not in MHP_V2}
 
     def bi(self, name):
         return self.build.get(name, 0)
@@ -413,7 +416,7 @@ class Network:
                 head = struct.pack('<BBHBBH', t, 0, 0, start, len(part), len(ps))
             return head + ent
         if (t, p) == (0x10, 0x00):
-            n = 64 if ad.bi('CMSRversion') >= 2 else 48
+            n = 48 if ad.bi('CMSRversion') < 2 else 68 if ad.bi('BCPversion') >= 2 else 64
             tlv = b''.join(bytes([i]) + v for i, v in ad.mhp.items())
             return (bytes([t, p, 0, 0, 0, 0, 0, 0]) + tlv).ljust(n, b'\0')
         if (t, p) == (0x11, 0x00):                # only the parameters sent change
