@@ -12,9 +12,7 @@ field to 127.0.0.1 to reach it.
 Config keys: "port", "build" (GET_BUILD_INFO values by name) and "adapters", each with "mac",
 "role" (master/terminal), "master" (terminals), "local" (the one on the cable, answers dst 00x6),
 optional "reachable" (false = never answers), "name", "group", "ip", "mask", "serial",
-"firmware"/"date"/"time", "boot", "product", "phyrate" (Mbps; also the link cost toward the
-master and the level of the CINR per carrier), "agc", "repeater", "upper" (multi-hop: the adapter a
-terminal relays through, else its master; a route lock's preferred upstream wins), "ethlinked"
+"firmware"/"date"/"time", "boot", "product", "phyrate" (Mbps), "agc", "repeater", "ethlinked"
 (MACs for GET_ETHLINKED_PLC) and "build" overrides. Written from the program's command classes.
 
 Wire format (little-endian), shared with stubs/hdplclib:
@@ -35,6 +33,9 @@ Decisions of this side (the library's are W1-W10 in its notes):
     image's version/date/time (image[48:80], [80:92], [92:100] when len > 112 and image[0] != 2)
     become the adapter's primary and active firmware; a bootloader image backs READ_MEM.
   * A code the adapter does not know is answered [1,0,0,0] (R = 1).
+  * Multi-hop: a terminal relays through its preferred upstream (route lock, MHP parameter 39),
+    else its "upper" (config), else straight to its master; "phyrate" is also the link cost toward
+    the master and the level of the CINR per carrier.
 """
 import json, os, socket, struct, sys, zlib
 
