@@ -9,6 +9,10 @@ field to 127.0.0.1 to reach it.
 
     python3 stubs/plcadapter/plcadapter.py [config.json] [port]
 
+Multi-hop (relay.json): a terminal relays through its preferred upstream (route lock, MHP parameter
+39), else its "upper" (config key), else straight to its master; "phyrate" is also the link cost
+toward the master and the level of the CINR per carrier.
+
 Config keys: "port", "build" (GET_BUILD_INFO values by name) and "adapters", each with "mac",
 "role" (master/terminal), "master" (terminals), "local" (the one on the cable, answers dst 00x6),
 optional "reachable" (false = never answers), "name", "group", "ip", "mask", "serial",
@@ -33,9 +37,6 @@ Decisions of this side (the library's are W1-W10 in its notes):
     image's version/date/time (image[48:80], [80:92], [92:100] when len > 112 and image[0] != 2)
     become the adapter's primary and active firmware; a bootloader image backs READ_MEM.
   * A code the adapter does not know is answered [1,0,0,0] (R = 1).
-  * Multi-hop: a terminal relays through its preferred upstream (route lock, MHP parameter 39),
-    else its "upper" (config), else straight to its master; "phyrate" is also the link cost toward
-    the master and the level of the CINR per carrier.
 """
 import json, os, socket, struct, sys, zlib
 
