@@ -149,8 +149,9 @@ namespace hdplcmnt
             this.Enabled = true;
             if (this.FailedList.Count < this.RequestList.Count)
             {
-                // 設定値はDBに書き込まれているので、表示を更新する
-                this.ObjFormTopology.UpdateTopology();
+                // 設定値はDBに書き込まれているので、表示を更新する。この画面の表示中はトポロジー画面が
+                // 無効 (Mono) で描かれないので、閉じた後に描き直す
+                this.FormClosed += (s, a) => this.ObjFormTopology.BeginInvoke(new MethodInvoker(this.ObjFormTopology.UpdateTopology));
                 this.ObjDrawGridView.Update();
             }
             if (this.FailedList.Count == 0)
