@@ -10,6 +10,9 @@ field to 127.0.0.1 to reach it.
     python3 stubs/plcadapter/plcadapter.py [config.json] [port]
 
 bcp2.json beside it is a BCP2 multihop network (AC adapters with either password, DC and DC-RW).
+Multi-hop (relay.json): a terminal relays through its preferred upstream (route lock, MHP parameter
+39), else its "upper" (config key), else straight to its master; "phyrate" is also the link cost
+toward the master and the level of the CINR per carrier.
 
 Config keys: "port", "build" (GET_BUILD_INFO values by name) and "adapters", each with "mac",
 "role" (master/terminal), "master" (terminals), "local" (the one on the cable, answers dst 00x6),
@@ -203,6 +206,15 @@ class Network:
         m = self.by_mac.get(ad.master)
         return [m] if m else []
 
+    def chain(self, ad):
+        """ad and the adapters its route to the master goes through: each relays through its
+        preferred upstream (route lock, MHP parameter 39), else its "upper", else the master."""
+        c = [ad]
+        while not c[-1].is_master:
+            ups = [self.by_mac.get(bytes(c[-1].mhp.get(39, Z6))), self.by_mac.get(mac_b(c[-1].cfg.get('upper', ad.cfg['master'])))]
+            c.append(next((u for u in ups if u and u.master == ad.master and u not in c), self.by_mac[ad.master]))
+        return c
+
     # ---------------------------------------------------------------- commands
     def handle(self, ad, code, req):
         if code in PAIR_GET:
@@ -363,8 +375,9 @@ class Network:
         p = self.by_mac.get(req[:6])
         return ack() + struct.pack('<I', (p.cfg.get('phyrate', 100) if p else 0) * 1000)
 
-    def cinrmap(self, ad, req):
-        return bytes([0, ad.cfg.get('agc', 0), 0, 0]).ljust(868, b'\0')
+    def cinrmap(self, ad, req):                   # CINR in dB falling over the 432 carriers, from "phyrate"
+        db = [ad.cfg.get('phyrate', 100) / 4 + 8 - 16 * i / 431 for i in range(432)]
+        return bytes([0, ad.cfg.get('agc', 0), 0, 0]) + b''.join(struct.pack('<H', int(65535 * 10 ** (-d / 10))) for d in db)
 
     def tonemap(self, ad, req):
         ps = [p.mac for p in self.peers(ad)]
@@ -454,7 +467,12 @@ class Network:
             ps = self.peers(ad)
             start = int.from_bytes(req[2:4], 'little')
             part = ps[start:start + 100]
-            ent = b''.join(x.mac + struct.pack('<HBBBB', 1, 1, 0, 1, 1) for x in part)
+            ent = b''
+            for x in part:                        # path ad .. x, relays nearest first; a link's
+                path = self.chain(x)[::-1] if ad.is_master else self.chain(ad)  # cost: its lower end's phyrate
+                cost = [min(255, (b if ad.is_master else a).cfg.get('phyrate', 100)) for a, b in zip(path, path[1:])]
+                ent += x.mac + struct.pack('<HBBBB', len(path) - 1, len(path) - 1, 0, cost[-1], cost[-1])
+                ent += b''.join(r.mac + bytes([c, 0]) for r, c in zip(path[1:-1], cost))
             if ad.bi('MultiHop') == 1:
                 head = struct.pack('<BBHHHHH', t, 0, 0, len(ps), start, len(part), 0)
             else:

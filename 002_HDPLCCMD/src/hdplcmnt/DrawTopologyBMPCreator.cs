@@ -517,9 +517,9 @@ namespace hdplcmnt
 			startInfo.RedirectStandardOutput = true;
 			Process objDrawTopologyBat = ProcessStart(startInfo);
 			string strResult = objDrawTopologyBat.StandardOutput.ReadToEnd();
-			// Removing ",\r\n" joins attribute lists that Graphviz wraps across lines, so each
+			// Removing ",\r\n" (",\n" where dot writes bare newlines) joins attribute lists that Graphviz wraps across lines, so each
 			// node's height, pos and width sit on one line for the regex.
-			string[] aryDotFile = strResult.Replace(",\r\n", "").Split('\n');
+			string[] aryDotFile = strResult.Replace("\r\n", "\n").Replace(",\n", "").Split('\n');
 
 			Regex bb_reg = new Regex(@"graph \[bb=\""(?<llx>[0-9\.-]+),(?<lly>[0-9\.-]+),(?<urx>[0-9\.]+),(?<ury>[0-9\.]+)\""");
 			Regex pos_reg = new Regex(@"^\t+\""(?<name>([0-9a-fA-F]{2}:){5}[0-9a-fA-F]{2})\""\t+.+height=(?<height>[0-9\.]+).+pos=\""(?<X>[0-9\.-]+),(?<Y>[0-9\.-]+)\"".+width=(?<width>[0-9\.]+)");
@@ -653,7 +653,7 @@ namespace hdplcmnt
 			startInfo.CreateNoWindow = true;
 			startInfo.UseShellExecute = false;
 			startInfo.RedirectStandardOutput = true;
-			string[] aryDotFile = ProcessStart(startInfo).StandardOutput.ReadToEnd().Replace(",\r\n", "").Split('\n');
+			string[] aryDotFile = ProcessStart(startInfo).StandardOutput.ReadToEnd().Replace("\r\n", "\n").Replace(",\n", "").Split('\n');
 
 			// One pattern matches the "source -> Pdest" half and the other matches the "Pdest ->
 			// dest" half. In the second half the captured "from" equals "dest" once the P is
@@ -840,6 +840,14 @@ namespace hdplcmnt
 		/// <returns>起動したプロセス</returns>
 		protected virtual Process ProcessStart(ProcessStartInfo info)
 		{
+			// プログラムの横に graphviz フォルダが無ければ、システムの Graphviz (PATH 上の dot/neato) を
+			// システムのパス区切りで使う (Mono では '\' のパスがファイル操作でだけ読み替えられる)
+			if (!System.IO.File.Exists(info.FileName) && !System.IO.File.Exists(info.FileName + ".exe")) {
+				info.FileName = info.FileName.Substring(info.FileName.LastIndexOf('\\') + 1);
+				// Debian の dot には bmp 出力が無い。画像は GDI+ が中身で判別して読むので png で描かせる
+				info.Arguments = info.Arguments.Replace('\\', System.IO.Path.DirectorySeparatorChar).Replace(" -Tbmp ", " -Tpng ");
+				info.WorkingDirectory = "";
+			}
 			return Process.Start(info);
 		}
 
@@ -1308,7 +1316,7 @@ namespace hdplcmnt
 			{
 				if (ObjFile.FileExists(BmpPath) == true)
 				{
-					using (Bitmap img = new Bitmap(BmpPath))
+					using (Bitmap img = new Bitmap(BmpPath.Replace('\\', System.IO.Path.DirectorySeparatorChar)))
 					{
 						BmpSize = new Size(img.Size.Width, img.Size.Height);
 					}

@@ -149,8 +149,9 @@ namespace hdplcmnt
             this.Enabled = true;
             if (this.FailedList.Count < this.RequestList.Count)
             {
-                // 設定値はDBに書き込まれているので、表示を更新する
-                this.ObjFormTopology.UpdateTopology();
+                // 設定値はDBに書き込まれているので、表示を更新する。この画面の表示中はトポロジー画面が
+                // 無効 (Mono) で描かれないので、閉じた後に描き直す
+                this.FormClosed += (s, a) => this.ObjFormTopology.BeginInvoke(new MethodInvoker(this.ObjFormTopology.UpdateTopology));
                 this.ObjDrawGridView.Update();
             }
             if (this.FailedList.Count == 0)
@@ -240,9 +241,9 @@ namespace hdplcmnt
             // 
             // buttonSet
             // 
-            this.buttonSet.Location = new System.Drawing.Point(616, 320);
+            this.buttonSet.Location = new System.Drawing.Point(616, 317);
             this.buttonSet.Name = "buttonSet";
-            this.buttonSet.Size = new System.Drawing.Size(75, 23);
+            this.buttonSet.Size = new System.Drawing.Size(75, 28);
             this.buttonSet.TabIndex = 2;
             this.buttonSet.Text = "設定";
             this.buttonSet.UseVisualStyleBackColor = true;
@@ -250,9 +251,9 @@ namespace hdplcmnt
             // 
             // buttonCancel
             // 
-            this.buttonCancel.Location = new System.Drawing.Point(697, 320);
+            this.buttonCancel.Location = new System.Drawing.Point(697, 317);
             this.buttonCancel.Name = "buttonCancel";
-            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancel.Size = new System.Drawing.Size(75, 28);
             this.buttonCancel.TabIndex = 3;
             this.buttonCancel.Text = "キャンセル";
             this.buttonCancel.UseVisualStyleBackColor = true;
