@@ -343,6 +343,7 @@ namespace hdplcmnt
             this.label5 = new System.Windows.Forms.Label();
             this.PassBlocklistX = new hdplcmnt.PassBlocklist();
             this.macListX = new hdplcmnt.MacList();
+            this.buttonHelp = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // BtnSet
@@ -387,6 +388,16 @@ namespace hdplcmnt
             this.macListX.Size = new System.Drawing.Size(160, 488);
             this.macListX.TabIndex = 14;
             // 
+            // buttonHelp
+            // 
+            this.buttonHelp.Location = new System.Drawing.Point(472, 9);
+            this.buttonHelp.Name = "buttonHelp";
+            this.buttonHelp.Size = new System.Drawing.Size(75, 23);
+            this.buttonHelp.TabIndex = 15;
+            this.buttonHelp.Text = "ヘルプ";
+            this.buttonHelp.UseVisualStyleBackColor = true;
+            this.buttonHelp.Click += new System.EventHandler(this.buttonHelp_Click);
+            // 
             // FormConnectControlTerminal
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
@@ -394,6 +405,7 @@ namespace hdplcmnt
             this.AutoScroll = true;
             this.BackColor = System.Drawing.SystemColors.Window;
             this.ClientSize = new System.Drawing.Size(715, 509);
+            this.Controls.Add(this.buttonHelp);
             this.Controls.Add(this.macListX);
             this.Controls.Add(this.BtnSet);
             this.Controls.Add(this.PassBlocklistX);
@@ -407,6 +419,7 @@ namespace hdplcmnt
 
         }
         private System.Windows.Forms.Button BtnSet;
+        private System.Windows.Forms.Button buttonHelp;
         private System.Windows.Forms.Label label5;
         private PassBlocklist PassBlocklistX;
         private MacList macListX = null;
