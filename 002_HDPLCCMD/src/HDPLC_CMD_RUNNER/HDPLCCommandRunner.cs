@@ -195,7 +195,7 @@ namespace HDPLC_CMD_RUNNER
         /// <summary>
         /// 単一送信の送信タイプ(""は直接接続している端末へのローカル送信)
         /// </summary>
-        protected SendType SingleSendType(string mac)
+        public SendType SingleSendType(string mac)
         {
             if (mac == "")
             {

@@ -415,22 +415,7 @@ namespace HDPLC_MANAGER
                 return cmd;
             }
             cmd.SendMode = ObjRunner._SendMode;
-            if (mac_list != null)
-            {
-                cmd.SendType = HDPLCAccess.SendType.SendType_Para;
-            }
-            else if (cmd.Mac == "")
-            {
-                cmd.SendType = HDPLCAccess.SendType.SendType_Local;
-            }
-            else if ((cmd.SendMode == HDPLCAccess.SendMode.SendMode_Ether) && (ObjRunner._SendType == HDPLCAccess.SendType.SendType_Sequential))
-            {
-                cmd.SendType = HDPLCAccess.SendType.SendType_Sequential;
-            }
-            else
-            {
-                cmd.SendType = HDPLCAccess.SendType.SendType_Remote;
-            }
+            cmd.SendType = (mac_list != null) ? HDPLCAccess.SendType.SendType_Para : ObjRunner.SingleSendType(cmd.Mac);
             ObjRunner._SendCommand(cmd, mac_list);
             return cmd;
         }
