@@ -96,12 +96,15 @@ namespace Tests
             return path;
         }
 
-        [Fact]
-        public void RebootRestartsTheCheckedAdaptersMasterLast()
+        [Theory]
+        [InlineData(null)]
+        [InlineData("stubs/plcadapter/relay.json")]
+        public void RebootRestartsTheCheckedAdaptersMasterLast(string config)
         {
-            using (ProgramFixture p = new ProgramFixture())
+            using (ProgramFixture p = new ProgramFixture(config))
             {
                 p.Connect();
+                Assert.Equal(0, p.Manager.GetTerminalInfo(ProgramFixture.MasterMac).Hop);
                 FormReboot f = new FormReboot();
                 f.Notify(p.Manager, null, Macs);
                 Drive(f, () => Find<Button>(f, "button1").PerformClick(), () => f.IsDisposed);

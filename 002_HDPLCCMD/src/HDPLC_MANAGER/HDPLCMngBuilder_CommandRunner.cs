@@ -513,7 +513,11 @@ namespace HDPLC_MANAGER
         {
             // 並列送信時は cmd.Mac が基準端末なので、応答元の端末に合わせる
             cmd.Mac = term.Mac;
-            ObjList.SetObject(cmd);
+            // SetObject は端末からマスタへの経路として読む (マスタ自身の応答はホップ数を持たない)
+            if (!term.IsMasterMode())
+            {
+                ObjList.SetObject(cmd);
+            }
             if ((cmd.RouteEntry != null) && (cmd.RouteEntry.Count > 0) && (cmd.RouteEntry[0].RouteNode.Count >= 2))
             {
                 RouteEntry entry = cmd.RouteEntry[0];
