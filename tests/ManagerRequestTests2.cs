@@ -38,7 +38,7 @@ namespace Tests
 
         private static List<QosRule> QosRules(int n)
         {
-            return Enumerable.Range(1, n).Select(i => new QosRule { Priority = i, LifeTime = 1000u * (uint)i, KeepTime = 200, Packetsize = 1500, Protocol = 6, EtherType = 0x800, MacAddrDst = "", MacAddrSrc = "" }).ToList();
+            return Enumerable.Range(1, n).Select(i => new QosRule { Priority = i, LifeTime = 1000u * (uint)i, KeepTime = 200, Packetsize = 1500, Protocol = 6, EtherType = 0x800, vlanID = 100 + i, Cos = 5, DesinationPort = 8000 + i, MacAddrDst = "", MacAddrSrc = "" }).ToList();
         }
 
         private static List<int> SetQos(ProgramFixture p, List<string> macs, List<QosRule> rules, System.Action<AbstractEventArgs> progress = null)
@@ -90,6 +90,7 @@ namespace Tests
                 QosRule rule = Assert.Single(GetQos(p, T2));
                 Assert.Equal(3, rule.Priority);
                 Assert.Equal(3000u, rule.LifeTime);
+                Assert.Equal(new[] { 6, 0x800, 103, 5, 8003 }, new[] { rule.Protocol, rule.EtherType, rule.vlanID, rule.Cos, rule.DesinationPort });
                 AnsDelQosPramEvent del = Last<AnsDelQosPramEvent>(p.Request(new ReqDelQosPramEvent { MacList = new List<string> { T2 } }, ev => true));
                 Assert.Equal(new List<int> { 0 }, del.RstList);
                 Assert.Empty(GetQos(p, T2));
@@ -129,17 +130,21 @@ namespace Tests
         {
             using (ProgramFixture p = Connected())
             {
-                ExtendedTuningSetting s = new ExtendedTuningSetting { CtrlRetry = 3, DataRetry = 4, DofRetry = 5, CtrlLifeTime = 1000, DataLifeTime = 2000, DataKeepTime = 300, DepEnabled = true };
+                ExtendedTuningSetting s = new ExtendedTuningSetting { CtrlRetry = 3, DataRetry = 4, DofRetry = 5, CtrlLifeTime = 1000, DataLifeTime = 2000, DataKeepTime = 300, DepEnabled = true,
+                    CepEnabled = true, AdjustThresh = -1.5m, CEFlgWerr = 1, CEInterval = 300, TmAgingTime = 60, CERetryTrigger = 3, FCINRRetryTrigger = 4 };
                 AnsExtendedTuningParamEvent ans = Last<AnsExtendedTuningParamEvent>(p.Request(new ReqExtendedTuningParamEvent { MacList = new List<string> { T2 }, Setting = s }, ev => ((AnsExtendedTuningParamEvent)ev).Fin));
                 Assert.Equal(new List<int> { 0 }, ans.RstList);
 
                 HDPLCMngPLCTerminal term = p.Manager.GetTerminalInfo(T2);
                 term.CtrlRetry = -1;
                 term.DataKeepTime = 0;
-                Assert.True(Rebuild(p, term, HDPLCMngPLCTerminal.UpdateGet.GET_DEP_INFO));
+                Assert.True(Rebuild(p, term, HDPLCMngPLCTerminal.UpdateGet.GET_DEP_INFO | HDPLCMngPLCTerminal.UpdateGet.GET_CEP_INFO));
                 Assert.Equal(3, term.CtrlRetry);
                 Assert.Equal(2000UL, term.DataLifeTime);
                 Assert.Equal(300UL, term.DataKeepTime);
+                ExtendedTuningSetting read = new ExtendedTuningSetting();
+                read.SetSettingsFromPLCTerminalInfo(term);
+                Assert.Equal(-1.5m, read.AdjustThresh);
                 // nothing asked, nothing rebuilt
                 Assert.False(Rebuild(p, term, HDPLCMngPLCTerminal.UpdateGet.GET_NONE));
             }

@@ -62,7 +62,7 @@ namespace HDPLC_CMD
             Result = ((int)read_data[idx++]);
             this.CEFlgWerr = ((int)read_data[idx++]);
             Expand(read_data[idx++]);
-            this.AdjustThresh = ((int)read_data[idx++]);
+            this.AdjustThresh = ((int)(sbyte)read_data[idx++]);
             // The 16-bit fields are read in machine byte order, which is little-endian on the
             // Windows targets of .NET Framework.
             this.CEInterval = BitConverter.ToUInt16(read_data, idx);

@@ -104,6 +104,7 @@ namespace HDPLC_CMD
             send_data[send_data_idx++] = (byte)0;
             send_data[send_data_idx++] = (byte)0;
             send_data[send_data_idx++] = (byte)0;
+            send_data[send_data_idx++] = (byte)0;
             // The classifier fields start here: protocol, a pad byte, EtherType, VLAN protocol ID,
             // VLAN ID, CoS, and DSCP value/mask, with zero padding between them.
             send_data[send_data_idx++] = (byte)QosParam.Protocol;
