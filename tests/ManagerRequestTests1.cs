@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using HDPLC_MANAGER;
@@ -196,6 +197,30 @@ namespace Tests
                 byte[] dump = File.ReadAllBytes(Path.Combine(p.SaveFolder, Master.Replace(":", "") + "_log.bin"));
                 Assert.Equal(64 * 1024, dump.Length);
                 Assert.Equal(MemBytes(), dump.Take(MemBytes().Length));
+            }
+        }
+
+        [Fact]
+        public void MainMemoryDumpReadsAtItsOffsetEveryTime()
+        {
+            string main = (Define.ADDRESS_UREG_BCP1 + 0x400).ToString();
+            using (ProgramFixture p = Start(json => Held(json).Replace("\"" + MemAddr + "\"", "\"" + main + "\"")))
+            {
+                for (int i = 0; i < 2; i++)
+                {
+                    // a dump of nothing ends at once and leaves the worker free (its answer comes
+                    // from the worker, so a cancel finds it busy only until it has returned)
+                    Assert.Equal(100, Last<AnsMemDumpEvent>(p.Request(new ReqMemDumpEvent { MacList = new List<string> { Master }, BaseDirectory = p.SaveFolder, flash_size = 2048, Option = 0 }, ev => true, 5000)).progress);
+                    Stopwatch busy = Stopwatch.StartNew();
+                    while (p.Manager.Request(new ReqMemDumpCancelEvent()))
+                    {
+                        Assert.True(busy.ElapsedMilliseconds < 5000, "the worker stays busy");
+                    }
+                    ReqMemDumpEvent req = new ReqMemDumpEvent { MacList = new List<string> { Master }, BaseDirectory = p.SaveFolder, flash_size = 2048, Option = (int)HDPLCTerminalMemGetter.DUMP.MAINMEMORY, Offset = 0x400, Length = 1 };
+                    Assert.True(Last<AnsMemDumpEvent>(p.Request(req, ev => ((AnsMemDumpEvent)ev).mac == "", 5000)).Result);
+                    byte[] dump = File.ReadAllBytes(Path.Combine(p.SaveFolder, Master.Replace(":", "") + "_MAINMEMORYdump.bin"));
+                    Assert.Equal(MemBytes(), dump.Take(MemBytes().Length));
+                }
             }
         }
 

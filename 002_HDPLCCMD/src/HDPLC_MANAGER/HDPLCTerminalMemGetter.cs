@@ -224,10 +224,9 @@ namespace HDPLC_MANAGER {
                 // An entry is selected only when every bit of its flag is set in Option.
                 if ((((int)(info.flag)) & req.Option) == ((int)(info.flag))) {
                     // For MAINMEMORY, the request decides the size and the start. Length is in 1
-                    // KB reads, and Offset is added to the table address.
+                    // KB reads, and Offset is added to the table address at each read.
                     if (info.flag == DUMP.MAINMEMORY) {
                         info.count = req.Length;
-                        info.offset += req.Offset;
                     }
                     MemCount += info.count;
                 }
@@ -268,7 +267,7 @@ namespace HDPLC_MANAGER {
                                 // Each step reads one 1024-byte unit, so count is in kilobytes.
                                 // For offset 0x1000 and j = 3, the read address is 0x1000 + 3072 =
                                 // 0x1C00.
-                                Result = GetMemInfo(file_path, mac, info.offset + 1 * 1024 * j);
+                                Result = GetMemInfo(file_path, mac, info.offset + ((info.flag == DUMP.MAINMEMORY) ? req.Offset : 0) + 1 * 1024 * j);
                                 if (!Result) {
                                     break;
                                 } else {

@@ -27,13 +27,12 @@ namespace hdplcmnt
         {
             EventDelegate de = new EventDelegate(this.Run);     //仮引数
 
+            // Alive is set before BeginInvoke, so a very short Run that clears it is not undone.
+            Alive = true;
+
             // Run is executed on a thread-pool thread through the delegate's BeginInvoke. Callback
             // gets the delegate back as AsyncState.
             de.BeginInvoke(ev, new AsyncCallback(this.Callback), de);
-
-            // Alive is set after BeginInvoke, so a very short Run can finish and clear it before
-            // this line sets it back to true.
-            Alive = true;
         }
 
         /// <summary>
