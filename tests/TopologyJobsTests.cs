@@ -187,6 +187,34 @@ namespace Tests
         }
 
         [Fact]
+        public void ChEstResultFollowsEachLinksCinrAndTheReadThresholds()
+        {
+            using (ProgramFixture p = new ProgramFixture(Relay))
+            using (ChEst form = new ChEst())
+            {
+                p.Connect();
+                List<string[]> results = new List<string[]>();
+                foreach (string[] link in new[] { new[] { T2, M }, new[] { T4, T3 } })
+                {
+                    AnsChEstEvent ans = (AnsChEstEvent)p.Request(new ReqChEstEvent { FromMac = link[0], DstMac = link[1] }, e => true).Single();
+                    HDPLCMngPLCTerminal term = p.Manager.GetTerminalInfo(link[0]);
+                    Assert.Equal(144, term.Thresh[0, 0]);
+                    int[] pams;
+                    string fec;
+                    float rate;
+                    // as FormChEst shows it: up to 16PAM, no LDPC
+                    GarviNia.BCPNMLib.CinrToPAM(ans.FromCINR, false, 0x10, term.Thresh, out pams, out fec, out rate);
+                    string text = form.Result(term, ans);
+                    string shown = text.Substring(text.IndexOf("32PAM:"));
+                    Assert.Equal(string.Format("32PAM:{0}  16PAM:{1}  8PAM:{2}  4PAM:{3}  2PAM:{4}  D2PAM:{5}    FEC： {6}    ビットレート： {7:f1} Mbps", pams[0], pams[1], pams[2], pams[3], pams[4], pams[5], fec, rate), shown);
+                    results.Add(new[] { string.Join(",", pams), fec, rate.ToString() });
+                }
+                // PAM counts, FEC and bit rate each differ between the two links
+                Assert.All(Enumerable.Range(0, 3), i => Assert.NotEqual(results[0][i], results[1][i]));
+            }
+        }
+
+        [Fact]
         public void NothingAnswering()
         {
             using (ProgramFixture p = new ProgramFixture(Relay))

@@ -120,6 +120,12 @@ MHP_DEFAULTS = {1: (2, 10), 2: (2, 30), 3: (1, 3), 4: (1, 6), 5: (1, 3), 16: (1,
                 38: (1, 1), 39: (6, 0), 18: (1, 1), 19: (1, 1), 20: (1, 8), 40: (1, 40),
                 41: (1, 20), 64: (1, 0), 65: (1, 40), 66: (1, 20), 67: (1, 10)}
 MHP_V2 = {18, 19, 20, 40, 41, 64, 65, 66, 67}
+# GET_CEP_THRESH_INFO factory table: 12 FEC rows of 6 PAM thresholds in quarter dB (the
+# program's default table in SQLiteDataItemPLCTerminal)
+CEP_THRESH = bytes([144, 120, 97, 73, 46, 38, 94, 74, 54, 34, 12, 4, 108, 86, 65, 43, 19, 11,
+                    114, 92, 71, 48, 23, 15, 119, 97, 74, 52, 27, 19, 121, 99, 77, 54, 28, 20,
+                    124, 102, 79, 56, 30, 22, 127, 104, 81, 58, 32, 24, 86, 68, 49, 31, 10, 2,
+                    99, 80, 59, 40, 16, 8, 106, 86, 66, 45, 21, 13, 111, 91, 70, 48, 24, 16])
 # GET_MISC_INFO: sub-replies are cut to what the client's GetParamSize takes: 4 bytes for the
 # command classes that keep the default size.
 MISC_SIZE4 = {0xA151, 0xB081, 0xA631, 0xB3E1, 0x5401, 0x5C01, 0xA6A1, 0xA621, 0x5A01, 0x5901,
@@ -160,6 +166,7 @@ class Adapter:
             self.store['bccon'] = bytearray(16)
         put(self.store['ipstack'], 3, b'\1' + self.ip + self.mask)
         put(self.store['masterid'], 4, self.master)
+        put(self.store['cepthresh'], 4, CEP_THRESH)
         self.keyhash = 0
         self.terms = {}         # registered terminal MAC -> key hash
         self.qos = {}           # policy id -> 252-byte reply
