@@ -182,6 +182,34 @@ namespace Tests
         }
 
         [Fact]
+        public void ConnectionControlDialogsShowTheWholePassBlockList()
+        {
+            using (ProgramFixture p = new ProgramFixture(Quatro))
+            using (FormConnectControlMaster master = new FormConnectControlMaster())
+            using (FormConnectControlTerminal terminal = new FormConnectControlTerminal())
+            {
+                p.Connect();
+                DrawGridView grid = ProgramFixture.Grid(p.Db, new DataGridView());
+                master.Notify(p.Manager, grid);
+                terminal.Notify(p.Manager, grid, All());
+                foreach (Form f in new Form[] { master, terminal })
+                {
+                    f.Show();
+                    Application.DoEvents();
+                    // the lists, the 新規追加 row and the CSV import/export buttons lie inside the
+                    // control (Mono lays them out larger than designed), and the control in the dialog
+                    PassBlocklist list = Field<PassBlocklist>(f, "PassBlocklistX");
+                    Control csv = Field<Control>(list, "importExportX");
+                    foreach (Control c in list.Controls.Cast<Control>().Concat(csv.Controls.Cast<Control>()))
+                    {
+                        Assert.True(c.Parent.ClientRectangle.Contains(c.Bounds), f.Name + ": " + c.Name);
+                    }
+                    Assert.True(f.ClientRectangle.Contains(list.Bounds), f.Name);
+                }
+            }
+        }
+
+        [Fact]
         public void IpAddressIsWrittenToTheAdaptersAndStored()
         {
             using (ProgramFixture p = new ProgramFixture())

@@ -699,6 +699,7 @@ namespace hdplcmnt {
             // 
             // importExportX
             // 
+            this.importExportX.AutoSize = true;
             this.importExportX.ButtonEnabled = true;
             this.importExportX.ExportButtonEnabled = true;
             this.importExportX.ImportButtonEnabled = true;
@@ -711,6 +712,7 @@ namespace hdplcmnt {
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoSize = true;
             this.Controls.Add(this.groupBox);
             this.Controls.Add(this.groupBoxAdd);
             this.Controls.Add(this.groupBoxList2);
