@@ -233,7 +233,7 @@ namespace hdplcmnt
             // 
             this.buttonBack.Location = new System.Drawing.Point(12, 436);
             this.buttonBack.Name = "buttonBack";
-            this.buttonBack.Size = new System.Drawing.Size(75, 23);
+            this.buttonBack.Size = new System.Drawing.Size(75, 28);
             this.buttonBack.TabIndex = 3;
             this.buttonBack.Text = "< 戻る";
             this.buttonBack.UseVisualStyleBackColor = true;
@@ -243,7 +243,7 @@ namespace hdplcmnt
             // 
             this.buttonYes.Location = new System.Drawing.Point(295, 436);
             this.buttonYes.Name = "buttonYes";
-            this.buttonYes.Size = new System.Drawing.Size(75, 23);
+            this.buttonYes.Size = new System.Drawing.Size(75, 28);
             this.buttonYes.TabIndex = 4;
             this.buttonYes.Text = "はい";
             this.buttonYes.UseVisualStyleBackColor = true;
@@ -253,7 +253,7 @@ namespace hdplcmnt
             // 
             this.buttonNo.Location = new System.Drawing.Point(376, 436);
             this.buttonNo.Name = "buttonNo";
-            this.buttonNo.Size = new System.Drawing.Size(75, 23);
+            this.buttonNo.Size = new System.Drawing.Size(75, 28);
             this.buttonNo.TabIndex = 5;
             this.buttonNo.Text = "いいえ";
             this.buttonNo.UseVisualStyleBackColor = true;
@@ -263,7 +263,7 @@ namespace hdplcmnt
             // 
             this.buttonNext.Location = new System.Drawing.Point(376, 436);
             this.buttonNext.Name = "buttonNext";
-            this.buttonNext.Size = new System.Drawing.Size(75, 23);
+            this.buttonNext.Size = new System.Drawing.Size(75, 28);
             this.buttonNext.TabIndex = 6;
             this.buttonNext.Text = "次へ >";
             this.buttonNext.UseVisualStyleBackColor = true;
@@ -273,7 +273,7 @@ namespace hdplcmnt
             // 
             this.buttonApply.Location = new System.Drawing.Point(376, 436);
             this.buttonApply.Name = "buttonApply";
-            this.buttonApply.Size = new System.Drawing.Size(75, 23);
+            this.buttonApply.Size = new System.Drawing.Size(75, 28);
             this.buttonApply.TabIndex = 7;
             this.buttonApply.Text = "反映";
             this.buttonApply.UseVisualStyleBackColor = true;
@@ -284,7 +284,7 @@ namespace hdplcmnt
             this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.buttonCancel.Location = new System.Drawing.Point(457, 436);
             this.buttonCancel.Name = "buttonCancel";
-            this.buttonCancel.Size = new System.Drawing.Size(75, 23);
+            this.buttonCancel.Size = new System.Drawing.Size(75, 28);
             this.buttonCancel.TabIndex = 8;
             this.buttonCancel.Text = "キャンセル";
             this.buttonCancel.UseVisualStyleBackColor = true;
