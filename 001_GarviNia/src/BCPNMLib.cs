@@ -35,7 +35,7 @@ namespace GarviNia
             // Command部分取り出し
             string sAddr = keyvalues[0].Replace(" ", "");
             // The address field must start with "0x"; anything else fails without writing.
-            if (sAddr.Substring(0, 2) != "0x")
+            if (!sAddr.StartsWith("0x", StringComparison.Ordinal))
             {
                 return false;
             }
