@@ -591,7 +591,7 @@ namespace HDPLC_ACCESS
 		/// </summary>
 		protected void CommandResponseLogOut( AbstractHDPLCCmd cmd, List<string> maclist, List<byte[]> readArray )
 		{
-			if( maclist == null )
+			if( maclist == null || readArray.Count < maclist.Count )
 			{
 				// A single send logs against cmd.Mac with reply slot 0; a list send needs one
 				// reply per MAC in the same order.
