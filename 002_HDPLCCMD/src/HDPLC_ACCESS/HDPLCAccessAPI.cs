@@ -54,7 +54,7 @@ namespace HDPLC_ACCESS
 		public const int ERR_COM_PORT_SEL = 90023;			// COMポートエラー(COMポート未Open)
 		public const int ERR_COM_SEND_DAT = 90024;			// COMポートエラー(送信パラメータ異常)
 		public const int ERR_COM_SEND_LEN = 90025;			// COMポートエラー(送信失敗(blocking==FALSE))
-		public const int ERR_COM_NO_TE = 90024;		    	// COMポートエラー(TE端子無し)
+		public const int ERR_COM_NO_TE = 90026;		    	// COMポートエラー(TE端子無し)
 		public const int ERR_COM_RECV_DAT = 90027;			// COMポートエラー(受信パラメータ異常)
 		public const int ERR_COM_RECV_LEN = 90028;			// COMポートエラー(受信失敗(blocking==FALSE))
 		public const int ERR_COM_BAUDRATE = 90031;			// COMポートエラー(通信速度設定エラー)
