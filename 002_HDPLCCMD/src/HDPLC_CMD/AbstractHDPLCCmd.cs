@@ -580,7 +580,7 @@ namespace HDPLC_CMD
 				new VCIDParam(VCID_IDX.GET_WOFDM_MODE              , 0x1B5F0  , 0x1B5F0  , 0xFF, 0xFF, "GET_WOFDM_MODE"),            // IVで追加(IV-AllBuild)
 				new VCIDParam(VCID_IDX.SET_WOFDM_MODE              , 0x2B600  , 0x2B600  , 0xFF, 0xFF, "SET_WOFDM_MODE"),            // IVで追加(IV-AllBuild)
                 new VCIDParam(VCID_IDX.GET_FLASH_BCCON             , 0x1B610  , 0x1B610  , 0xFF, 0xFF, "GET_FLASH_BCCON"),           // IVで追加
-                new VCIDParam(VCID_IDX.SET_FLASH_BCCON             , 0x1B620  , 0x2B620  , 0xFF, 0xFF, "SET_FLASH_BCCON"),           // IVで追加
+                new VCIDParam(VCID_IDX.SET_FLASH_BCCON             , 0x2B620  , 0x2B620  , 0xFF, 0xFF, "SET_FLASH_BCCON"),           // IVで追加
                 new VCIDParam(VCID_IDX.GET_MAC_FILT                , 0x1B640  , 0x1B640  , 0xFF, 0xFF, "GET_MAC_FILT"),              // IVで追加
                 new VCIDParam(VCID_IDX.SET_MAC_FILT                , 0x2B650  , 0x2B650  , 0xFF, 0xFF, "SET_MAC_FILT"),              // IVで追加
                 new VCIDParam(VCID_IDX.GET_ETH_STATICS             , 0x1B660  , 0x1B660  , 0xFF, 0xFF, "GET_ETH_STATICS"),           // IVで追加
