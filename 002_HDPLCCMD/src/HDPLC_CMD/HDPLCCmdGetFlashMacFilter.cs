@@ -69,9 +69,9 @@ namespace HDPLC_CMD
             for (int i = 0; i < 31; i++)
             {
                 //Mac登録状態フラグ, 予備低
-                if (read_data[idx++] == 1)
+                idx = idx + 2;
+                if (read_data[idx - 2] == 1)
                 {
-                    idx = idx + 1;
                     w_mac = string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}", read_data[idx], read_data[idx + 1], read_data[idx + 2]
                          , read_data[idx + 3], read_data[idx + 4], read_data[idx + 5]);
                     if(w_mac == "FF:FF:FF:FF:FF:FF")
