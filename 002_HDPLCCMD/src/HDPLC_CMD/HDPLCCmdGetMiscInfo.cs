@@ -144,8 +144,8 @@ namespace HDPLC_CMD
 			// 最初にエラーを起こしたコマンド番号が存在していた場合
 			if (read_data[1] > 0)
 			{
-				// A non-zero byte 1 gives the index of the command that failed; it is checked
-				// against the count and that command is marked 8000 afterwards.
+				// A non-zero byte 1 gives the number, counted from 1, of the command that failed; it
+				// is checked against the count and that command is marked 8000 afterwards.
 				startIdx = (int)read_data[1];
 
 				// 送信したコマンド数よりも多い場合
@@ -219,7 +219,7 @@ namespace HDPLC_CMD
 
 			if (startIdx != -1)
 			{
-				CmdArray[startIdx].SendResult = 8000;
+				CmdArray[startIdx - 1].SendResult = 8000;
 			}
 
 			
