@@ -215,7 +215,7 @@ namespace HDPLC_CMD
         {
 			// Too little data to read the count falls back to the bare header size, 12 bytes for
 			// the new format or 8 for the old.
-			if(read_data == null || read_data.Length < 8)
+			if(read_data == null || read_data.Length < (this.IsNewFormat() ? CMD_LEN_MIN2 : CMD_LEN_MIN))
 			{
 				if(this.IsNewFormat())
 				{
