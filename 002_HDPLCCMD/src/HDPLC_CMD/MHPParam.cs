@@ -248,9 +248,9 @@ namespace HDPLC_CMD
 				}
 				else
 				{
-					// The int shift limits this path to sizes up to 4 bytes; in the CMSR
-					// dictionary, only parameter 39, which takes the other path, is larger.
-					param.Value += (read_data[addr_idx++] << (i * 8));
+					// The shift is done in long, so this path handles sizes up to 8 bytes; in the CMSR
+					// dictionary, only parameter 39, which takes the other path, is larger than 4.
+					param.Value += ((long)read_data[addr_idx++] << (i * 8));
 				}
 			}
 			// Returning -1 at the end of the data is what ends the loop in Set.
