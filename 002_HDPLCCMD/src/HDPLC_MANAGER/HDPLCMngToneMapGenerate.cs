@@ -137,8 +137,8 @@ namespace HDPLC_MANAGER
                     // キャンセルチェック
                     if (Cancel) break;
 
-                    // Wait time 0 is passed to the runner. start_num then takes the AssociateNum
-                    // from the reply for the next request.
+                    // Wait time 0 is passed to the runner. start_num then takes StartNum plus
+                    // AssociateNum from the reply for the next request.
                     bLoop = SendCommand(0/*wait_time*/, ref start_num, out objComVsTypeTonemapGenerate);
                     // Progress is start plus associated count. For example, StartNum 10 and
                     // AssociateNum 5 give fin_num 15 out of TotalNum.
@@ -166,7 +166,7 @@ namespace HDPLC_MANAGER
             //初回は開始、2回目以降は再開
             int state;
             // A start_num of 0 means a fresh start. Any other value resumes. If a reply has
-            // AssociateNum 0, the next request goes out as START again.
+            // StartNum plus AssociateNum 0, the next request goes out as START again.
             if (start_num == 0)
             {
                 state = (int)VSTYPE_CMD_STATE.E_VSTYPECMD_STATE_START;
@@ -177,9 +177,8 @@ namespace HDPLC_MANAGER
             }
             cmd = ObjRunner.RunComVsTypeTonemapGenerate(wait_time, start_num, state);
 
-            // After this, start_num holds the reply's AssociateNum, not StartNum plus
-            // AssociateNum.
-            start_num = cmd.AssociateNum;
+            // After this, start_num holds the reply's StartNum plus AssociateNum.
+            start_num = cmd.StartNum + cmd.AssociateNum;
 
             //最終かエラーがあったら終了
             if ((cmd.StartNum + cmd.AssociateNum) >= cmd.TotalNum ||
