@@ -214,7 +214,7 @@ namespace HDPLC_MANAGER {
                 ObjRunner.SetSendParam(req_mac_list[i]);
                 ObjRunner.SetBuildInfo(build_info);
                 cmd = ObjRunner.RunSetCONAPPParam(nodetype, limitfunc, mac);
-                ObjRunner.UnpackReadData(cmd, i);
+                ObjRunner.UnpackReadData(cmd, 0);
                 if (cmd.IsValid()) {
                     ret_list.Add(0);
                 } else {
