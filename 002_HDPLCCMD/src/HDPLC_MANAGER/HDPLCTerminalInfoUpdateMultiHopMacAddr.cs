@@ -118,9 +118,11 @@ namespace HDPLC_MANAGER {
             ObjRunner.SetSendParam(evt.MasterMacAddr);
             ObjRunner.SetBuildInfo(term.GetBuildInfo());
             // The limit setting is sent only after the whole terminal list has been written; its
-            // own result is not checked, and the database is updated either way.
+            // failure also gives -1 and skips the database update.
             if (SendSetCONAPPRecordParam(evt.TermMacList) == 0) {
-                SendSetCONAPPParam(1, evt.TermLimitFunc);
+                if (SendSetCONAPPParam(1, evt.TermLimitFunc) != 0) {
+                    rslt = -1;
+                }
             } else {
                 rslt = -1;
             }
