@@ -1034,6 +1034,7 @@ namespace HDPLC_MANAGER
                 }
 
                 ObjRunner.SetSendParam(target_mac);
+                ObjRunner.SetBuildInfo(terminal.GetBuildInfo());
                 // Stops at the first unknown MAC or device error, so no names from this call are
                 // stored in the DB. machine_namelist is indexed in step with target_maclist and
                 // must be at least as long.
@@ -1212,12 +1213,13 @@ namespace HDPLC_MANAGER
                 if (with_reset)
                 {
                     // A terminal with MultihopFunction 0 cannot take E4, so COMPLETE is sent
-                    // instead. The reassignment persists for the rest of the loop.
-                    if(obj.MultihopFunction==0 && resetmode == HDPLCCmdInitialDefaultWithReset.INITALMODE.E4)
+                    // instead. The change applies to this terminal only.
+                    HDPLCCmdInitialDefaultWithReset.INITALMODE termmode = resetmode;
+                    if(obj.MultihopFunction==0 && termmode == HDPLCCmdInitialDefaultWithReset.INITALMODE.E4)
                     {
-                        resetmode = HDPLCCmdInitialDefaultWithReset.INITALMODE.COMPLETE;
+                        termmode = HDPLCCmdInitialDefaultWithReset.INITALMODE.COMPLETE;
                     }
-                    cmd = ObjRunner.RunInitialDefaultWithReset(resetmode);
+                    cmd = ObjRunner.RunInitialDefaultWithReset(termmode);
                     // If the firmware does not accept the with-reset command, a plain initial
                     // default is sent instead.
                     if (!cmd.IsValidFirmVersion())
@@ -1330,13 +1332,14 @@ namespace HDPLC_MANAGER
                 if (with_reset)
                 {
                     // The E4-to-COMPLETE decision is made from the first terminal of the batch
-                    // only, and persists for later batches.
-                    if (term.MultihopFunction == 0 && resetmode ==  HDPLCCmdInitialDefaultWithReset.INITALMODE.E4)
+                    // only, and applies to this batch only.
+                    HDPLCCmdInitialDefaultWithReset.INITALMODE batchmode = resetmode;
+                    if (term.MultihopFunction == 0 && batchmode ==  HDPLCCmdInitialDefaultWithReset.INITALMODE.E4)
                     {
-                        resetmode = HDPLCCmdInitialDefaultWithReset.INITALMODE.COMPLETE;
+                        batchmode = HDPLCCmdInitialDefaultWithReset.INITALMODE.COMPLETE;
                     }
 
-                    cmd = ObjRunner.RunInitialDefaultWithReset(resetmode);
+                    cmd = ObjRunner.RunInitialDefaultWithReset(batchmode);
                     if (!cmd.IsValidFirmVersion())
                     {
                         cmd = ObjRunner.RunInitialDefault();
