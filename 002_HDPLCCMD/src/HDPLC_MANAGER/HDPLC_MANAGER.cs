@@ -37,6 +37,7 @@ namespace HDPLC_MANAGER
             public HDPLCTerminalInfoDB ObjDB;
             public HDPLCMngPLCTerminalList ObjList;
             public Object lockObject;
+            public bool finished;
         }
 
         public HDPLCMngBuilder()
@@ -666,6 +667,7 @@ namespace HDPLC_MANAGER
                         Monitor.Enter(DBupdateThParam.lockObject);
                         try
                         {
+                            DBupdateThParam.finished = true;
                             Monitor.Pulse(DBupdateThParam.lockObject);
                         }
                         catch
@@ -799,10 +801,13 @@ namespace HDPLC_MANAGER
                 Monitor.Enter(DBupdateThParam.lockObject);
                 try
                 {
-                    // Wait releases the lock and blocks until a Pulse arrives. A Pulse sent while
-                    // this thread is not waiting is lost, so a queued list can sit unwritten until
-                    // the next pulse. This is why Run keeps pulsing in a loop before it joins.
-                    Monitor.Wait(DBupdateThParam.lockObject);
+                    // Wait releases the lock and blocks until a Pulse arrives. It is skipped while
+                    // lists are queued or once Run has set finished, so a lost Pulse cannot leave
+                    // this thread blocked.
+                    while ((DBupdateThParam.queue.Count == 0) && !DBupdateThParam.finished)
+                    {
+                        Monitor.Wait(DBupdateThParam.lockObject);
+                    }
                 }
                 catch
                 {
@@ -813,10 +818,9 @@ namespace HDPLC_MANAGER
                     Monitor.Exit(DBupdateThParam.lockObject);
                 }
 
-                // Reached when a wake-up finds the queue empty. The closing DBUpdateRequest(false,
-                // ...) only enqueues a non-empty list, so the extra pulses that Run sends after it
-                // are what lead here and end the thread. Terminals still held back in savelist are
-                // written at this point whether or not their speeds were obtained.
+                // Reached once Run has set finished and the queue is empty; this ends the thread.
+                // Terminals still held back in savelist are written at this point whether or not
+                // their speeds were obtained.
                 if (DBupdateThParam.queue.Count == 0)
                 {
                     //queue に残りがなければ終了する
@@ -866,10 +870,17 @@ namespace HDPLC_MANAGER
 
                 }
 
-                while (DBupdateThParam.queue.Count > 0)
+                while (true)
                 {
                     //DBに書き込む情報を取る
-                    wList = (HDPLCMngPLCTerminalList)DBupdateThParam.queue.Dequeue();
+                    lock (DBupdateThParam.lockObject)
+                    {
+                        if (DBupdateThParam.queue.Count == 0)
+                        {
+                            break;
+                        }
+                        wList = (HDPLCMngPLCTerminalList)DBupdateThParam.queue.Dequeue();
+                    }
 
                     {
                         int i;
