@@ -55,7 +55,7 @@ namespace hdplcmnt
         /// -1 is accepted without a range check as the "unset" value; out-of-range values are
         /// ignored silently and raise no notification.
         /// </summary>
-        protected void SetValue(int value, ref int data, int min, int max)
+        protected void SetValue(int value, ref int data, int min, int max, [CallerMemberName]string propertyName = "")
         {
             if (data != value)
             {
@@ -67,16 +67,15 @@ namespace hdplcmnt
                     }
                 }
                 data = value;
-                // CallerMemberName here reports "SetValue", not the calling property, unless the
-                // caller passes the name.
-                NotifyPropertyChanged();
+                // CallerMemberName reports the calling property unless the caller passes the name.
+                NotifyPropertyChanged(propertyName);
             }
         }
 
         /// <summary>
         /// Unlike the int overload, no sentinel is exempt from the range check.
         /// </summary>
-        protected void SetValue(uint value, ref uint data, uint min, uint max)
+        protected void SetValue(uint value, ref uint data, uint min, uint max, [CallerMemberName]string propertyName = "")
         {
             if (data != value)
             {
@@ -85,7 +84,7 @@ namespace hdplcmnt
                     return;
                 }
                 data = value;
-                NotifyPropertyChanged();
+                NotifyPropertyChanged(propertyName);
             }
         }
     }
