@@ -1564,15 +1564,15 @@ namespace hdplcmnt
 		}
 		// Additional Information Function(WatchdogLog)
 		static private string AdditionalGEN4HelthCheck ( uint[] logs ){
-			// Stays empty when no watchdog entry equals the first word.
+			// Stays empty when no watchdog entry equals the low half of the first word.
 			string RetMsg = "";
 			// Table order only matters for duplicates; the first equal entry wins.
 			foreach( ErrCode data in WatchDogLogTbl ){
 				// A zero first word never matches, so the scan is skipped.
 				if(0==logs[0])break;
-				// Exact equality of the whole first word with the table value, unlike the bit test
-				// used for the init words.
-				if(logs[0]==data.ErrorCodeFlag){
+				// Exact equality of the low half of the first word with the table value, unlike the
+				// bit test used for the init words.
+				if((logs[0] & 0x0000FFFF)==data.ErrorCodeFlag){
 					// At most one name is added, followed by a comma.
 					RetMsg += data.Discription + ",";
 					break;
