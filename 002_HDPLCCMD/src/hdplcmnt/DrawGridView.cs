@@ -71,6 +71,8 @@ namespace hdplcmnt
 
         protected DataGridView Target;
         protected SQLiteManager ObjSQLiteManager;       // SQLITEへのマネージャー
+        private ID LastIdKind = ID.GROUP_ID;            // ID kind used by the last Draw
+        private bool LastWhereKeyGroupIdFlg = false;    // Filter flag used by the last Draw
 
         /// <summary>
         /// ConvertTagIdx searches this array, so its order must stay in step with the COL_*
@@ -130,6 +132,8 @@ namespace hdplcmnt
             // Rows are rebuilt from scratch, so check marks and cell selection are lost on every
             // Draw.
             Target.Rows.Clear();
+            LastIdKind = idkind;
+            LastWhereKeyGroupIdFlg = where_key_group_id_flg;
 
             item_cnt = ObjSQLiteManager.GetItemCount( SQLiteManager.TABLE_TYPE.PLC_TERMINAL );
 
@@ -161,13 +165,14 @@ namespace hdplcmnt
         }
 
         /// <summary>
-        /// Rewrites rows in place by index, so it assumes the grid holds every item in database
-        /// order with none skipped, as Draw does when no rows are filtered out.
+        /// Rewrites rows in place by index, so it assumes the grid holds the items in database
+        /// order, skipping the same items the last Draw skipped.
         /// </summary>
         public void Update()
         {
             SQLiteDataItemPLCTerminal obj_plc_terminal;
             int item_cnt;
+            int row_idx = 0;
 
             // If the database now has more items than the grid has rows, the indexer in
             // UpdateDataGridView throws once the index passes the last row.
@@ -179,8 +184,15 @@ namespace hdplcmnt
                 // アイテムを取得
                 obj_plc_terminal = ( SQLiteDataItemPLCTerminal )ObjSQLiteManager.GetItem( SQLiteManager.TABLE_TYPE.PLC_TERMINAL, i );
 
+                // Items the last Draw did not show have no grid row
+                if ( LastIdKind == ID.GROUP_ID && LastWhereKeyGroupIdFlg && obj_plc_terminal.GroupID == 255 )
+                {
+                    continue;
+                }
+
                 // ビューに更新
-                UpdateDataGridView( obj_plc_terminal, i );
+                UpdateDataGridView( obj_plc_terminal, row_idx );
+                row_idx++;
             }
         }
 
