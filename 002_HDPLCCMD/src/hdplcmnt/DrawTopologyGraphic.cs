@@ -386,7 +386,6 @@ namespace hdplcmnt
                         return;
                     }
                 }
-                Mat.Scale(ratio, ratio, MatrixOrder.Append);
             }
             if (BackGroundMat != null)
             {
@@ -396,9 +395,9 @@ namespace hdplcmnt
                     {
                         if (BackGroundMat.Elements[0] * ratio > MAX_SCALE)
                         {
-                            // Returning here comes after Mat may already have been scaled, so in
-                            // TOPOLOGY_AND_BACKGOUNRD mode the two matrices can end up at
-                            // different scales.
+                            // Returning here comes before Mat is scaled, so in
+                            // TOPOLOGY_AND_BACKGOUNRD mode the two matrices keep the same
+                            // relative scale.
                             return;
                         }
                     }
@@ -411,6 +410,10 @@ namespace hdplcmnt
                     }
                     BackGroundMat.Scale(ratio, ratio, MatrixOrder.Append);
                 }
+            }
+            if (Is_zoom == ZOOM_TYPE.TOPOLOGY || Is_zoom == ZOOM_TYPE.TOPOLOGY_AND_BACKGOUNRD)
+            {
+                Mat.Scale(ratio, ratio, MatrixOrder.Append);
             }
             if (ObjBitMap != null)
             {
@@ -548,9 +551,8 @@ namespace hdplcmnt
                 if (BackGroundMat != null)
                 {
                     Save_BGMat = BackGroundMat.Clone();
-                    // The background matrix is reset before the offset below is computed from it.
-                    // From then on its offset is 0 and its scale is 1.
-                    BackGroundMat.Reset();
+                    // The background matrix keeps its offset and scale for the offset computed
+                    // below.
                 }
             }
             // New offset that puts clicked point (x, y) at the canvas centre at the new scale.
@@ -558,15 +560,18 @@ namespace hdplcmnt
             // gives -200+400=200 and -100+300=200.
             float cx = -(((float)(x - Mat.OffsetX) * currentratio) / Mat.Elements[0]) + ObjPictureBox.Width / 2;
             float cy = -(((float)(y - Mat.OffsetY) * currentratio) / Mat.Elements[0]) + ObjPictureBox.Height / 2;
+            // The background is enlarged by the same factor as the topology, so the two stay aligned.
+            float bgratio = currentratio / Mat.Elements[0];
             Mat.Reset();
             Mat.Scale(currentratio, currentratio, MatrixOrder.Append);
             Mat.Translate(cx, cy, MatrixOrder.Append);
             if (BackGroundMat != null)
             {
-                cx = -(((float)(x - BackGroundMat.OffsetX) * currentratio) / BackGroundMat.Elements[0]) + ObjPictureBox.Width / 2;
-                cy = -(((float)(y - BackGroundMat.OffsetY) * currentratio) / BackGroundMat.Elements[0]) + ObjPictureBox.Height / 2;
+                cx = -((float)(x - BackGroundMat.OffsetX) * bgratio) + ObjPictureBox.Width / 2;
+                cy = -((float)(y - BackGroundMat.OffsetY) * bgratio) + ObjPictureBox.Height / 2;
+                float[] bgscale = BackGroundMat.Elements;
                 BackGroundMat.Reset();
-                BackGroundMat.Scale(currentratio, currentratio, MatrixOrder.Append);
+                BackGroundMat.Scale(bgscale[0] * bgratio, bgscale[3] * bgratio, MatrixOrder.Append);
                 BackGroundMat.Translate(cx, cy, MatrixOrder.Append);
             }
             DrawImage();
@@ -685,10 +690,10 @@ namespace hdplcmnt
             float MapMoveOffset_Y = p1.Y * Mat.Elements[3] + Mat.OffsetY;
             float MoveX = (float)(MapMoveOffset_X - X_s * Ratiow);
             float MoveY = (float)(MapMoveOffset_Y - Y_s * Ratioh);
-            // The translation is appended before the scale, so the scale also multiplies MoveX and
-            // MoveY.
-            BackGroundMat.Translate(MoveX, MoveY, MatrixOrder.Append);
+            // The scale is appended before the translation, so MoveX and MoveY stay in screen
+            // pixels.
             BackGroundMat.Scale((float)Ratiow, (float)Ratioh, MatrixOrder.Append);
+            BackGroundMat.Translate(MoveX, MoveY, MatrixOrder.Append);
             // The aligned result becomes the default view.
             Mat.Elements.CopyTo(Default_Mat, 0);
             BackGroundMat.Elements.CopyTo(Default_BGMat, 0);
