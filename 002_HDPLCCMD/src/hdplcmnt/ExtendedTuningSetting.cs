@@ -728,14 +728,15 @@ namespace hdplcmnt
         }
 
         /// <summary>
-        /// The check is on the PropertyChanged event, but the call goes to the PropertyChenged
-        /// delegate, which by default points at an empty method.
+        /// Raises the PropertyChanged event, then calls the PropertyChenged delegate, which by
+        /// default points at an empty method.
         /// </summary>
         public void NotifyPropertyChanged([CallerMemberName] string propertyName = "")
         {
             // イベントが登録されていれば発生させる
             if ( (PropertyChanged != null) && !(DisableNotifyPropertyChanged) ) 
             {
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
                 // PropertyChenged is a public field; if it is set to null while PropertyChanged
                 // has handlers, this line throws.
                 PropertyChenged((object)this, propertyName);
