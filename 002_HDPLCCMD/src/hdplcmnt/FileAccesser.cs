@@ -76,7 +76,7 @@ namespace hdplcmnt
 
             // ライターでファイルを開く
             try{
-                // Creates or truncates the file; on failure the error box is shown but 0 is still
+                // Creates or truncates the file; on failure the error box is shown, -1 is
                 // returned and ObjWriter stays null.
                 ObjWriter = new StreamWriter(FilePath + "\\" + FileName);
                 }
@@ -84,6 +84,7 @@ namespace hdplcmnt
             {
                 MessageBox.Show("Write faield to file.", "ERROR",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return -1;
             }
 
             return 0;
