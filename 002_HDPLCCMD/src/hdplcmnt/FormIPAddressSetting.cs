@@ -110,6 +110,7 @@ namespace hdplcmnt
                         // save again writes the settings again to those adapters only.
                         this.MacList = this.ObjHDPLCManager.GetFaildMacList();
                         this.ShowMacList();
+                        this.InputFormEnabled(true);
                     }
                 }
                 else
