@@ -569,6 +569,7 @@ namespace hdplcmnt
 			string resultInfo;
 			SQLiteDataItemPLCTerminal ListedData = new SQLiteDataItemPLCTerminal();
 			UInt32 flg = 0;
+			bool parseError = false;
 
 			openFileDialog.CheckFileExists = true;
 			if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
@@ -625,38 +626,47 @@ namespace hdplcmnt
 				if (Int32.TryParse(FileData[SettingDataIndexSerialBaudrate], out ListedData.Baud) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだボーレートが不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexSerialDataBit], out ListedData.BitLength) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだデータビット長が不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexSerialParity], out ListedData.Parity) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだパリティ形式が不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexSerialStopBit], out ListedData.StopBit) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだストップビット長が不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexProtocolType], out ListedData.ProtocolType) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだプロトコルタイプが不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexProtocolIsMaster], out ListedData.IsMaster) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだシリアルマスターデバイス接続フラグが不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexProtocolSilentTimeout], out ListedData.SilentTimeout) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだサイレントタイムアウトが不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexProtocolTerminalOffset], out ListedData.Offset) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだエンドデリミターオフセットが不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexProtocolRS485Priority], out ListedData.RS485Priority) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだRS485プライオリティが不正です。");
+					parseError = true;
 				}
 				ListedData.StartChar = FileData[SettingDataIndexProtocolStartDelimiter];
 				ListedData.StopChar = FileData[SettingDataIndexProtocolEndDelimiter];
@@ -665,22 +675,37 @@ namespace hdplcmnt
 				if (Int32.TryParse(FileData[SettingDataIndexGroupID], out ListedData.GroupID) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだグループIDが不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexAddrAnalysisFlg], out ListedData.EnableAnalysis) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだシリアルアドレス解析設定が不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexAddrAnalysisSrcAddrOffset], out ListedData.SrcAddrOfst) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだ送信元アドレスオフセットが不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexAddrAnalysisSrcAddrLen], out ListedData.SrcAddrLen) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだ送信元アドレスサイズが不正です。");
+					parseError = true;
 				}
 				if (Int32.TryParse(FileData[SettingDataIndexAddrAnalysisDstAddrOffset], out ListedData.DstAddrOfst) == false)
 				{
 					MessageBox.Show("ファイルから読み込んだ送信先アドレスオフセットが不正です。");
+					parseError = true;
+				}
+				if (parseError == true)
+				{
+					Cursor.Current = System.Windows.Forms.Cursors.Default;
+					MessageBox.Show("設定の復元を中断します。");
+					buttonExport.Enabled = true;
+					buttonImport.Enabled = true;
+					listBoxMaclist.Enabled = true;
+
+					return;
 				}
 
 				// These flags select which parts of ListedData are sent: group ID, serial
