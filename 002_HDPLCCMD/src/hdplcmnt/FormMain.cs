@@ -519,7 +519,7 @@ namespace hdplcmnt
 
         /// <summary>
         /// When true, looks for any checked terminal whose active firmware contains "_DC" or
-        /// "_ACRW". When false, the else branch is used.
+        /// "_ACRW". When false, looks for one whose firmware contains neither.
         /// </summary>
         protected bool CheckDCRW(bool DCRW_flg) {
             HDPLCMngPLCTerminal Terminal = null;
@@ -534,9 +534,7 @@ namespace hdplcmnt
                             return true;
                         }
                     } else {
-                        if (!Terminal.ActiveFirmVer.Contains("_DC")) {
-                            return true;
-                        } else if (!Terminal.ActiveFirmVer.Contains("_ACRW")) {
+                        if (!Terminal.ActiveFirmVer.Contains("_DC") && !Terminal.ActiveFirmVer.Contains("_ACRW")) {
                             return true;
                         }
                     }
