@@ -273,6 +273,8 @@ namespace hdplcmnt
             }
             else if (MaclistACDefault.Count > 0)
             {
+                MacList.Clear();
+                macListX.DrawMacList(MacList);
                 SendSysCmdSetPassDefault();
             }            
         }
