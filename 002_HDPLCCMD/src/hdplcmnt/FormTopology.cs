@@ -526,7 +526,7 @@ namespace hdplcmnt
 										// terminal plus one. For example, if the upstream hop is 2
 										// and the offset is 0, entries under the next master gain
 										// 3.
-										unchecked_hop += hopmacList[ii].hop + 1;
+										unchecked_hop = hopmacList[ii].hop + 1;
 										valid_cfg = true;
 										break;
 									}
@@ -1054,6 +1054,9 @@ namespace hdplcmnt
 
 		private void cMenuItemSelectNetwork_Click(object sender, EventArgs e)
 		{
+			if (TreeViewTopology.SelectedNode == null) {
+				return;
+			}
 			List<string> same_network_maclist = ObjDrawTopology.GetSameNetworkMacList(ObjDrawTopology.LabelToMac(TreeViewTopology.SelectedNode.Text));
 			List<string> grid_maclist = ObjDrawGridView.GetMacList();
 
@@ -1073,7 +1076,9 @@ namespace hdplcmnt
 		private void timerTopologyUpdate_Tick(object sender, EventArgs e)
 		{
 			// 一定時間毎に自動更新
+			timerTopologyUpdate.Enabled = false;
 			TopologyUpdate();
+			timerTopologyUpdate.Enabled = buttonTopologyUpdateAutoStop.Enabled;
 		}
 
 		private void buttonTopologyUpdateAutoStart_Click(object sender, EventArgs e)
