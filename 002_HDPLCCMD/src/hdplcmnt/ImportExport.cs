@@ -155,6 +155,7 @@ namespace hdplcmnt
                 Enabled = false;
 
                 StreamReader srIn = null;
+                bool imported = false;
                 try
                 {
                     string[] sArray;
@@ -190,6 +191,7 @@ namespace hdplcmnt
                             exlist.Add(sArray);
                         }
                     }
+                    imported = true;
                     ImportFunc(exlist, ofd.FileName);
 	                srIn.Close();
                 }
@@ -197,9 +199,12 @@ namespace hdplcmnt
                 {
                     // If reading fails part-way, lines already read are still handed to
                     // ImportFunc.
-                    if (exlist.Count > 0)
+                    if (imported || exlist.Count > 0)
                     {
-                        ImportFunc(exlist, ofd.FileName);
+                        if (!imported)
+                        {
+                            ImportFunc(exlist, ofd.FileName);
+                        }
                         srIn.Close();
                     }
                     else
