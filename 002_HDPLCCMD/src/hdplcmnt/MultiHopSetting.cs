@@ -1401,14 +1401,15 @@ namespace hdplcmnt
         public void NotifyPropertyChanged([CallerMemberName] string propertyName = "")
         {
             // Notification is suppressed while DisableNotifyPropertyChanged is set, for example
-            // during bulk loads. The check is on the PropertyChanged event, but the call goes to
-            // the PropertyChenged delegate, whose constructor-assigned handler has an empty body.
+            // during bulk loads. The PropertyChanged event is raised, and the PropertyChenged
+            // delegate is also called.
             if (PropertyChanged != null
                 && !this.DisableNotifyPropertyChanged)
             {
                 // The sub-objects can call back here during construction. At that point
                 // PropertyChenged is still null, which is fine only because PropertyChanged is
                 // also still null and the call is skipped.
+                this.PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
                 this.PropertyChenged(this, propertyName);
             }
         }
