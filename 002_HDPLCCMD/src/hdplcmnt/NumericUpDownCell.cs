@@ -12,7 +12,7 @@ namespace hdplcmnt
     {
         public NumericUpDownCell() : base()
         {
-            this.Style.Format = "D";
+            this.Style.Format = "F0";
         }
 
         int _DecimalPlace = 0;
@@ -43,9 +43,9 @@ namespace hdplcmnt
             if (Hexadecimal)
             {
                 int i;
-                // The cast assumes Value is a string in hex mode; a decimal Value throws
-                // InvalidCastException. Text that does not parse resets the cell to "00".
-                if (Int32.TryParse((string)Value, System.Globalization.NumberStyles.HexNumber, null, out i))
+                // Value is converted to text before parsing as hex. Text that does not parse resets
+                // the cell to "00".
+                if (Int32.TryParse(Convert.ToString(Value), System.Globalization.NumberStyles.HexNumber, null, out i))
                 {
                     d = (decimal)i;
                 }
@@ -55,7 +55,7 @@ namespace hdplcmnt
                     d = 0;
                 }
             }
-            else if (!Decimal.TryParse((string)Value, out d))
+            else if (!Decimal.TryParse(Convert.ToString(Value), out d))
             {
                 // A Value that does not parse as a decimal is reset to "0.00" and the editor
                 // starts at 0.
@@ -80,7 +80,7 @@ namespace hdplcmnt
                 // The cast truncates any fraction. Value is assigned only when the text differs,
                 // e.g. 255 becomes "FF".
                 var s = Convert.ToString((int)ctl.Value, 16).ToUpper();
-                if ((string)Value != s)
+                if (Value as string != s)
                 {
                     Value = s;
                 }
@@ -131,12 +131,12 @@ namespace hdplcmnt
                 if (value > 0)
                 {
                     // Sets the display format from the place count, e.g. 2 gives "F2". Zero gives
-                    // "D".
+                    // "F0".
                     this.Style.Format = "F" + value.ToString();
                 }
                 else
                 {
-                    this.Style.Format = "D";
+                    this.Style.Format = "F0";
                 }
             }
         }
