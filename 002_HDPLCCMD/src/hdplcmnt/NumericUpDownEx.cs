@@ -128,7 +128,7 @@ namespace hdplcmnt
             }
             else
             {
-                s = string.Format("{0:D}", (uint)Value);
+                s = Value.ToString((ThousandsSeparator ? "N" : "F") + DecimalPlaces.ToString());
             }
             return s;
         }
