@@ -40,9 +40,8 @@ namespace hdplcmnt
                 string num = value as string;
                 if (num != null)
                 {
-                    // A non-numeric string makes decimal.Parse throw, including hex text such as
-                    // "FF".
-                    this.Value = decimal.Parse(num);
+                    // In hex mode the grid passes the cell's hex formatted text, such as "FF".
+                    this.Value = this.Hexadecimal ? Convert.ToInt64(num, 16) : decimal.Parse(num);
                 }
             }
         }
