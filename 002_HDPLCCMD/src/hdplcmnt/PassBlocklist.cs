@@ -215,7 +215,7 @@ namespace hdplcmnt {
             // The input keeps prompt characters and literals, so an untouched field reads as this
             // template. Only a completely blank entry is skipped.
             if(macAddressInput.Text != "__:__:__:__:__:__") {
-                lb.Items.Add(macAddressInput.Text);
+                MergeMacList(lb, macAddressInput.Text);
             }
         }
 
