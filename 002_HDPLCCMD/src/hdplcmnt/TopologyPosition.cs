@@ -179,7 +179,7 @@ namespace hdplcmnt
                                 string ss_x, ss_y, ss_z;
                                 ss_x = str[0];
                                 ss_y = str[1];
-                                ss_z = str[2];
+                                ss_z = (str.Length > 2) ? str[2] : "";
                                 lat = Convert.ToDouble(ss_y);	// 緯度(lat) or Y座標
                                 lon = Convert.ToDouble(ss_x);	// 経度(lon) or X座標
                                 if ((org_lon == -1) && (org_lat == -1))
@@ -419,13 +419,17 @@ namespace hdplcmnt
             Py_delta = Py_max - Py_min;
 
             // 描画エリアに合わせる倍率を算出
-            if ((picwidth / Px_delta) > (picheight / Py_delta))
+            if ((picwidth / Px_delta) < (picheight / Py_delta))
             {
                 m = (picwidth / Px_delta);
             }
             else
             {
                 m = (picheight / Py_delta);
+            }
+            if (float.IsInfinity(m) || float.IsNaN(m))
+            {
+                m = 0;
             }
 
             // 正規化
