@@ -33,12 +33,12 @@ namespace hdplcmnt
 
             Ver2 = 2 * 100000,
             Ver2_100 = 3 * 100000,
-            Ver2_100a = 3 * 100010,
-            Ver2_100b = 3 * 100020,
-            Ver2_100c = 3 * 100030,
-            Ver2_100d = 3 * 100040,
-            Ver2_100e = 3 * 100050,
-            Ver2_100f = 3 * 100060,
+            Ver2_100a = 3 * 100000 + 10,
+            Ver2_100b = 3 * 100000 + 20,
+            Ver2_100c = 3 * 100000 + 30,
+            Ver2_100d = 3 * 100000 + 40,
+            Ver2_100e = 3 * 100000 + 50,
+            Ver2_100f = 3 * 100000 + 60,
         }
 
         /// <summary>
@@ -436,6 +436,10 @@ namespace hdplcmnt
             if (int.TryParse(version_str, out version))
             {
                 version = (version * 10) + alpha;
+            }
+            else
+            {
+                version = -1;
             }
             return version;
         }
