@@ -18,12 +18,15 @@ namespace Tests
         private static readonly string[] Keys = { "simple_name", "mac", "machine_name", "group_id", "mode", "tx_speed", "rx_speed", "activefirm_ver", "Hop", "multihop_func" };
         private static readonly string M = ProgramFixture.MasterMac, T2 = ProgramFixture.TerminalMacs[0], T3 = ProgramFixture.TerminalMacs[1], T4 = ProgramFixture.TerminalMacs[2];
 
-        /// <summary>FormMain.UpdateDrawGrid: filter texts by column, one sort column, then Draw.</summary>
+        /// <summary>
+        /// FormMain.UpdateDrawGrid: filter texts by column, one sort column, then Draw, which leaves
+        /// out adapters without a group (255) when the group-ID box has text.
+        /// </summary>
         private static List<string> Show(ProgramFixture p, DrawGridView grid, string key, bool up, params string[] filter)
         {
             string[] texts = Keys.Select((k, i) => i < filter.Length ? filter[i] : "").ToArray();
             grid.SearchAndSort(Keys.Select(k => p.Db.GetkeyIndext(PLC, k)).ToArray(), texts, p.Db.GetkeyIndext(PLC, key), up);
-            grid.Draw(DrawGridView.FIRM.ACTIVE_FIRM, DrawGridView.ID.GROUP_ID, false);
+            grid.Draw(DrawGridView.FIRM.ACTIVE_FIRM, DrawGridView.ID.GROUP_ID, texts[3] != "");
             return grid.GetMacList();
         }
 
@@ -68,6 +71,14 @@ namespace Tests
                 Assert.Equal(4, grid.GetCheckedMacList().Count);
                 grid.CellAllClick(false);
                 Assert.Empty(grid.GetCheckedMacList());
+
+                // After a setting change the main window refreshes the rows drawn, here with the
+                // adapter of group 255 matching "25" but left out.
+                p.Manager.UpdatePersonalInfo(new SQLITE_ACCESS.SQLiteDataItemPLCTerminal { GroupID = 255 }, new List<string> { T2 }, HDPLCTerminalInfoUpdater.UPDATE_FLG_PERSONAL_GROUP_ID, null);
+                p.Manager.UpdatePersonalInfo(new SQLITE_ACCESS.SQLiteDataItemPLCTerminal { GroupID = 25 }, new List<string> { T3 }, HDPLCTerminalInfoUpdater.UPDATE_FLG_PERSONAL_GROUP_ID, null);
+                Assert.Equal(new[] { T3 }, Show(p, grid, "mac", true, "", "", "", "25"));
+                grid.Update();
+                Assert.Equal(new[] { T3 }, grid.GetMacList());
             }
         }
 

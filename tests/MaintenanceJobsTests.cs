@@ -257,20 +257,24 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void SecondaryMasterIsWrittenToEveryAdapterThenRestarted()
+        [Theory]
+        [InlineData(new[] { 0, 1, 2, 3 })]
+        // Only adapters on the default password, so no dedicated-password group goes first.
+        [InlineData(new[] { 1, 3 })]
+        public void SecondaryMasterIsWrittenToEveryAdapterThenRestarted(int[] adapters)
         {
             using (ProgramFixture p = new ProgramFixture(Bcp2))
             {
                 p.Connect();
+                List<string> macs = adapters.Select(i => Bcp2Macs[i]).ToList();
                 FormSecondaryMaster f = new FormSecondaryMaster();
-                f.Notify(p.Manager, null, Bcp2Macs.ToList());
+                f.Notify(p.Manager, null, macs.ToList());
                 Drive(f, () => { Find<RadioButton>(f, "rBtnEnable").Checked = true; Find<Button>(f, "btnSet").PerformClick(); }, () => f.IsDisposed);
 
-                ReqSysCmdEvent get = new ReqSysCmdEvent { MacList = Bcp2Macs.ToList(), Text = "ud_sparam get b 01a2", ExtendTimeout = 1 };
+                ReqSysCmdEvent get = new ReqSysCmdEvent { MacList = macs, Text = "ud_sparam get b 01a2", ExtendTimeout = 1 };
                 AnsSysCmdEvent ans = (AnsSysCmdEvent)p.Request(get, ev => true)[0];
-                Assert.Equal(4, Restarts(p).Count);
-                Assert.Equal(new[] { 0, 0, 0, 0 }, SetSysCmdlist.AnsSysCmdValue(ans, 2, ':'));
+                Assert.Equal(macs.Count, Restarts(p).Count);
+                Assert.Equal(new int[macs.Count], SetSysCmdlist.AnsSysCmdValue(ans, 2, ':'));
             }
         }
 

@@ -146,6 +146,14 @@ namespace Tests
                 Assert.Equal(Terms[0], done.MacAddress);
                 Assert.Equal(1, done.TotalNum);
                 Assert.False(done.Cancel);
+
+                // 300 terminals take three replies of at most 128 each.
+                Restart(p, json => json.Replace("\"phyrate\": 60}", "\"phyrate\": 60}" + string.Concat(Enumerable.Range(5, 297).Select(i =>
+                    string.Format(", {{\"mac\": \"02:00:5E:10:{0:X2}:{1:X2}\", \"master\": \"{2}\"}}", i >> 8, i & 0xFF, Master)))));
+                p.Connect();
+                answers = p.Request(new ReqToneMapGenerateEvent { MacList = new List<string> { Master } }, ev => ((AnsToneMapGenerateEvent)ev).Complete);
+                Assert.Equal(new[] { 128, 256, 300, 300 }, answers.Cast<AnsToneMapGenerateEvent>().Select(a => a.FinNum));
+                Assert.Equal(300, Last<AnsToneMapGenerateEvent>(answers).TotalNum);
             }
         }
 
