@@ -4,7 +4,7 @@
  * Built as libhdplclib.so beside hdplcmnt.exe, where Mono finds it for DllImport("hdplclib.dll"):
  *     gcc -shared -fPIC -O2 -o libhdplclib.so stubs/hdplclib/hdplclib.c -lpthread
  * It exports the functions HDPLC_ACCESS/HDPLCAccessAPI.cs declares, with the structure layouts of
- * HDPLC_ACCESS/HDPLCAccess.cs.2.cs and common.cs, and carries every command over UDP to the
+ * HDPLC_ACCESS/RW_DATA.cs and common.cs, and carries every command over UDP to the
  * adapter stand-in (stubs/plcadapter). Written from the program's callers only.
  *
  * Only addresses of this machine (127.0.0.0/8) are contacted. Any other RemoteAddr is not
