@@ -13,7 +13,7 @@ namespace Tests
     /// Requests that no dialog sends (LED test, power table, tone map, memory, log and Ethernet
     /// statistics), each through HDPLCManager.Request against the adapter stand-in.
     /// </summary>
-    public class ManagerRequestTests1
+    public class DiagnosticRequestTests
     {
         static readonly string Master = ProgramFixture.MasterMac;
         static readonly string[] Terms = ProgramFixture.TerminalMacs;

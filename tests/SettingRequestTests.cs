@@ -13,7 +13,7 @@ namespace Tests
     /// stand-in: stack information, QoS, MAC filter, AFC, extended tuning, multi-hop parameters,
     /// build/resolution refresh and the terminal-setting and neighbour-link rebuilds.
     /// </summary>
-    public class ManagerRequestTests2
+    public class SettingRequestTests
     {
         private const string MultiHopNetwork = "stubs/plcadapter/multihop.json";
         private static readonly string T2 = ProgramFixture.TerminalMacs[0];
