@@ -54,7 +54,8 @@ namespace HDPLC_CMD
                 idx += 2;
             }
 
-            // Bytes 22 and 23 hold the native ID, with the same 12-bit packing.
+            // Bytes 20 and 21, after the eight entries, hold the native ID, with the same 12-bit
+            // packing, as the Set writes it.
             NativeVlanId = read_data[idx] | ((read_data[idx + 1] & 0x0F) << 8);
 
             return true;

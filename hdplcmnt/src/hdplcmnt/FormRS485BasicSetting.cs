@@ -338,9 +338,9 @@ namespace hdplcmnt
                 }
             }
 
-            // If SilentTimeout is outside the control's 1–65279 range, this assignment throws
-            // ArgumentOutOfRangeException. A stored 0, meaning delimiter mode on BCP1, is one such
-            // case.
+            // If SilentTimeout is outside the control's 1–65279 range, NumericUpDownEx takes the
+            // nearest bound and blanks the field. A stored 0, meaning delimiter mode on BCP1, is one
+            // such case.
             numUpDownExSilentTimeoutCharLen.Value = obj.SilentTimeout;
 
             numUpDownExTerminalOfst.Value = obj.Offset;
@@ -667,9 +667,9 @@ namespace hdplcmnt
                         // デリミターオフセット入力欄無効
                         this.numUpDownExTerminalOfst.Enabled = false;
 
-                        // This throws if the terminal's stored SilentTimeout is outside 1–65279.
-                        // rBtnCtrl_CheckedChanged range-checks before assigning, but this path
-                        // does not.
+                        // A stored SilentTimeout outside 1–65279 leaves the field blank at the
+                        // nearest bound (NumericUpDownEx); rBtnCtrl_CheckedChanged range-checks
+                        // before assigning, but this path does not.
                         this.numUpDownExSilentTimeoutCharLen.Value = (int)CurrentTerm.SilentTimeout;
                         // スタートデリミター：無効
                         this.textStartDelimiter.Text = "";
