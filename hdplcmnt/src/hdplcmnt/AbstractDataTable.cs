@@ -18,7 +18,7 @@ namespace hdplcmnt
         protected int DecimalPlace;
         protected bool Hexadecimal;
 
-        protected DataTable ai;
+        protected DataTable DataTableObject;
 
         public AbstractDataTable()
         {
@@ -31,7 +31,7 @@ namespace hdplcmnt
             Maximum = 100.0M;
             DecimalPlace = 0;
             Width = 100;
-            ai = null;
+            DataTableObject = null;
             Hexadecimal = false;
         }
 
@@ -44,13 +44,13 @@ namespace hdplcmnt
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
-            if (ai != null)
+            if (DataTableObject != null)
             {
                 if (disposing)
                 {
-                    ai.Dispose();
+                    DataTableObject.Dispose();
                 }
-                ai = null;
+                DataTableObject = null;
             }
         }
         ~AbstractDataTable()
@@ -59,7 +59,7 @@ namespace hdplcmnt
         }
 
         /// <summary>
-        /// Requires the table to exist; calling before CreateDataTable throws because ai is null.
+        /// Requires the table to exist; calling before CreateDataTable throws because DataTableObject is null.
         /// </summary>
         public virtual void Reset()
         {
@@ -67,7 +67,7 @@ namespace hdplcmnt
             {
                 for (int j = 0; j < ColCount; j++)
                 {
-                    ai.Rows[i][j] = "";
+                    DataTableObject.Rows[i][j] = "";
                 }
             }
         }
@@ -84,7 +84,7 @@ namespace hdplcmnt
             {
                 for (int iCol = 0; iCol < ColCount; iCol++)
                 {
-                    ai.Rows[iRow][iCol] = DecimalToString(array[iRow, iCol]);
+                    DataTableObject.Rows[iRow][iCol] = DecimalToString(array[iRow, iCol]);
                 }
             }
         }
@@ -99,7 +99,7 @@ namespace hdplcmnt
             {
                 for (int iCol = 0; iCol < ColCount; iCol++)
                 {
-                    ai.Rows[iRow][iCol] = IntToString(array[iRow, iCol]);
+                    DataTableObject.Rows[iRow][iCol] = IntToString(array[iRow, iCol]);
                 }
             }
         }
@@ -112,7 +112,7 @@ namespace hdplcmnt
                 {
                     // Cells hold strings, so an empty cell exports as -1 and non-numeric text
                     // throws from Convert.
-                    export[iRow, iCol] = StringToDecimal((string)ai.Rows[iRow][iCol]);
+                    export[iRow, iCol] = StringToDecimal((string)DataTableObject.Rows[iRow][iCol]);
                 }
             }
             return export;
@@ -124,7 +124,7 @@ namespace hdplcmnt
             {
                 for (int iCol = 0; iCol < ColCount; iCol++)
                 {
-                    export[iRow, iCol] = StringToInt((string)ai.Rows[iRow][iCol]);
+                    export[iRow, iCol] = StringToInt((string)DataTableObject.Rows[iRow][iCol]);
                 }
             }
             return export;
@@ -177,7 +177,7 @@ namespace hdplcmnt
             // Row headers are not data, so they are re-applied whenever rows are added; calling
             // this twice adds the handler twice.
             view.RowsAdded += new DataGridViewRowsAddedEventHandler(UpdateRowHeader);
-            view.DataSource = ai;
+            view.DataSource = DataTableObject;
         }
 
         public virtual void SetBackGroundColor(DataGridView view, int rowsIndex, Color color)
@@ -274,16 +274,16 @@ namespace hdplcmnt
             {
                 throw new System.NullReferenceException();
             }
-            ai = new DataTable(table_name);
+            DataTableObject = new DataTable(table_name);
 
             foreach (string str in ColHeader)
             {                
                 // Empty string default keeps new cells in the "no value" state that exports as -1.
-                ai.Columns.Add(GetDataPropertyName(str), typeof(string)).DefaultValue = "";
+                DataTableObject.Columns.Add(GetDataPropertyName(str), typeof(string)).DefaultValue = "";
             }
             for (int i = 0; i < RowCount; i++)
             {
-                ai.Rows.Add(ai.NewRow());
+                DataTableObject.Rows.Add(DataTableObject.NewRow());
             }
         }
     }

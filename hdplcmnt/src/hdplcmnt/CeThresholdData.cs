@@ -37,7 +37,7 @@ namespace hdplcmnt
         {
             get
             {
-                return ai;
+                return DataTableObject;
             }
             protected set
             {

@@ -48,7 +48,7 @@ namespace hdplcmnt
         /// </summary>
 		public DataTable ObjDataTable
 		{
-			get{return ai;}
+			get{return DataTableObject;}
 			protected set{;}
 		}
 
