@@ -93,15 +93,15 @@ namespace HDPLC_ACCESS
 		{
 			// Only a port name the library reports is passed on; an unknown name leaves com_name
 			// empty.
-			int		ListMoc;	
+			int		port_num;	
 			string	com_name;
 
 			//scan serial port
-			ListMoc	= ScanSerialPort();
+			port_num	= ScanSerialPort();
 			com_name = "";
-			if( ListMoc > 0 )
+			if( port_num > 0 )
 			{
-				for( int i = 0 ; i < ListMoc ; i++ )
+				for( int i = 0 ; i < port_num ; i++ )
 				{
 					if( com_port == SerialPortNameArray[ i ] )
 					{

@@ -272,7 +272,7 @@ namespace HDPLC_MANAGER
 			int hop;
 			float txspd;
 			float rxspd;
-			bool entism = false;
+			bool matched = false;
 			int getfail;
 
 			if (term_list == null || SaveList == null)
@@ -284,7 +284,7 @@ namespace HDPLC_MANAGER
 			// Hop, TxSpeed and RxSpeed are kept. An IsGet of 0 also survives the restore.
 			foreach (var item in term_list.List)
 			{
-				entism = false;
+				matched = false;
 				foreach (var saveitem in SaveList)
 				{
 					// IsGet is read before Set overwrites it, so the pre-restore value decides
@@ -303,12 +303,12 @@ namespace HDPLC_MANAGER
 						{
 							item.IsGet = 0;
 						}
-						entism = true;
+						matched = true;
 						break;
 					}
 				}
 				// Terminals that are absent from the save are reset to IsGet = 0.
-				if (!entism)
+				if (!matched)
 				{
 					item.IsGet = 0;
 				}

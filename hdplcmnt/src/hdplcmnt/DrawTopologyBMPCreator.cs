@@ -145,7 +145,7 @@ namespace hdplcmnt
 		/// </summary>
 		protected void CreateBmp(string dotPath, bool isMapposition, bool isMakeDotToPos, string bmpPath, ref Size bmpSize)
 		{
-			bool befErr = false;
+			bool created = false;
 
 			ObjLabelStatus.Text += "\nCreate dot";
 			ObjLabelStatus.Refresh();
@@ -164,7 +164,7 @@ namespace hdplcmnt
 					ObjLabelStatus.Text += "\nCreate image";
 					ObjLabelStatus.Refresh();
 				}
-				befErr = Dot2Bmp(dotPath, isMapposition, bmpPath, ref bmpSize);
+				created = Dot2Bmp(dotPath, isMapposition, bmpPath, ref bmpSize);
 
 				//位置情報の取得が終わるまで待つ
 				while (bgwPos.IsBusy)
@@ -174,7 +174,7 @@ namespace hdplcmnt
 				}
 
 				//作成できた？
-				if (befErr)
+				if (created)
 				{
 					ObjLabelStatus.Text += "\nTopology Ready";
 					ObjLabelStatus.Refresh();
