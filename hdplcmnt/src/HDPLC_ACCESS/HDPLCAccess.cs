@@ -984,7 +984,7 @@ namespace HDPLC_ACCESS
 			int result;
 			// Index values match ModeTypeToIdx: 0/1 serial local/remote, 2/3 Ether local/remote, 4
 			// parallel, 5 sequential.
-			switch( (int)ModeTypeToIdx( cmd.SendMode, cmd.SendType ) )
+			switch( ModeTypeToIdx( cmd.SendMode, cmd.SendType ) )
 			{
 				case 0:
 					result = this.SendSerialData( cmd.VCID, send_data, send_data.Length );
@@ -1082,7 +1082,7 @@ namespace HDPLC_ACCESS
 		protected RW_PARA GetRW_PARA( SendMode send_mode, SendType send_type, int vcid )
 		{
 			int vcid_idx  = VCIDToIdx( vcid );
-			int mode_idx  = (int)ModeTypeToIdx( send_mode, send_type );
+			int mode_idx  = ModeTypeToIdx( send_mode, send_type );
 
 			// An unknown command kind or mode falls back to the serial-local Get slot [0,0] rather
 			// than failing.
@@ -1097,14 +1097,14 @@ namespace HDPLC_ACCESS
 		protected ushort GetRemoteWait( SendMode send_mode, SendType send_type, int vcid )
 		{
 			int vcid_idx  = VCIDToIdx( vcid );
-			int mode_idx  = (int)ModeTypeToIdx( send_mode, send_type );
+			int mode_idx  = ModeTypeToIdx( send_mode, send_type );
 
 			if( vcid_idx == -1 || mode_idx == -1 )
 			{
 				vcid_idx  = 0;
 				mode_idx  = 0;
 			}
-			return (ushort)ObjSendParam.GetRemoteWait( mode_idx, vcid_idx );
+			return ObjSendParam.GetRemoteWait( mode_idx, vcid_idx );
 		}
 
 		protected int VCIDToIdx( int vcid )

@@ -36,7 +36,7 @@ namespace HDPLC_CMD
         {
             // Whole records only: a 31-byte array with offset 12 and size 6 gives (31-12)/6 = 3
             // records, and the last byte is ignored.
-            int cnt = (int)(array.Length - Offset) / DataSize;
+            int cnt = (array.Length - Offset) / DataSize;
 
             // The list is cleared before the length check, so a failed call still leaves no
             // records.

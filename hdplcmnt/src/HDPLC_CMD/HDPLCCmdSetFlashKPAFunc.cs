@@ -32,7 +32,7 @@ namespace HDPLC_CMD
 
             // Only the low byte of KPAFunc is sent, so values above 255 wrap; for example, 0x101
             // goes out as 1. The remaining three bytes stay zero.
-            send_data[idx++] = (byte)(((int)KPAFunc) & 0xFF);
+            send_data[idx++] = (byte)(KPAFunc & 0xFF);
             
             return send_data;
 

@@ -31,7 +31,7 @@ namespace HDPLC_CMD
             int idx = 0;
             
             // Only the low 8 bits are sent; the remaining three bytes stay zero.
-            send_data[idx++] = (byte)(((int)NetLogFunc) & 0xFF);
+            send_data[idx++] = (byte)(NetLogFunc & 0xFF);
             
             return send_data;
 

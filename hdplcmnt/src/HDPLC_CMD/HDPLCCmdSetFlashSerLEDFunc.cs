@@ -32,7 +32,7 @@ namespace HDPLC_CMD
             int idx = 0;
 
             // Only the low 8 bits are sent; the remaining bytes are zero.
-            send_data[idx++] = (byte)(((int)SerLEDFunc) & 0xFF);
+            send_data[idx++] = (byte)(SerLEDFunc & 0xFF);
             
             return send_data;
 

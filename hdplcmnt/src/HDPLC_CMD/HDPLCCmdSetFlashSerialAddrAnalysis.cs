@@ -41,13 +41,13 @@ namespace HDPLC_CMD
 
             idx = 0;
             byte[] send_data = new byte[12];
-            send_data[idx++] = (byte)(((int)AddrAnalysis) & 0xFF);
-            send_data[idx++] = (byte)(((int)SrcAddrOffset) & 0xFF);
-            send_data[idx++] = (byte)(((int)SrcAddrLen) & 0xFF);
-            send_data[idx++] = (byte)(((int)DstAddrOffset) & 0xFF);
+            send_data[idx++] = (byte)(AddrAnalysis & 0xFF);
+            send_data[idx++] = (byte)(SrcAddrOffset & 0xFF);
+            send_data[idx++] = (byte)(SrcAddrLen & 0xFF);
+            send_data[idx++] = (byte)(DstAddrOffset & 0xFF);
             // SrcAddrLen is sent a second time in byte 4. The device reads that byte, so it must
             // match the length sent in byte 2.
-            send_data[idx++] = (byte)(((int)SrcAddrLen) & 0xFF);
+            send_data[idx++] = (byte)(SrcAddrLen & 0xFF);
             send_data[idx++] = (byte)0;
             send_data[idx++] = (byte)0;
             send_data[idx++] = (byte)0;

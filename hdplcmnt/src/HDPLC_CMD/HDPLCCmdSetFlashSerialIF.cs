@@ -38,10 +38,10 @@ namespace HDPLC_CMD
 
             // Each value is truncated to its low byte, so the baud rate must be a code below 256
             // rather than a real speed such as 9600.
-            send_data[idx++] = (byte)(((int)Baudrate) & 0xFF);
-            send_data[idx++] = (byte)(((int)Parity) & 0xFF);
-            send_data[idx++] = (byte)(((int)StopBit) & 0xFF);
-            send_data[idx++] = (byte)(((int)DataBit) & 0xFF);
+            send_data[idx++] = (byte)(Baudrate & 0xFF);
+            send_data[idx++] = (byte)(Parity & 0xFF);
+            send_data[idx++] = (byte)(StopBit & 0xFF);
+            send_data[idx++] = (byte)(DataBit & 0xFF);
             
             return send_data;
 

@@ -57,15 +57,15 @@ namespace HDPLC_CMD
             send_data_idx = 0;
 
             send_data = new byte[send_data_len];
-            send_data[send_data_idx++] = (byte)(((int)Protocol) & 0xFF);
-            send_data[send_data_idx++] = (byte)(((int)IsMaster) & 0xFF);
+            send_data[send_data_idx++] = (byte)(Protocol & 0xFF);
+            send_data[send_data_idx++] = (byte)(IsMaster & 0xFF);
             // Byte 2 holds the low 8 bits of SilentTimeout. The high 8 bits go in the last byte of
             // the record.
-            send_data[send_data_idx++] = (byte)(((int)SilentTimeout) & 0xFF);
-            send_data[send_data_idx++] = (byte)(((int)TerminalOffset) & 0xFF);    //終端IDオフセットは通常でも使うらしい（Setupコマンドで認識してもらうために）
-            send_data[send_data_idx++] = (byte)(((int)StartDelimiterLen) & 0xFF);
-            send_data[send_data_idx++] = (byte)(((int)EndDelimiterLen) & 0xFF);
-            send_data[send_data_idx++] = (byte)(((int)RS485Priority) & 0xFF);
+            send_data[send_data_idx++] = (byte)(SilentTimeout & 0xFF);
+            send_data[send_data_idx++] = (byte)(TerminalOffset & 0xFF);    //終端IDオフセットは通常でも使うらしい（Setupコマンドで認識してもらうために）
+            send_data[send_data_idx++] = (byte)(StartDelimiterLen & 0xFF);
+            send_data[send_data_idx++] = (byte)(EndDelimiterLen & 0xFF);
+            send_data[send_data_idx++] = (byte)(RS485Priority & 0xFF);
             send_data[send_data_idx++] = (byte)(0x00);//リザーブ
             // Each delimiter occupies a fixed 4-byte field. A null delimiter sends zeros, a
             // shorter one is zero-padded, and any bytes past 4 are dropped.
@@ -112,7 +112,7 @@ namespace HDPLC_CMD
             // Byte 28 holds the unit and byte 29 the high byte of SilentTimeout. For example, a
             // timeout of 300 (0x12C) is sent as 0x2C in byte 2 and 0x01 in byte 29. Bytes 30-31
             // stay zero.
-            send_data[send_data_idx++] = (byte)(((int)SilentTimeoutUnit) & 0xFF);
+            send_data[send_data_idx++] = (byte)(SilentTimeoutUnit & 0xFF);
             send_data[send_data_idx++] = (byte)(((int)SilentTimeout >> 8) & 0xFF);
 
             return send_data;

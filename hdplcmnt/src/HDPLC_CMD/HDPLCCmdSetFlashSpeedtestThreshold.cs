@@ -39,22 +39,22 @@ namespace HDPLC_CMD
 
             // Values are sent as little-endian 32-bit integers. For example, 1000 (0x3E8) is sent
             // as E8 03 00 00. A value of -1 would be sent as FF FF FF FF.
-            send_data[idx++] = (byte)(((int)ThresholdLv0) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv0) >> 8) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv0) >> 16) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv0) >> 24) & 0xFF);
-            send_data[idx++] = (byte)(((int)ThresholdLv1) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv1) >> 8) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv1) >> 16) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv1) >> 24) & 0xFF);
-            send_data[idx++] = (byte)(((int)ThresholdLv2) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv2) >> 8) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv2) >> 16) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv2) >> 24) & 0xFF);
-            send_data[idx++] = (byte)(((int)ThresholdLv3) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv3) >> 8) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv3) >> 16) & 0xFF);
-            send_data[idx++] = (byte)((((int)ThresholdLv3) >> 24) & 0xFF);
+            send_data[idx++] = (byte)(ThresholdLv0 & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv0 >> 8) & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv0 >> 16) & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv0 >> 24) & 0xFF);
+            send_data[idx++] = (byte)(ThresholdLv1 & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv1 >> 8) & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv1 >> 16) & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv1 >> 24) & 0xFF);
+            send_data[idx++] = (byte)(ThresholdLv2 & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv2 >> 8) & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv2 >> 16) & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv2 >> 24) & 0xFF);
+            send_data[idx++] = (byte)(ThresholdLv3 & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv3 >> 8) & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv3 >> 16) & 0xFF);
+            send_data[idx++] = (byte)((ThresholdLv3 >> 24) & 0xFF);
 
             return send_data;
 

@@ -305,7 +305,7 @@ namespace HDPLC_MANAGER
                 if (n > minAllowedID)
                 {
                     // QoSポリシー設定
-                    ans = ObjRunner.RunSetFlashQosPolicyExt((minAllowedID > 0) ? (Int32)0 : n, qrule);
+                    ans = ObjRunner.RunSetFlashQosPolicyExt((minAllowedID > 0) ? 0 : n, qrule);
                     if (!ans.IsValidFirmVersion())
                     {
                         // 未対応

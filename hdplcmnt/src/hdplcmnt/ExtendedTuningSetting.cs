@@ -739,7 +739,7 @@ namespace hdplcmnt
                 PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
                 // PropertyChenged is a public field; if it is set to null while PropertyChanged
                 // has handlers, this line throws.
-                PropertyChenged((object)this, propertyName);
+                PropertyChenged(this, propertyName);
             }
         }
 

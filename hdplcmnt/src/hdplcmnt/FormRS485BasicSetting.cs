@@ -670,7 +670,7 @@ namespace hdplcmnt
                         // A stored SilentTimeout outside 1–65279 leaves the field blank at the
                         // nearest bound (NumericUpDownEx); rBtnCtrl_CheckedChanged range-checks
                         // before assigning, but this path does not.
-                        this.numUpDownExSilentTimeoutCharLen.Value = (int)CurrentTerm.SilentTimeout;
+                        this.numUpDownExSilentTimeoutCharLen.Value = CurrentTerm.SilentTimeout;
                         // スタートデリミター：無効
                         this.textStartDelimiter.Text = "";
                         // エンドデリミター：無効
@@ -703,7 +703,7 @@ namespace hdplcmnt
                     }
 
                     // デリミターオフセット
-                    this.numUpDownExTerminalOfst.Value = (int)CurrentTerm.Offset;
+                    this.numUpDownExTerminalOfst.Value = CurrentTerm.Offset;
                     // アドレス解析開始位置
                     // アドレス解析サイズ
                     SetSerialAddressAnalysisText(CurrentTerm.SrcAddrLen,
@@ -980,9 +980,9 @@ namespace hdplcmnt
             
             // The update flags are added together, which matches a bitwise OR only while each flag
             // is a distinct single bit.
-            UInt32 UpdateFlg = (UInt32)((UInt32)HDPLCTerminalInfoUpdater.UPDATE_FLG_PERSONAL_SERIALIF +
-                                        (UInt32)HDPLCTerminalInfoUpdater.UPDATE_FLG_PERSONAL_SERIAL_PROTOCOL +
-                                        (UInt32)HDPLCTerminalInfoUpdater.UPDATE_FLG_PERSONAL_ANALYSIS);
+            UInt32 UpdateFlg = (HDPLCTerminalInfoUpdater.UPDATE_FLG_PERSONAL_SERIALIF +
+                                        HDPLCTerminalInfoUpdater.UPDATE_FLG_PERSONAL_SERIAL_PROTOCOL +
+                                        HDPLCTerminalInfoUpdater.UPDATE_FLG_PERSONAL_ANALYSIS);
 
             ObjHDPLCManager.UpdatePersonalInfo(reg_data, this.UpdateMacList, UpdateFlg, this.pBar);
             

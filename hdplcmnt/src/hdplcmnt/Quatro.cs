@@ -203,8 +203,8 @@ namespace hdplcmnt
             // e.g. channel 2, AFE clock 0, divider 2, clock select 0: min = (1.92 + 31.25) × 1 / 2
             // = 16.585 and max = (28.23 + 31.25) / 2 = 29.74. A divider of 0 divides by zero in
             // float and gives infinity.
-            min = ((float)1.92f + (((float)QuatroChNum - 1) * (float)31.25)) * (1 + QuatroAfeClk) / QuatroDivNum / (1 << QuatroPlcClkSel);
-            max = (float)(((float)28.23f + (((float)QuatroChNum - 1) * (float)31.25)) * (1 + QuatroAfeClk) / QuatroDivNum / (1 << QuatroPlcClkSel));
+            min = (1.92f + (((float)QuatroChNum - 1) * (float)31.25)) * (1 + QuatroAfeClk) / QuatroDivNum / (1 << QuatroPlcClkSel);
+            max = (float)((28.23f + (((float)QuatroChNum - 1) * (float)31.25)) * (1 + QuatroAfeClk) / QuatroDivNum / (1 << QuatroPlcClkSel));
         }
 
         /// <summary>
