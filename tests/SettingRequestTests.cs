@@ -5,6 +5,7 @@ using HDPLC_MANAGER;
 using SQLITE_ACCESS;
 using SQLITE_MANAGER;
 using Xunit;
+using HDPLC_ACCESS;
 
 namespace Tests
 {
@@ -230,7 +231,7 @@ namespace Tests
                 Assert.Null(GetQos(p, T2));
                 ExtendedTuningSetting s = new ExtendedTuningSetting { CtrlRetry = 3, DataRetry = 4, DofRetry = 5, CtrlLifeTime = 1000, DataLifeTime = 2000, DataKeepTime = 300, DepEnabled = true };
                 AnsExtendedTuningParamEvent ext = Last<AnsExtendedTuningParamEvent>(p.Request(new ReqExtendedTuningParamEvent { MacList = new List<string> { T2 }, Setting = s }, ev => ((AnsExtendedTuningParamEvent)ev).Fin));
-                Assert.Equal(new List<int> { 8000 }, ext.RstList);
+                Assert.Equal(new List<int> { HDPLCAccess.FAILED }, ext.RstList);
             }
         }
 

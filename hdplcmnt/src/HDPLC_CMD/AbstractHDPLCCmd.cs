@@ -150,7 +150,7 @@ namespace HDPLC_CMD
         /// <summary>
         /// 送信結果
         /// </summary>
-        public int SendResult = 8000;
+        public int SendResult = HDPLC_ACCESS.HDPLCAccess.FAILED;
 
         /// <summary>
         /// BuildInfoの取得
@@ -211,7 +211,7 @@ namespace HDPLC_CMD
         public AbstractHDPLCCmd(VCID_IDX vcid_idx, string mac , BuildInfo build)
         {
             Mac = mac;
-            SendResult = 8000;
+            SendResult = HDPLC_ACCESS.HDPLCAccess.FAILED;
             Build = build;
             ExtendTimeout = 1;
             ExtendRetry = -1;

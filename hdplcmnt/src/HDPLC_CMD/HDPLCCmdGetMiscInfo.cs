@@ -183,7 +183,7 @@ namespace HDPLC_CMD
 				{
 					// On a mismatch the data is not consumed, so the next command is tried against
 					// the same section.
-					cmd.SendResult = 8000;
+					cmd.SendResult = HDPLC_ACCESS.HDPLCAccess.FAILED;
 					continue;
 				}
 
@@ -219,7 +219,7 @@ namespace HDPLC_CMD
 
 			if (startIdx != -1)
 			{
-				CmdArray[startIdx - 1].SendResult = 8000;
+				CmdArray[startIdx - 1].SendResult = HDPLC_ACCESS.HDPLCAccess.FAILED;
 			}
 
 			

@@ -154,7 +154,7 @@ namespace HDPLC_CMD
             {
                 // 8000 stands for a mismatch between the echoed header and the request, and 0 for
                 // a match. No device return byte is read for this command.
-                return 8000;
+                return HDPLC_ACCESS.HDPLCAccess.FAILED;
             }
             return 0;
         }

@@ -202,7 +202,7 @@ namespace HDPLC_MANAGER
 				{
 					// 8000 is the failure code put in the result list for a device whose response
 					// is not valid.
-					ret_list.Add(8000);
+					ret_list.Add(HDPLCAccess.FAILED);
 				}
 			}
 			return ret_list;
@@ -249,7 +249,7 @@ namespace HDPLC_MANAGER
 				}
 				else
 				{
-					ret_list.Add(8000);
+					ret_list.Add(HDPLCAccess.FAILED);
 				}
 			}
 			return ret_list;
@@ -292,7 +292,7 @@ namespace HDPLC_MANAGER
 				}
 				else
 				{
-					ret_list.Add(8000);
+					ret_list.Add(HDPLCAccess.FAILED);
 				}
 			}
 			return ret_list;
@@ -336,7 +336,7 @@ namespace HDPLC_MANAGER
 				}
 				else
 				{
-					ret_list.Add(8000);
+					ret_list.Add(HDPLCAccess.FAILED);
 				}
 			}
 			return ret_list;

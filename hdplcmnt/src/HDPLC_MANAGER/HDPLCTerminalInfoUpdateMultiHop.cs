@@ -4,6 +4,7 @@ using hdplcmnt;
 using HDPLC_CMD;
 using HDPLC_CMD_RUNNER;
 using SQLITE_MANAGER;
+using HDPLC_ACCESS;
 
 namespace HDPLC_MANAGER {
     /// <summary>
@@ -168,7 +169,7 @@ namespace HDPLC_MANAGER {
                     ret_list.Add(0);
                 } else {
                     // 8000 is the failure code for an adapter, 0 for success.
-                    ret_list.Add(8000);
+                    ret_list.Add(HDPLCAccess.FAILED);
                 }
             }
             return ret_list;
@@ -218,7 +219,7 @@ namespace HDPLC_MANAGER {
                 if (cmd.IsValid()) {
                     ret_list.Add(0);
                 } else {
-                    ret_list.Add(8000);
+                    ret_list.Add(HDPLCAccess.FAILED);
                 }
             }
             return ret_list;
@@ -246,7 +247,7 @@ namespace HDPLC_MANAGER {
                 if (cmd.IsValid()) {
                     ret_list.Add(0);
                 } else {
-                    ret_list.Add(8000);
+                    ret_list.Add(HDPLCAccess.FAILED);
                 }
             }
             return ret_list;

@@ -239,7 +239,7 @@ namespace HDPLC_MANAGER
                 foreach (String mac in targetmaclist)
                 {
                     // Only 8000, as set by setFailed, counts as failure here.
-                    if (result[m] == 8000)
+                    if (result[m] == HDPLCAccess.FAILED)
                     {
                         FaildMacList.Add((String)mac.Clone());
                     }
@@ -683,7 +683,7 @@ namespace HDPLC_MANAGER
                 {
                     // A MAC stays at 8000 once any earlier command in the same call failed for it.
                     // Later successes do not reset it.
-                    rslt_list[m] = 8000;
+                    rslt_list[m] = HDPLCAccess.FAILED;
                 }
             }
 
@@ -982,7 +982,7 @@ namespace HDPLC_MANAGER
             terminal = ObjList.GetTerminalInfo(target_mac);
             if (terminal == null)
             {
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
 
             cmd = ObjRunner.RequestGetConnectedMac();
@@ -1030,7 +1030,7 @@ namespace HDPLC_MANAGER
                 terminal = ObjList.GetTerminalInfo(target_mac);
                 if (terminal == null)
                 {
-                    return 8000;
+                    return HDPLCAccess.FAILED;
                 }
 
                 ObjRunner.SetSendParam(target_mac);
@@ -1070,7 +1070,7 @@ namespace HDPLC_MANAGER
             terminal = ObjList.GetTerminalInfo(target_mac);
             if (terminal == null)
             {
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
 
             cmd = ObjRunner.RequestGetConnectedMac();
@@ -1451,7 +1451,7 @@ namespace HDPLC_MANAGER
             if (!ObjRunner.RequestGetConnectedMac().IsValid())
             {
                 FaildMacList = new List<String>(mac_list);
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
 
             if (pBar != null)
@@ -1503,7 +1503,7 @@ namespace HDPLC_MANAGER
             }
             if (FaildMacList.Count != 0)
             {
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
             return 0;
         }
@@ -1526,7 +1526,7 @@ namespace HDPLC_MANAGER
             if (!cmd.IsValid())
             {
                 FaildMacList = new List<String>(mac_list);
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
 
             if (pBar != null)
@@ -1608,7 +1608,7 @@ namespace HDPLC_MANAGER
 
             if (FaildMacList.Count != 0)
             {
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
             return 0;
         }
@@ -1624,7 +1624,7 @@ namespace HDPLC_MANAGER
             if (!ObjRunner.RequestGetConnectedMac().IsValid())
             {
                 FaildMacList = new List<String>(mac_list);
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
 
             if (pBar != null)
@@ -1666,7 +1666,7 @@ namespace HDPLC_MANAGER
             // in this method.
             if (!ret)
             {
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
 
             return 0;
@@ -1688,7 +1688,7 @@ namespace HDPLC_MANAGER
             if (!cmd.IsValid())
             {
                 FaildMacList = new List<String>(mac_list);
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
 
             if (pBar != null)
@@ -1754,7 +1754,7 @@ namespace HDPLC_MANAGER
 
             if (FaildMacList.Count != 0)
             {
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
             return 0;
         }
@@ -1772,7 +1772,7 @@ namespace HDPLC_MANAGER
             term = ObjList.GetTerminalInfo(mac);
             if (term == null)
             {
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
 
             ObjRunner.SetSendParam(mac);
@@ -1802,12 +1802,12 @@ namespace HDPLC_MANAGER
             term = ObjList.GetTerminalInfo(mac);
             if (term == null)
             {
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
             master = ObjList.GetTerminalInfo(term.MasterMac);
             if (master == null)
             {
-                return 8000;
+                return HDPLCAccess.FAILED;
             }
 
             ObjRunner.SetSendParam(mac);
@@ -2082,7 +2082,7 @@ namespace HDPLC_MANAGER
                 }
                 else
                 {
-                    rst_list.Add(8000);
+                    rst_list.Add(HDPLCAccess.FAILED);
                     errcnt++;
                 }
             }
@@ -2101,7 +2101,7 @@ namespace HDPLC_MANAGER
                 {
                     // An unreadable version marks the terminal failed even if the write succeeded.
                     // The DB is not updated for it.
-                    rst_list[i] = rst_list[i] | 8000;
+                    rst_list[i] = rst_list[i] | HDPLCAccess.FAILED;
                     continue;
                 }
 
@@ -2125,7 +2125,7 @@ namespace HDPLC_MANAGER
                     }
                     else
                     {
-                        rst_list[i] = rst_list[i] | 8000;
+                        rst_list[i] = rst_list[i] | HDPLCAccess.FAILED;
                     }
                 }
             }
@@ -2158,7 +2158,7 @@ namespace HDPLC_MANAGER
                 }
                 else
                 {
-                    rst_list.Add(8000);
+                    rst_list.Add(HDPLCAccess.FAILED);
                 }
             }                        
             return rst_list;
@@ -2190,7 +2190,7 @@ namespace HDPLC_MANAGER
             // Every terminal starts as failed and must be cleared by a matching read-back.
             for (i = 0; i < term_list.Count; i++)
             {
-                rst_list.Add(8000);
+                rst_list.Add(HDPLCAccess.FAILED);
             }
 
             // Up to 3 read-back passes, 100 ms apart. Each pass retries only terminals still at
@@ -2199,7 +2199,7 @@ namespace HDPLC_MANAGER
             {
                 for (i = 0; i < term_list.Count; i++)
                 {
-                    if (rst_list[i] == 8000)
+                    if (rst_list[i] == HDPLCAccess.FAILED)
                     {
                         if (term_list[i].IsBCP2())
                         {

@@ -162,19 +162,19 @@ namespace HDPLC_MANAGER
 
             if (ObjBuilderRunner.ReqGetFlashAFCFunc(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
             if (ObjBuilderRunner.ReqGetFlashStarTopology(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
             if (ObjBuilderRunner.ReqGetFlashParamIP(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
             if (ObjBuilderRunner.ReqGetFlashSpeedtestThreshold(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
             // Terminals that pass IsVer2_100d use the extended cyclic-reset read. All others use
             // the plain read.
@@ -182,25 +182,25 @@ namespace HDPLC_MANAGER
             {
                 if (ObjBuilderRunner.ReqGetFlashCycResetFuncExt(obj) != 0)
                 {
-                    result = 8000;
+                    result = HDPLCAccess.FAILED;
                 }
             }
             else
             {
                 if (ObjBuilderRunner.ReqGetFlashCycResetFunc(obj) != 0)
                 {
-                    result = 8000;
+                    result = HDPLCAccess.FAILED;
                 }
             }
 
             if (ObjBuilderRunner.ReqGetFlashNetLogFunc(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
 
             if (ObjBuilderRunner.ReqGetFlashSerLEDFunc(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
 
             return (result);
@@ -217,23 +217,23 @@ namespace HDPLC_MANAGER
 
             if (ObjBuilderRunner.ReqGetFlashParamName(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
             if (ObjBuilderRunner.ReqGetFlashGroupID(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
             if (ObjBuilderRunner.ReqGetFlashSerialIF(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
             if (ObjBuilderRunner.ReqGetFlashSerialProtocol(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
             if (ObjBuilderRunner.ReqGetFlashSerialAddrAnalysis(obj) != 0)
             {
-                result = 8000;
+                result = HDPLCAccess.FAILED;
             }
 
             return (result);

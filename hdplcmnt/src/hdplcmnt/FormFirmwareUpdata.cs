@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 using HDPLC_MANAGER;
+using HDPLC_ACCESS;
 
 namespace hdplcmnt
 {
@@ -184,7 +185,7 @@ namespace hdplcmnt
                 {
                     success++;
                 }
-                else if (ev.RstList[i] == 8000)
+                else if (ev.RstList[i] == HDPLCAccess.FAILED)
                 {
                     failed++;
                 }
