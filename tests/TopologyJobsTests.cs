@@ -203,7 +203,7 @@ namespace Tests
                     string fec;
                     float rate;
                     // as FormChEst shows it: up to 16PAM, no LDPC
-                    GarviNia.BCPNMLib.CinrToPAM(ans.FromCINR, false, 0x10, term.Thresh, out pams, out fec, out rate);
+                    GarviNia.BCPNMLib.CinrToPAM(ans.FromCINR, false, (int)GarviNia.BCPNMLib.PAM_ENABLED_BIT.PAM_16, term.Thresh, out pams, out fec, out rate);
                     string text = form.Result(term, ans);
                     string shown = text.Substring(text.IndexOf("32PAM:"));
                     Assert.Equal(string.Format("32PAM:{0}  16PAM:{1}  8PAM:{2}  4PAM:{3}  2PAM:{4}  D2PAM:{5}    FEC： {6}    ビットレート： {7:f1} Mbps", pams[0], pams[1], pams[2], pams[3], pams[4], pams[5], fec, rate), shown);

@@ -986,16 +986,16 @@ namespace HDPLC_ACCESS
 			// parallel, 5 sequential.
 			switch( ModeTypeToIdx( cmd.SendMode, cmd.SendType ) )
 			{
-				case 0:
+				case HDPLCSendParam.SEND_MODE_SERILAL_LOCAL:
 					result = this.SendSerialData( cmd.VCID, send_data, send_data.Length );
 					break;
-				case 1:
+				case HDPLCSendParam.SEND_MODE_SERILAL_REMOTE:
 					result = this.SendSerialDataForRemote( cmd.VCID, send_data, send_data.Length, cmd.Mac );
 					break;
-				case 2:
+				case HDPLCSendParam.SEND_MODE_ETHER_LOCAL:
 				// Parallel and local Ethernet share a path; a non-null mac_list alone picks the
 				// parallel send.
-				case 4:
+				case HDPLCSendParam.SEND_MODE_ETHER_PARA:
 					if( mac_list == null )
 					{
 						result = this.SendEtherData( cmd.VCID, send_data, send_data.Length );
@@ -1005,10 +1005,10 @@ namespace HDPLC_ACCESS
 						result = this.SendEtherDataForPara( cmd.VCID, send_data, send_data.Length, mac_list );
 					}
 					break;
-				case 3:
+				case HDPLCSendParam.SEND_MODE_ETHER_REMOTE:
 					result = this.SendEtherDataForRemote( cmd.VCID, send_data, send_data.Length, cmd.Mac );
 					break;
-				case 5:
+				case HDPLCSendParam.SEND_MODE_ETHER_SEQUENTIAL:
 					//リモート時は順次送信するので一つしか受け付けない
 					if( SetLastArpMac != cmd.Mac )
 					{
@@ -1114,17 +1114,17 @@ namespace HDPLC_ACCESS
 			if( IsGetCmd( vcid ) )
 			{
 				//Get
-				return 0;
+				return HDPLCSendParam.CMD_TYPE_GET;
 			}
 			else if( IsSetCmd( vcid ) )
 			{
 				//Set
-				return 1;
+				return HDPLCSendParam.CMD_TYPE_SET;
 			}
 			else if( IsFirmupCmd( vcid ) )
 			{
 				//FW
-				return 2;
+				return HDPLCSendParam.CMD_TYPE_FIRMUP;
 			}
 
 			return -1;
@@ -1139,10 +1139,10 @@ namespace HDPLC_ACCESS
 					{
 						case SendType.SendType_Local:
 							//S-> L
-							return 0;
+							return HDPLCSendParam.SEND_MODE_SERILAL_LOCAL;
 						case SendType.SendType_Remote:
 							//S-> R
-							return 1;
+							return HDPLCSendParam.SEND_MODE_SERILAL_REMOTE;
 						default:
 							return -1;
 					}
@@ -1151,16 +1151,16 @@ namespace HDPLC_ACCESS
 					{
 						case SendType.SendType_Local:
 							//E -> L
-							return 2;
+							return HDPLCSendParam.SEND_MODE_ETHER_LOCAL;
 						case SendType.SendType_Remote:
 							//E -> R
-							return 3;
+							return HDPLCSendParam.SEND_MODE_ETHER_REMOTE;
 						case SendType.SendType_Para:
 							//E -> P
-							return 4;
+							return HDPLCSendParam.SEND_MODE_ETHER_PARA;
 						case SendType.SendType_Sequential:
 							//E -> C
-							return 5;
+							return HDPLCSendParam.SEND_MODE_ETHER_SEQUENTIAL;
 						default:
 							return -1;
 					}

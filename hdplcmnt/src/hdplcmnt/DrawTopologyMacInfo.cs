@@ -54,15 +54,16 @@ namespace hdplcmnt
         }
         public int GetImageIndex()
         {
-            // A zero LinkupperHighPriority address picks the plain icon. Any other value adds 5 to
-            // pick the LOCKED_ colour, e.g. GREEN 4 becomes LOCKED_GREEN 9.
+            // A zero LinkupperHighPriority address picks the plain icon. Any other value adds
+            // IMAGE_INDEX_LOCKED_BLACK (5) to pick the LOCKED_ colour, e.g. GREEN 4 becomes
+            // LOCKED_GREEN 9.
             if (Utility.MacToInt(LinkupperHighPriority) == 0)
             {
                 return SuccessRateIdx;
             }
             else
             {
-                return (SuccessRateIdx + 5);
+                return (SuccessRateIdx + IMAGE_INDEX_LOCKED_BLACK);
             }
         }
 

@@ -247,7 +247,7 @@ namespace hdplcmnt
                 string fecname;
                 float bitrate;
                 // 選択した最大PAMのビット (32PAM=0x20 … D2PAM=0x01)
-                int pam_bit = 0x20 >> this.comboBoxPAM.SelectedIndex;
+                int pam_bit = (int)GarviNia.BCPNMLib.PAM_ENABLED_BIT.PAM_32 >> this.comboBoxPAM.SelectedIndex;
                 GarviNia.BCPNMLib.CinrToPAM(cinr, this.checkBoxLDPC.Checked, pam_bit, term.Thresh, out pamcount, out fecname, out bitrate);
                 sb.Append("\r\n");
                 for (int i = 0; i < pamcount.Length; i++)
