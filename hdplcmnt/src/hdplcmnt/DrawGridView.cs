@@ -71,8 +71,7 @@ namespace hdplcmnt
 
         protected DataGridView Target;
         protected SQLiteManager ObjSQLiteManager;       // SQLITEへのマネージャー
-        private ID LastIdKind = ID.GROUP_ID;            // ID kind used by the last Draw
-        private bool LastWhereKeyGroupIdFlg = false;    // Filter flag used by the last Draw
+        private bool HideNoGroupId = false;             // The last Draw left out group ID 255
 
         /// <summary>
         /// ConvertTagIdx searches this array, so its order must stay in step with the COL_*
@@ -132,8 +131,7 @@ namespace hdplcmnt
             // Rows are rebuilt from scratch, so check marks and cell selection are lost on every
             // Draw.
             Target.Rows.Clear();
-            LastIdKind = idkind;
-            LastWhereKeyGroupIdFlg = where_key_group_id_flg;
+            HideNoGroupId = ( idkind == ID.GROUP_ID && where_key_group_id_flg );
 
             item_cnt = ObjSQLiteManager.GetItemCount( SQLiteManager.TABLE_TYPE.PLC_TERMINAL );
 
@@ -144,7 +142,7 @@ namespace hdplcmnt
                 obj_plc_terminal = ( SQLiteDataItemPLCTerminal )ObjSQLiteManager.GetItem( SQLiteManager.TABLE_TYPE.PLC_TERMINAL, i );
 
                 // グループID表示で絞り込み時、グループID未設定(255)の端末は表示しない
-                if ( idkind == ID.GROUP_ID && where_key_group_id_flg && obj_plc_terminal.GroupID == 255 )
+                if ( HideNoGroupId && obj_plc_terminal.GroupID == 255 )
                 {
                     // Group ID 255 rows are skipped only in group-ID view with the filter flag
                     // set, so the returned count can be lower than the item count and grid row k
@@ -185,7 +183,7 @@ namespace hdplcmnt
                 obj_plc_terminal = ( SQLiteDataItemPLCTerminal )ObjSQLiteManager.GetItem( SQLiteManager.TABLE_TYPE.PLC_TERMINAL, i );
 
                 // Items the last Draw did not show have no grid row
-                if ( LastIdKind == ID.GROUP_ID && LastWhereKeyGroupIdFlg && obj_plc_terminal.GroupID == 255 )
+                if ( HideNoGroupId && obj_plc_terminal.GroupID == 255 )
                 {
                     continue;
                 }
