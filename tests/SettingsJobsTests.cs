@@ -127,10 +127,14 @@ namespace Tests
                 // the W-OFDM mode (1/2 band, channel 1) as the DC dialog writes it.
                 List<string> errors = null;
                 System.Threading.ManualResetEvent done = new System.Threading.ManualResetEvent(false);
-                SetSysCmdlist cmds = new SetSysCmdlist(p.Manager, AcMacs.ToList(), new List<string> {
-                    "uf_powerctrl unlock <alt-unlock-password>", "uf_powerctrlindex set 1", "uf_not2to28 set 00 0", "uf_not2to28 set 00", "uf_powerctrl lock" });
-                cmds.ansCallback += list => { errors = list; done.Set(); };
+                List<string> cmds = new List<string> {
+                    "uf_powerctrl unlock <alt-unlock-password>", "uf_powerctrlindex set 1", "uf_not2to28 set 00 0", "uf_not2to28 set 00", "uf_powerctrl lock" };
+                new SetSysCmdlist(p.Manager, AcMacs.ToList(), cmds, list => { errors = list; done.Set(); });
                 Assert.True(done.WaitOne(30000));
+                Assert.Empty(errors);
+                // an empty list reports at once
+                errors = null;
+                new SetSysCmdlist(p.Manager, new List<string>(), cmds, list => errors = list);
                 Assert.Empty(errors);
 
                 HDPLCMngPLCTerminal mode = p.Manager.GetTerminalInfo(AcMacs[0]).Clone();

@@ -97,10 +97,7 @@ namespace hdplcmnt
             syscmds.Add("uf_not2to28 set " + this.notdat);                  // ノッチNo.変換テーブルをデフォルトに設定
             syscmds.Add("uf_powerctrl lock");
 
-            SetSysCmdlist obj = new SetSysCmdlist(ObjHDPLCManager, this.macListX.SortedMacList(this.MaclistQuatroACAlrelia), syscmds);
-            // The handler is attached after the constructor returns, so it relies on SetSysCmdlist
-            // reporting back asynchronously rather than from inside its constructor.
-            obj.ansCallback += new SetSysCmdlist.ansSetSyscmdCallback(CallBackSysCmdlistPassAlrelia);
+            SetSysCmdlist obj = new SetSysCmdlist(ObjHDPLCManager, this.macListX.SortedMacList(this.MaclistQuatroACAlrelia), syscmds, new SetSysCmdlist.ansSetSyscmdCallback(CallBackSysCmdlistPassAlrelia));
         }
 
         protected void CallBackSysCmdlistPassAlrelia(List<string> errmaclist)
@@ -154,8 +151,7 @@ namespace hdplcmnt
             syscmds.Add("uf_not2to28 set " + this.notdat);                  // ノッチNo.変換テーブルをデフォルトに設定
             syscmds.Add("uf_powerctrl lock");
 
-            SetSysCmdlist obj = new SetSysCmdlist(ObjHDPLCManager, this.macListX.SortedMacList(this.MaclistQuatroACDefault), syscmds);
-            obj.ansCallback += new SetSysCmdlist.ansSetSyscmdCallback(CallBackSysCmdlistPassDefault);
+            SetSysCmdlist obj = new SetSysCmdlist(ObjHDPLCManager, this.macListX.SortedMacList(this.MaclistQuatroACDefault), syscmds, new SetSysCmdlist.ansSetSyscmdCallback(CallBackSysCmdlistPassDefault));
         }
 
         protected void CallBackSysCmdlistPassDefault(List<string> errmaclist)

@@ -217,8 +217,7 @@ namespace hdplcmnt
             // The command batch reports through CallBackSysCmdlist. The form stays disabled until
             // that callback answers, so the user cannot start a second batch (and it must be
             // enabled again before SetMode closes it: a disabled form does not close).
-            SetSysCmdlist o = new SetSysCmdlist(ObjHDPLCManager, macListX.SortedMacList(MacList) , cmdlist );
-            o.ansCallback+=new SetSysCmdlist.ansSetSyscmdCallback(CallBackSysCmdlist);
+            SetSysCmdlist o = new SetSysCmdlist(ObjHDPLCManager, macListX.SortedMacList(MacList) , cmdlist, new SetSysCmdlist.ansSetSyscmdCallback(CallBackSysCmdlist));
         }
 
         private int ConvertUseTableIndex(){

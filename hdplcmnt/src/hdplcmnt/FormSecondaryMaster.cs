@@ -297,8 +297,7 @@ namespace hdplcmnt
             }
             cmdlist.Add(string.Format("ux_cmdlvl chg {0} 1", "<ALT_ADMIN_PASSWORD>"));
 
-            SetSysCmdlist ssc = new SetSysCmdlist(ObjHDPLCManager, MaclistACAlrelia, cmdlist);
-            ssc.ansCallback += new SetSysCmdlist.ansSetSyscmdCallback(this.CallBackSysCmdSetPassAlrelia);
+            SetSysCmdlist ssc = new SetSysCmdlist(ObjHDPLCManager, MaclistACAlrelia, cmdlist, new SetSysCmdlist.ansSetSyscmdCallback(this.CallBackSysCmdSetPassAlrelia));
 		}
 
         /// <summary>
@@ -357,8 +356,7 @@ namespace hdplcmnt
             }
             cmdlist.Add(string.Format("ux_cmdlvl chg {0} 1", "<DEFAULT_ADMIN_PASSWORD>"));
 
-			SetSysCmdlist ssc = new SetSysCmdlist(ObjHDPLCManager, MaclistACDefault, cmdlist);
-            ssc.ansCallback += new SetSysCmdlist.ansSetSyscmdCallback(this.CallBackSysCmdSetPassDefault);
+			SetSysCmdlist ssc = new SetSysCmdlist(ObjHDPLCManager, MaclistACDefault, cmdlist, new SetSysCmdlist.ansSetSyscmdCallback(this.CallBackSysCmdSetPassDefault));
         }
 
         /// <summary>

@@ -81,10 +81,12 @@ namespace hdplcmnt
         /// <param name="hdplcmanager">HDPLCManager</param>
         /// <param name="maclist">送信するMacリスト</param>
         /// <param name="cmdlist">送信するcmdリスト</param>
-        public SetSysCmdlist(HDPLC_MANAGER.HDPLCManager hdplcmanager, List<string> maclist, List<string> cmdlist)
+        /// <param name="callback">終了時のコールバック</param>
+        public SetSysCmdlist(HDPLC_MANAGER.HDPLCManager hdplcmanager, List<string> maclist, List<string> cmdlist, ansSetSyscmdCallback callback)
         {
             //パラメータ保存
             ObjHDPLCManager = hdplcmanager;
+            ansCallback = callback;
             // A copy is taken because addresses are removed from it as they finish; the caller's
             // list stays intact.
             Maclist = new List<string>(maclist);
@@ -92,8 +94,8 @@ namespace hdplcmnt
 
             //フィールド初期処理
             errMacList = new List<string>();
-            // Sending starts in the constructor, so ansCallback must be set quickly or the final
-            // report can be missed.
+            // Sending starts in the constructor, after ansCallback is set, so the final report
+            // (at once for an empty list) always finds it.
             UpdateMacList();
         }
 
