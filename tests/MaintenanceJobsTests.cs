@@ -254,6 +254,55 @@ namespace Tests
                 Assert.Equal(new[] { ProgramFixture.TerminalMacs[2] }, Find<MacList>(f, "macListX").GetMaclist());
                 Assert.Equal("1.047c_D.0000000", p.Manager.GetTerminalInfo(ProgramFixture.MasterMac).PrimaryFirmVer);
                 f.Close();
+
+                // ADMIN: a bootloader under 6128 bytes is refused with its warning
+                AdminFirmwareUpdate admin = new AdminFirmwareUpdate();
+                admin.Notify(null, p.Manager, null, Macs, false);
+                string small = Path.Combine(p.SaveFolder, "small.rom");
+                File.WriteAllBytes(small, new byte[4096]);
+                Assert.Equal(new[] { "WARNING" }, Drive(admin, () => Find<TextBox>(admin, "fileName").Text = small, () => true));
+                Assert.False(Find<Button>(admin, "versionUp").Enabled);
+                admin.Close();
+
+                // the TH-PLC2 variant with no adapter of its model: a file can still be chosen
+                FormFirmwareUpdate plc2 = new FormFirmwareUpdate();
+                plc2.Notify(null, p.Manager, null, Macs, true);
+                Drive(plc2, () => Find<TextBox>(plc2, "fileName").Text = Image(p.SaveFolder, "1.047d_A.0000000"), () => true);
+                Assert.Equal("1.047d_A.0000000", Find<TextBox>(plc2, "textBoxNewVersion").Text);
+                plc2.Close();
+            }
+        }
+
+        private class AdminFirmwareUpdate : FormFirmwareUpdate
+        {
+            public AdminFirmwareUpdate() { admin = true; }
+        }
+
+        [Fact]
+        public void FirmwareRetriedAfterTheSignedPhaseFailedSendsEachAdapterItsOwnKind()
+        {
+            using (ProgramFixture p = new ProgramFixture())
+            {
+                string signed = Path.Combine(p.SaveFolder, "signed.json");
+                File.WriteAllText(signed, File.ReadAllText(Path.Combine(ProgramFixture.Root, "stubs", "plcadapter", "network.json"))
+                    .Replace("\"name\": \"TERM-4\"", "\"name\": \"TERM-4\", \"build\": {\"Signature\": 1}"));
+                p.StartAdapters(signed);
+                p.Connect();
+                Unreachable(p, "TERM-4");
+                FormFirmwareUpdate f = new FormFirmwareUpdate();
+                f.Notify(null, p.Manager, null, Macs, false);
+                // the unsigned phase passes, the signed one fails on TERM-4; then it answers again
+                Drive(f, () => { Find<TextBox>(f, "fileName").Text = Image(p.SaveFolder, "1.047c_D.0000000"); Find<Button>(f, "versionUp").PerformClick(); },
+                    () => Find<TextBox>(f, "textBoxFailed").Text == "1" && Find<TextBox>(f, "fileName").Enabled);
+                p.StartAdapters(null);
+                Drive(f, () => Find<Button>(f, "versionUp").PerformClick(), () => f.IsDisposed);
+
+                List<string> restarted = Restarts(p);
+                string[] log = p.AdapterOutput.Result.Split('\n');
+                string term4 = ProgramFixture.TerminalMacs[2];
+                Assert.DoesNotContain(log, l => l.StartsWith("6011") && l.Contains("dst " + term4));
+                Assert.Contains(log, l => l.StartsWith("6031") && l.Contains("dst " + term4));
+                Assert.Equal(Macs.OrderBy(m => m), restarted.OrderBy(m => m));
             }
         }
 

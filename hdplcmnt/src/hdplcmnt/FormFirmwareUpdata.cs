@@ -214,8 +214,8 @@ namespace hdplcmnt
 
                 List<HDPLCMngPLCTerminal> MaclistInfo = macListX.GetTerminalInfoList(Maclist, false);
                 // The model is taken from the first device only, which assumes Maclist holds a
-                // single model. An empty Maclist throws here.
-                isBCP2 = MaclistInfo[0].IsBCP2();
+                // single model. An empty Maclist takes the model the form was opened for.
+                isBCP2 = MaclistInfo.Count > 0 ? MaclistInfo[0].IsBCP2() : BCP2_mode;
                 if (this.checkBoxBootloader.Checked == false)
                 {
                     offsetVersion = 0x30;
@@ -611,10 +611,9 @@ namespace hdplcmnt
                 UpdateState = STATE.SIGNATURE_UPDATING;
             }
 
-            // ResetMaclist is the same list object as Maclist here, not a copy. The AddRange in
-            // phase two therefore grows this list. Maclist is later replaced by a new failed list,
-            // so the two stop being linked then.
-            ResetMaclist = Maclist;     // FWリセット対象端末保持
+            // ResetMaclist is a copy, so the AddRange in phase two grows it and not the phase's
+            // own list.
+            ResetMaclist = new List<string>(Maclist);     // FWリセット対象端末保持
 
             if (this.checkBoxBootloader.Checked == false)
             {
@@ -687,6 +686,7 @@ namespace hdplcmnt
                                     System.Windows.Forms.MessageBoxButtons.OK,
                                     System.Windows.Forms.MessageBoxIcon.Exclamation,
                                     System.Windows.Forms.MessageBoxDefaultButton.Button2);
+                                this.versionUp.Enabled = false;
                                 return;
                             }
                             else
