@@ -212,7 +212,18 @@ namespace Tests
                 FormFirmwareUpdateDCRW d = new FormFirmwareUpdateDCRW();
                 d.NotifyHDPLCManager(p.Manager);
                 d.NotifyMacList(Bcp2Macs.ToList());
-                Drive(d, () => { Find<TextBox>(d, "fileName").Text = Image(p.SaveFolder, "1.047b_DC.000000"); Find<Button>(d, "versionUp").PerformClick(); }, () => d.IsDisposed);
+                Drive(d, () =>
+                {
+                    // an image whose length field names the end of the file is refused
+                    string bad = Image(p.SaveFolder, "1.047x_DC.000000");
+                    byte[] img = File.ReadAllBytes(bad);
+                    BitConverter.GetBytes((uint)img.Length).CopyTo(img, 32);
+                    File.WriteAllBytes(bad, img);
+                    Find<TextBox>(d, "fileName").Text = bad;
+                    Assert.False(Find<Button>(d, "versionUp").Enabled);
+                    Find<TextBox>(d, "fileName").Text = Image(p.SaveFolder, "1.047b_DC.000000");
+                    Find<Button>(d, "versionUp").PerformClick();
+                }, () => d.IsDisposed);
 
                 Assert.Equal(0, p.Connect().Result);
                 Assert.All(Bcp2Macs, m => Assert.Equal("1.047b_DC.000000", p.Manager.GetTerminalInfo(m).ActiveFirmVer));

@@ -192,8 +192,14 @@ namespace hdplcmnt
 
                         slen &= 0x00FFFFFF;
                         // The CRC covers bytes 0 to slen-1 and is compared with the little-endian
-                        // word stored at slen, so the file must be at least slen+4 bytes long or
-                        // the index reads past the array.
+                        // word stored at slen, so the file must be at least slen+4 bytes long; a
+                        // length that runs past the end is reported as a CRC mismatch.
+                        if (slen + 4 > (UInt32)len)
+                        {
+                            MessageBox.Show("ERROR：CRCが一致しません。");
+                            versionUp.Enabled = false;
+                            return;
+                        }
                         UInt32 icrc = Utility.calc_crc(data, 0, slen);
 
                         len2 = (UInt32)data[slen + 3] << 24 | (UInt32)data[slen + 2] << 16 | (UInt32)data[slen + 1] << 8 | (data[slen]);
