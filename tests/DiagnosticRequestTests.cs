@@ -61,6 +61,16 @@ namespace Tests
             return json.Replace("\"name\": \"TERM-4\",", "\"name\": \"TERM-4\", \"reachable\": false,");
         }
 
+        /// <summary>Waits until the memory dump worker has returned from its last dump (a cancel finds it busy until then).</summary>
+        static void WaitForDumpWorker(ProgramFixture p)
+        {
+            Stopwatch busy = Stopwatch.StartNew();
+            while (p.Manager.Request(new ReqMemDumpCancelEvent()))
+            {
+                Assert.True(busy.ElapsedMilliseconds < 5000, "the worker stays busy");
+            }
+        }
+
         static T Last<T>(List<AbstractEventArgs> answers) where T : AbstractEventArgs
         {
             Assert.IsType<T>(answers[answers.Count - 1]);
@@ -205,6 +215,11 @@ namespace Tests
                 byte[] dump = File.ReadAllBytes(Path.Combine(p.SaveFolder, Master.Replace(":", "") + "_log.bin"));
                 Assert.Equal(64 * 1024, dump.Length);
                 Assert.Equal(MemBytes(), dump.Take(MemBytes().Length));
+
+                // a folder that is not there: the adapter is named as failed, and the dump still ends
+                WaitForDumpWorker(p);
+                done = Last<AnsMemDumpEvent>(p.Request(new ReqMemDumpEvent { MacList = new List<string> { Master }, BaseDirectory = Path.Combine(p.SaveFolder, "missing"), flash_size = 2048, Option = (int)HDPLCTerminalMemGetter.DUMP.LOG }, ev => ((AnsMemDumpEvent)ev).mac == "", 10000));
+                Assert.Equal(new[] { Master }, done.FailList);
             }
         }
 
@@ -219,11 +234,7 @@ namespace Tests
                     // a dump of nothing ends at once and leaves the worker free (its answer comes
                     // from the worker, so a cancel finds it busy only until it has returned)
                     Assert.Equal(100, Last<AnsMemDumpEvent>(p.Request(new ReqMemDumpEvent { MacList = new List<string> { Master }, BaseDirectory = p.SaveFolder, flash_size = 2048, Option = 0 }, ev => true, 5000)).progress);
-                    Stopwatch busy = Stopwatch.StartNew();
-                    while (p.Manager.Request(new ReqMemDumpCancelEvent()))
-                    {
-                        Assert.True(busy.ElapsedMilliseconds < 5000, "the worker stays busy");
-                    }
+                    WaitForDumpWorker(p);
                     ReqMemDumpEvent req = new ReqMemDumpEvent { MacList = new List<string> { Master }, BaseDirectory = p.SaveFolder, flash_size = 2048, Option = (int)HDPLCTerminalMemGetter.DUMP.MAINMEMORY, Offset = 0x400, Length = 1 };
                     Assert.True(Last<AnsMemDumpEvent>(p.Request(req, ev => ((AnsMemDumpEvent)ev).mac == "", 5000)).Result);
                     byte[] dump = File.ReadAllBytes(Path.Combine(p.SaveFolder, Master.Replace(":", "") + "_MAINMEMORYdump.bin"));
@@ -322,6 +333,8 @@ namespace Tests
 
                 Assert.Equal(new[] { silent }, Last<AnsLogDumpEvent>(p.Request(new ReqLogDumpEvent { MacList = new List<string> { Master, silent }, BaseDirectory = Logs(p), logsFlg = HDPLCTerminalLogGetter.LOGS.SYSTEM_SDRAM }, ev => ((AnsLogDumpEvent)ev).mac == "")).FailList);
                 Assert.Equal(new[] { silent }, Last<AnsMemDumpEvent>(p.Request(new ReqMemDumpEvent { MacList = new List<string> { silent }, BaseDirectory = p.SaveFolder, flash_size = 2048, Option = (int)HDPLCTerminalMemGetter.DUMP.LOG }, ev => ((AnsMemDumpEvent)ev).mac == "")).FailList);
+                WaitForDumpWorker(p);
+                Assert.Equal(new[] { silent }, Last<AnsMemDumpEvent>(p.Request(new ReqMemDumpEvent { MacList = new List<string> { silent, Master }, BaseDirectory = p.SaveFolder, Option = (int)HDPLCTerminalMemGetter.DUMP.DIRECT, Offset = MemAddr, Length = 1 }, ev => ((AnsMemDumpEvent)ev).mac == "")).FailList);
                 Assert.Equal(new[] { silent }, Last<AnsEthStaticsClrEvent>(p.Request(new ReqEthStaticsClrEvent { MacList = new List<string> { Master, silent } }, ev => ev is AnsEthStaticsClrEvent)).FailList);
             }
         }

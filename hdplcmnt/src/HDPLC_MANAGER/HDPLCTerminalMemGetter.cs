@@ -349,11 +349,12 @@ namespace HDPLC_MANAGER {
                         }
                     }
                     // Unlike the table dump, direct mode stops the remaining terminals after a
-                    // cancel or a failed read.
+                    // cancel or a failed read; the failed terminal is listed first.
                     if (ActiveMode != MODE.ACTIVE) {
                         break;
                     }
                     if (!Result) {
+                        fail_list.Add(mac);
                         break;
                     }
                     cnt++;
@@ -383,12 +384,14 @@ namespace HDPLC_MANAGER {
             // This is why the files are deleted before the run. In the Ex tables, two entries
             // share firmware.bin (and two share firmware_sub.bin), so the main region is written
             // first and the extra region follows it in the same file. Keep that table order.
-            using (BinaryWriter fs = new BinaryWriter(new FileStream(file_path, FileMode.Append))) {
-                try {
+            // A file that can't be opened (a missing folder, for example) fails the read as a
+            // failed write does.
+            try {
+                using (BinaryWriter fs = new BinaryWriter(new FileStream(file_path, FileMode.Append))) {
                     fs.Write(obj.data, 0, obj.data.Length);
-                } catch (Exception) {
-                    Ret = false;
                 }
+            } catch (Exception) {
+                Ret = false;
             }
             return Ret;
         }
