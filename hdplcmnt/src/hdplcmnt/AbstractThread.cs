@@ -59,9 +59,17 @@ namespace hdplcmnt
         /// <param name="iar">状況</param>
         protected virtual void Callback(IAsyncResult iar)
         {
-            // Alive is cleared before EndInvoke, which rethrows any exception that Run threw.
+            // Alive is cleared before EndInvoke, which rethrows any exception that Run threw. That
+            // exception ends this run only: on this thread-pool thread it would end the process.
             Alive = false;
-            ((EventDelegate)iar.AsyncState).EndInvoke(iar);
+            try
+            {
+                ((EventDelegate)iar.AsyncState).EndInvoke(iar);
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex.Message);
+            }
         }
     }
 }
