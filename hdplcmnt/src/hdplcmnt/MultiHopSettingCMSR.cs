@@ -222,9 +222,8 @@ namespace hdplcmnt
         }
 
         /// <summary>
-        /// This value is an int, despite the Enabled suffix in its name. Its setter passes no
-        /// bounds to SetValue and raises no change notification, so the screen learns of a new
-        /// value only through other means.
+        /// This value is an int, despite the Enabled suffix in its name: an eTermComEnabled code
+        /// (0 or 1).
         /// </summary>
         private int _TermComEnabled;
         public int TermComEnabled
@@ -232,7 +231,7 @@ namespace hdplcmnt
             get { return _TermComEnabled; }
             set
             {
-                _TermComEnabled = value;
+                SetValue(value, ref _TermComEnabled, 0, 1);
             }
         }
 
