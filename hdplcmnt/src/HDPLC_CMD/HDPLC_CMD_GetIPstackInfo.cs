@@ -128,7 +128,7 @@ namespace HDPLC_CMD
     public class HDPLCCmdGetIPstackInfoIPv6 : AbstractHDPLCCmd
     {
         /// <summary>
-        /// Header of 4 bytes plus four entries of 83 bytes gives 336.
+        /// Header of 4 bytes, then four entries of 48 bytes; the rest of the 336 is not read.
         /// </summary>
         protected const int CMD_LEN = 336;	//コマンドサイズ=336Byte
 
